@@ -1,0 +1,9 @@
+using System.Runtime.CompilerServices;
+using System.Runtime.InteropServices;
+
+  [StructLayout(LayoutKind.Sequential, Size = 24)]
+  [NativeCppClass]
+  unsafe struct AdMessageBoxNotificationArgs
+  {
+    private long cjf;
+  }

@@ -1,0 +1,1002 @@
+using System;
+using System.Runtime.InteropServices;
+
+internal unsafe partial class Module1
+{
+    internal static void RotateLeft(OrderedMap* c, NodeBase._Node* _Wherenode)
+    {
+        NodeBase._Node* e = *GetNodeRightSlot(_Wherenode);
+        *GetNodeRightSlot(_Wherenode) = *GetNodeLeftSlot(e);
+        if (*GetNodeIsNil(*GetNodeLeftSlot(e)) == 0)
+        {
+            *GetNodeParentSlot(*GetNodeLeftSlot(e)) = _Wherenode;
+        }
+        *GetNodeParentSlot(e) = *GetNodeParentSlot(_Wherenode);
+        if (_Wherenode == *RootLink(c))
+        {
+            *RootLink(c) = e;
+        }
+        else if (_Wherenode == *GetNodeLeftSlot(*GetNodeParentSlot(_Wherenode)))
+        {
+            *GetNodeLeftSlot(*GetNodeParentSlot(_Wherenode)) = e;
+        }
+        else
+        {
+            *GetNodeRightSlot(*GetNodeParentSlot(_Wherenode)) = e;
+        }
+        *GetNodeLeftSlot(e) = _Wherenode;
+        *GetNodeParentSlot(_Wherenode) = e;
+    }
+    internal static NodeBase._Node* LeftmostNode(NodeBase._Node* _Pnode)
+    {
+        NodeBase._Node* c;
+        while (*GetNodeIsNil(*GetNodeRightSlot(_Pnode)) == 0)
+        {
+            _Pnode = *GetNodeRightSlot(_Pnode);
+        }
+        c = _Pnode;
+        return c;
+    }
+    internal static NodeBase._Node* RightmostNode(NodeBase._Node* _Pnode)
+    {
+        NodeBase._Node* c;
+        while (*GetNodeIsNil(*GetNodeLeftSlot(_Pnode)) == 0)
+        {
+            _Pnode = *GetNodeLeftSlot(_Pnode);
+        }
+        c = _Pnode;
+        return c;
+    }
+    internal static NodeBase._Node** LeftmostLink(OrderedMap* c)
+    {
+        NodeBase._Node** e;
+        e = GetNodeRightSlot(c->_Myhead);
+        return e;
+    }
+    internal static NodeBase._Node** RootLink(OrderedMap* c)
+    {
+        NodeBase._Node** e;
+        e = GetNodeParentSlot(c->_Myhead);
+        return e;
+    }
+    internal static void EraseNodeMirrored(OrderedMap* c, NodeBase._Node* _Wherenode)
+    {
+        NodeBase._Node* e = *GetNodeLeftSlot(_Wherenode);
+        *GetNodeLeftSlot(_Wherenode) = *GetNodeRightSlot(e);
+        if (*GetNodeIsNil(*GetNodeRightSlot(e)) == 0)
+        {
+            *GetNodeParentSlot(*GetNodeRightSlot(e)) = _Wherenode;
+        }
+        *GetNodeParentSlot(e) = *GetNodeParentSlot(_Wherenode);
+        if (_Wherenode == *RootLink(c))
+        {
+            *RootLink(c) = e;
+        }
+        else if (_Wherenode == *GetNodeRightSlot(*GetNodeParentSlot(_Wherenode)))
+        {
+            *GetNodeRightSlot(*GetNodeParentSlot(_Wherenode)) = e;
+        }
+        else
+        {
+            *GetNodeLeftSlot(*GetNodeParentSlot(_Wherenode)) = e;
+        }
+        *GetNodeRightSlot(e) = _Wherenode;
+        *GetNodeParentSlot(_Wherenode) = e;
+    }
+    internal static uint* ToUintPointer(MapValue* _Val)
+    {
+        uint* c;
+        c = (uint*)_Val;
+        return c;
+    }
+    internal static NativeRefMovable* AllocatorSelf(NativeRefMovable* c)
+    {
+        return c;
+    }
+    internal static bool KeyLess(KeyComparer* c, uint* _Left, uint* _Right)
+    {
+        int h;
+        h = *_Left < *_Right ? 1 : 0;
+        bool e;
+        e = h != 0;
+        return e;
+    }
+    internal static void DeallocateNode(NodeAllocator2* c, NodeBase._Node* _Ptr, uint __unnamed001)
+    {
+        @delete((void*)_Ptr);
+    }
+    internal static void DestroyNode(NodeAllocator2* c, NodeBase._Node* _Ptr)
+    {
+        DestroyNodeStorage(_Ptr);
+    }
+    internal static OrderedMap.iterator* MakeIterator(OrderedMap.iterator* c, NodeBase._Node* _Pnode, OrderedMap* _Plist)
+    {
+        InitConstIterator((OrderedMap.const_iterator*)c, _Pnode, _Plist);
+        return c;
+    }
+    internal static MapValue* DerefIterator(OrderedMap.iterator* c)
+    {
+        MapValue* e;
+        e = ReadConstIterator((OrderedMap.const_iterator*)c);
+        return e;
+    }
+    internal static OrderedMap.iterator* IncrementIterator(OrderedMap.iterator* c)
+    {
+        AdvanceConst((OrderedMap.const_iterator*)c);
+        OrderedMap.iterator* e = c;
+        return e;
+    }
+    internal static OrderedMap.iterator* DecrementIterator(OrderedMap.iterator* c)
+    {
+        var _ = StepConstIterator((OrderedMap.const_iterator*)c);
+        OrderedMap.iterator* e = c;
+        return e;
+    }
+    internal static OrderedMap.const_iterator* AdvanceConst(OrderedMap.const_iterator* c)
+    {
+        DecrementConst(c);
+        OrderedMap.const_iterator* e = c;
+        return e;
+    }
+    internal static NodeBase._Node* CurrentNode(OrderedMap.const_iterator* c)
+    {
+        NodeBase._Node* e;
+        e = c->_Ptr;
+        return e;
+    }
+    internal static ContainerBase* ResetContainer(ContainerBase* c)
+    {
+        InitializeIteratorBase((IteratorBase*)c);
+        *(int*)((IntPtr)c + 4).ToPointer() = 0;
+        ContainerBase* e = c;
+        return e;
+    }
+    internal static void ReleaseBase(std.el* c)
+    {
+        ReleaseAux((std.em*)c);
+    }
+    internal static void ReleaseAux(std.em* c)
+    {
+        ReleaseCore((NodeBase*)c);
+    }
+    internal static void ReleaseCore(NodeBase* c)
+    {
+        ReleaseFull((std.ej*)c);
+    }
+    internal static void ReleaseFull(std.ej* c)
+    {
+        bhx((std.en*)c);
+    }
+    internal static MapValue* NodeValue(NodeBase._Node* _Pnode)
+    {
+        MapValue* c = (MapValue*)((IntPtr)_Pnode + 12).ToPointer();
+        return c;
+    }
+    internal static uint MaxSize(OrderedMap* c)
+    {
+        uint e;
+        e = MaxNodeCount((NativeRefMovable*)((IntPtr)c + 20).ToPointer());
+        return e;
+    }
+    internal static void InitMapHead(OrderedMap* c)
+    {
+        c->_Myhead = bhv(c);
+        *GetNodeIsNil(c->_Myhead) = 1;
+        *RootLink(c) = c->_Myhead;
+        *GetRootSlot(c) = c->_Myhead;
+        *LeftmostLink(c) = c->_Myhead;
+        c->_Mysize = 0;
+    }
+    internal static NodeBase._Node* FindLowerBound(OrderedMap* c, uint* _Keyval)
+    {
+        NodeBase._Node* e;
+        NodeBase._Node* h;
+        e = *RootLink(c);
+        h = c->_Myhead;
+        while (*GetNodeIsNil(e) == 0)
+        {
+            if (KeyLess((KeyComparer*)((IntPtr)c + 8).ToPointer(), GetNodeValuePointer(e), _Keyval))
+            {
+                e = *GetNodeRightSlot(e);
+            }
+            else
+            {
+                h = e;
+                e = *GetNodeLeftSlot(e);
+            }
+        }
+        NodeBase._Node* m;
+        m = h;
+        return m;
+    }
+    internal static NativeRefMovable* AssignAllocator(NativeRefMovable* c, NativeRefMovable* e)
+    {
+        return c;
+    }
+    internal static OrderedMap.const_iterator* InitConstIterator(OrderedMap.const_iterator* c, NodeBase._Node* _Pnode, OrderedMap* _Plist)
+    {
+        BaseInit((IteratorAux*)c);
+        c->_Ptr = _Pnode;
+        if (_Plist == null)
+        {
+            _invalid_parameter_noinfo();
+        }
+        abd((std._Iterator_base_aux*)c, (std._Container_base_aux*)_Plist);
+        return c;
+    }
+    internal static MapValue* ReadConstIterator(OrderedMap.const_iterator* c)
+    {
+        if (!abr((std._Iterator_base_aux*)c))
+        {
+            _invalid_parameter_noinfo();
+        }
+        if (c->_Ptr == *(NodeBase._Node**)((IntPtr)abq((std._Iterator_base_aux*)c) + 24).ToPointer())
+        {
+            _invalid_parameter_noinfo();
+        }
+        MapValue* e;
+        e = NodeValue(c->_Ptr);
+        return e;
+    }
+    internal static OrderedMap.const_iterator* StepConstIterator(OrderedMap.const_iterator* c)
+    {
+        PrevConstIterator(c);
+        OrderedMap.const_iterator* e = c;
+        return e;
+    }
+    internal static void DecrementConst(OrderedMap.const_iterator* c)
+    {
+        if (!abr((std._Iterator_base_aux*)c))
+        {
+            _invalid_parameter_noinfo();
+        }
+        if (*GetNodeIsNil(c->_Ptr) != 0)
+        {
+            _invalid_parameter_noinfo();
+        }
+        else if (*GetNodeIsNil(*GetNodeRightSlot(c->_Ptr)) == 0)
+        {
+            c->_Ptr = RightmostNode(*GetNodeRightSlot(c->_Ptr));
+        }
+        else
+        {
+            NodeBase._Node* e;
+            while (true)
+            {
+                e = *GetNodeParentSlot(c->_Ptr);
+                if (*GetNodeIsNil(e) != 0 || c->_Ptr != *GetNodeRightSlot(e))
+                {
+                    break;
+                }
+                c->_Ptr = e;
+            }
+            c->_Ptr = e;
+        }
+    }
+    internal static IteratorAux* BaseInit(IteratorAux* c)
+    {
+        BaseInitAux((IteratorAuxBase*)c);
+        return c;
+    }
+    internal static IteratorAuxBase* BaseInitAux(IteratorAuxBase* c)
+    {
+        abn((std._Iterator_base_aux*)c);
+        return c;
+    }
+    internal static uint MaxNodeCount(NativeRefMovable* c)
+    {
+        uint e;
+        uint m;
+        uint h;
+        e = 357913941;
+        m = 0 < e ? e : 1;
+        h = m;
+        return h;
+    }
+    internal static NodeBase._Node* AllocateNodes(NodeAllocator2* c, uint _Count)
+    {
+        NodeBase._Node* e;
+        e = bir(_Count, (void*)0);
+        return e;
+    }
+    internal static void DeallocatePointer(std.eq* c, NodeBase._Node** _Ptr)
+    {
+        DestroyPointer(_Ptr);
+    }
+    internal static void PrevConstIterator(OrderedMap.const_iterator* c)
+    {
+        // decrement ordered list iterator to previous node
+        if (!abr((std._Iterator_base_aux*)c))
+        {
+            _invalid_parameter_noinfo();
+        }
+        if (*GetNodeIsNil(c->_Ptr) != 0)
+        {
+            c->_Ptr = *GetNodeRightSlot(c->_Ptr);
+            if (*GetNodeIsNil(c->_Ptr) != 0)
+            {
+                _invalid_parameter_noinfo();
+            }
+        }
+        else if (*GetNodeIsNil(*GetNodeLeftSlot(c->_Ptr)) == 0)
+        {
+            c->_Ptr = LeftmostNode(*GetNodeLeftSlot(c->_Ptr));
+        }
+        else
+        {
+            NodeBase._Node* e;
+            while (true)
+            {
+                e = *GetNodeParentSlot(c->_Ptr);
+                if (*GetNodeIsNil(e) != 0 || c->_Ptr != *GetNodeLeftSlot(e))
+                {
+                    break;
+                }
+                c->_Ptr = e;
+            }
+            if (*GetNodeIsNil(c->_Ptr) != 0)
+            {
+                _invalid_parameter_noinfo();
+            }
+            else
+            {
+                c->_Ptr = e;
+            }
+        }
+    }
+    internal static void ConstructPointer(std.eq* c, NodeBase._Node** _Ptr, NodeBase._Node** _Val)
+    {
+        AllocateCopy(_Ptr, _Val);
+    }
+    internal static void DestroyNodeStorage(NodeBase._Node* _Ptr)
+    {
+    }
+    internal static std.eq* Identity(std.eq* c, NativeRefMovable* e)
+    {
+        return c;
+    }
+    internal static void DestroyPointer(NodeBase._Node** _Ptr)
+    {
+
+    }
+    internal static NodeAllocator2* AllocatorIdentity(NodeAllocator2* c, NativeRefMovable* e)
+    {
+        return c;
+    }
+    internal static void AllocateCopy(NodeBase._Node** _Ptr, NodeBase._Node** _Val)
+    {
+
+        void* h = (void*)_Ptr;
+        NodeBase._Node** c = (NodeBase._Node**)@new(4u, h);
+        NodeBase._Node** e;
+        if (c != null)
+        {
+            *c = *_Val;
+            e = c;
+        }
+        else
+        {
+            e = default;
+        }
+    }
+    internal static Allocator* AllocatorPassThrough(Allocator* c, NativeRefMovable* e)
+    {
+        return c;
+    }
+    internal static char* FindWideChar(char* _Str, char _Ch)
+    {
+        char* c;
+        c = FindLastCharacter(_Str, _Ch);
+        return c;
+    }
+    internal static bool OnCreateToolbar(AdImpQuickAccessToolbar* c, _ADVE_CREATESTRUCT* lpCreateStruct, AdImpApplicationFrame* pAppFrame)
+    {
+        bool e;
+        if (btw((AdVisualElementBase*)c, lpCreateStruct, pAppFrame) == false)
+        {
+            e = false;
+        }
+        else
+        {
+            e = true;
+        }
+        return e;
+    }
+    internal static void OnDestroyToolbar(AdImpQuickAccessToolbar* c)
+    {
+        NoOpElementDispose((AdVisualElementBase*)c);
+    }
+    internal static bool IsToolbarVisible(AdImpQuickAccessToolbar* c)
+    {
+        int e;
+        if (IsVisible((AdVisualElementBase*)c) && IsFrameHostReady(*(AdApplicationFrameHost**)((IntPtr)c + 44).ToPointer()))
+        {
+            e = 1;
+        }
+        else
+        {
+            e = 0;
+        }
+        bool h;
+        h = e != 0;
+        return h;
+    }
+    internal static void SetToolbarWidth(AdImpQuickAccessToolbar* c, int nWidth)
+    {
+        *(int*)((IntPtr)c + 48).ToPointer() = nWidth;
+        SetFrameHostWidth(*(AdApplicationFrameHost**)((IntPtr)c + 44).ToPointer(), *(int*)((IntPtr)c + 48).ToPointer());
+    }
+    internal static HWND__* GetToolbarHandle(AdImpQuickAccessToolbar* c)
+    {
+        HWND__* e;
+        if (*(AdApplicationFrameHost**)((IntPtr)c + 44).ToPointer() == null)
+        {
+            e = default;
+        }
+        else
+        {
+            e = GetFrameHostWindow(*(AdApplicationFrameHost**)((IntPtr)c + 44).ToPointer());
+        }
+        return e;
+    }
+    internal static bool TipMapKeyEquals(TIP_MAP_KEY* c, TIP_MAP_KEY* key)
+    {
+        int e;
+        if (c->ItemNumber == key->ItemNumber && c->SubItemNumber == key->SubItemNumber)
+        {
+            e = 1;
+        }
+        else
+        {
+            e = 0;
+        }
+        bool h;
+        h = e != 0;
+        return h;
+    }
+    internal static bool TipKeyLess(TIP_KEY_COMP* c, TIP_MAP_KEY* key1, TIP_MAP_KEY* key2)
+    {
+        bool e;
+        if (key1->ItemNumber != key2->ItemNumber)
+        {
+            int h;
+            h = key1->ItemNumber < key2->ItemNumber ? 1 : 0;
+            e = h != 0;
+        }
+        else
+        {
+            int m;
+            m = key1->SubItemNumber < key2->SubItemNumber ? 1 : 0;
+            e = m != 0;
+        }
+        return e;
+    }
+    internal static void ClearTipMapValue(NativeLargeValue* c)
+    {
+        ClearTipMapEntry((TIP_MAP_VALUE*)&c->second);
+    }
+    internal static void ClearTipMapEntry(TIP_MAP_VALUE* c)
+    {
+        DisposeBuffer(&c->tooltipContent);
+    }
+    internal static AdToolTipContentProvider* SelectProvider(AdToolTipContentProvider* c, AdToolTipContentProvider* e)
+    {
+        AdToolTipContentProvider* h;
+        h = (AdToolTipContentProvider*)c;
+        return h;
+    }
+    internal static void ClearTipStrings(std.eu* c)
+    {
+        blk((StringList*)c);
+    }
+    internal static void CloseToolTip(AdImpToolTip* c, bool bImmediately)
+    {
+        if (GetToolTipTarget(&c->toolTip) != null)
+        {
+            GetToolTip(&c->toolTip).Close(bImmediately);
+        }
+    }
+    internal static int EnsureToolTip(AdImpToolTip* c, HWND__* hParentWnd, uint dwStyle)
+    {
+        if (GetToolTipTarget(&c->toolTip) == null)
+        {
+            bjy(c);
+        }
+        int e;
+        e = 1;
+        return e;
+    }
+    internal static void StartTipTimer(AdImpToolTip* c, object e, tagRECT* h)
+    {
+        bjz(c);
+        if (GetTimerTarget(&c->timerMgr) != null)
+        {
+            GetTimerMgr(&c->timerMgr).Start(e, h);
+        }
+    }
+    internal static int GetTipCount(AdImpToolTip* c)
+    {
+        int e;
+        e = (int)GetSize((StringList*)&c->tooltipTimeCache);
+        return e;
+    }
+    internal static void ReplaceToolTipText(AdImpToolTip* c, char* strContent)
+    {
+        if (GetToolTipTarget(&c->toolTip) != null)
+        {
+            GetToolTip(&c->toolTip).Close(true);
+            bkn(c, strContent);
+            GetToolTip(&c->toolTip).Show();
+        }
+    }
+    internal static void CloseToolTipFlag(AdImpToolTip* c, int bImmediately)
+    {
+        if (GetToolTipTarget(&c->toolTip) != null)
+        {
+            bool e;
+            if (bImmediately != 0)
+            {
+                e = true;
+            }
+            else
+            {
+                e = false;
+            }
+            GetToolTip(&c->toolTip).Close(e);
+        }
+    }
+    internal static void SetActivateFlag(AdImpToolTip* c, int bActivate)
+    {
+        *(int*)((IntPtr)c + 60).ToPointer() = bActivate;
+    }
+    internal static int IsToolTipOpen(AdImpToolTip* c)
+    {
+        int e;
+        if (GetToolTipTarget(&c->toolTip) != null)
+        {
+            e = GetToolTip(&c->toolTip).IsOpen ? 1 : 0;
+        }
+        else
+        {
+            e = 0;
+        }
+        return e;
+    }
+    internal static void ShowToolTip(AdImpToolTip* c, int x, int y)
+    {
+
+        if (GetToolTipTarget(&c->toolTip) == null)
+        {
+            bjy(c);
+        }
+        if (GetToolTipTarget(&c->toolTip) != null)
+        {
+            GetToolTip(&c->toolTip).Show(x, y);
+        }
+    }
+    internal static void ShowToolTip(AdImpToolTip* c, char* strContent)
+    {
+        if (GetToolTipTarget(&c->toolTip) == null)
+        {
+            bjy(c);
+        }
+        bkn(c, strContent);
+        if (GetToolTipTarget(&c->toolTip) != null)
+        {
+            GetToolTip(&c->toolTip).Show();
+        }
+    }
+    internal static void ShowToolTip(AdImpToolTip* c, int x, int y, char* strContent)
+    {
+        if (GetToolTipTarget(&c->toolTip) == null)
+        {
+            bjy(c);
+        }
+        bkn(c, strContent);
+        if (GetToolTipTarget(&c->toolTip) != null)
+        {
+            GetToolTip(&c->toolTip).Show(x, y);
+        }
+    }
+    internal static int SetMaxWidth(AdImpToolTip* c, int iWidth)
+    {
+        int e;
+        if (GetToolTipTarget(&c->toolTip) != null)
+        {
+            int h = (int)GetToolTip(&c->toolTip).MaxWidth;
+            GetToolTip(&c->toolTip).MaxWidth = iWidth;
+            e = h;
+        }
+        else { e = 0; }
+        return e;
+    }
+    internal static int GetMaxWidth(AdImpToolTip* c)
+    {
+        int e;
+        if (GetToolTipTarget(&c->toolTip) != null)
+        {
+            e = (int)GetToolTip(&c->toolTip).MaxWidth;
+        }
+        else
+        {
+            e = 0;
+        }
+        return e;
+    }
+    internal static int GetAlwaysTip(AdImpToolTip* c)
+    {
+        int e;
+        e = *(int*)((IntPtr)c + 64).ToPointer();
+        return e;
+    }
+    internal static void SetAlwaysTip(AdImpToolTip* c, int bAlwaysTip)
+    {
+        *(int*)((IntPtr)c + 64).ToPointer() = bAlwaysTip;
+    }
+    internal static void SetToolTipsFlag(int bToolTipsFlag)
+    {
+        sn = bToolTipsFlag;
+    }
+    internal static void SetBackgroundColors(AdImpToolTip* c, uint clrStart, uint clrEnd)
+    {
+        if (GetToolTipTarget(&c->toolTip) == null)
+        {
+            return;
+        }
+        else
+        {
+            System.Windows.Media.Color e;
+            {
+                System.Windows.Media.Color eSrcArg1;
+                eSrcArg1 = default;
+                eSrcArg1.A = 255;
+                eSrcArg1.R = (byte)(clrStart & 255);
+                eSrcArg1.G = (byte)((clrStart >> 8) & 255);
+                eSrcArg1.B = (byte)((clrStart >> 16) & 255);
+                e = eSrcArg1;
+            }
+            System.Windows.Media.Color h;
+            {
+                System.Windows.Media.Color eSrcArg2;
+                eSrcArg2 = default;
+                eSrcArg2.A = 255;
+                eSrcArg2.R = (byte)(clrEnd & 255);
+                eSrcArg2.G = (byte)((clrEnd >> 8) & 255);
+                eSrcArg2.B = (byte)((clrEnd >> 16) & 255);
+                h = eSrcArg2;
+            }
+            GetToolTip(&c->toolTip).BackgroundStartColor = e;
+            GetToolTip(&c->toolTip).BackgroundEndColor = h;
+        }
+    }
+    internal static void GetBackgroundColors(AdImpToolTip* c, uint* clrStart, uint* clrEnd)
+    {
+        if (GetToolTipTarget(&c->toolTip) == null)
+        {
+            return;
+        }
+        else
+        {
+            System.Windows.Media.Color tmp3 = GetToolTip(&c->toolTip).BackgroundStartColor;
+            System.Windows.Media.Color tmp2 = GetToolTip(&c->toolTip).BackgroundStartColor;
+            System.Windows.Media.Color tmp1 = GetToolTip(&c->toolTip).BackgroundStartColor;
+            *clrStart = (uint)(tmp3.R | (tmp2.G << 8) | (tmp1.B << 16));
+            System.Windows.Media.Color tmp6 = GetToolTip(&c->toolTip).BackgroundEndColor;
+            System.Windows.Media.Color tmp5 = GetToolTip(&c->toolTip).BackgroundEndColor;
+            System.Windows.Media.Color tmp4 = GetToolTip(&c->toolTip).BackgroundEndColor;
+            *clrEnd = (uint)(tmp6.R | (tmp5.G << 8) | (tmp4.B << 16));
+        }
+    }
+    internal static void SetFadeInTime(AdImpToolTip* c, uint iTime)
+    {
+        if (!(!(GetToolTipTarget(&c->toolTip) == null)))
+        {
+            return;
+        }
+        else
+        {
+            GetToolTip(&c->toolTip).FadeInTime = (int)iTime;
+        }
+    }
+    internal static void SetFadeOutTime(AdImpToolTip* c, uint iTime)
+    {
+        if (!(!(GetToolTipTarget(&c->toolTip) == null)))
+        {
+            return;
+        }
+        else
+        {
+            GetToolTip(&c->toolTip).FadeoutTime = (int)iTime;
+        }
+    }
+    internal static uint GetDelay(AdImpToolTip* c)
+    {
+        uint e;
+        int tmp;
+        if (c->uOverwriteShowDelay != 0)
+        {
+            tmp = (int)c->uOverwriteShowDelay;
+        }
+        else { tmp = (int)sm; }
+        e = (uint)tmp;
+        return e;
+    }
+    internal static int HasToolTipAndTimer(AdImpToolTip* c)
+    {
+        int e;
+        if (GetToolTipTarget(&c->toolTip) != null && GetTimerTarget(&c->timerMgr) != null)
+        {
+            e = 1;
+        }
+        else
+        {
+            e = 0;
+        }
+        int h;
+        h = e;
+        return h;
+    }
+    internal static void SetContentProvider(AdImpToolTip* c, AdToolTipContentProvider* pContentProvider)
+    {
+        *(AdToolTipContentProvider**)((IntPtr)c + 68).ToPointer() = pContentProvider;
+    }
+    internal static AdToolTipContentProvider* GetContentProvider(AdImpToolTip* c)
+    {
+        AdToolTipContentProvider* e;
+        e = *(AdToolTipContentProvider**)((IntPtr)c + 68).ToPointer();
+        return e;
+    }
+    internal static object GetContentObject(AdImpToolTip* c, TextBuffer* strContent, HWND__* hwnd)
+    {
+        object e;
+        if (IsBufferEmpty(strContent))
+        {
+            e = null;
+        }
+        else
+        {
+            e = new string(GetBufferChars(strContent));
+        }
+        return e;
+    }
+    internal static void ShowToolTip(AdImpToolTip* c, object content)
+    {
+        if (GetToolTipTarget(&c->toolTip) == null)
+        {
+            bjy(c);
+        }
+        if (GetToolTipTarget(&c->toolTip) != null)
+        {
+            GetToolTip(&c->toolTip).Content = null;
+            GetToolTip(&c->toolTip).Content = content;
+            GetToolTip(&c->toolTip).Show();
+        }
+    }
+    internal static uint GetDefaultDelay()
+    {
+        uint c;
+        c = sm;
+        return c;
+    }
+    internal static void SetDefaultDelay(uint nDelay)
+    {
+        sm = nDelay;
+    }
+    internal static StringList.iterator* BeginIterator(StringList* c, StringList.iterator* e)
+    {
+        MakeIterator(e, *GetRightmostLink(c), c);
+        StringList.iterator* h;
+        h = e;
+        return h;
+    }
+    internal static StringList.const_iterator* BeginConstIterator(StringList* c, StringList.const_iterator* e)
+    {
+        bnl(e, *GetRightmostLink(c), c);
+        StringList.const_iterator* h;
+        h = e;
+        return h;
+    }
+    internal static StringList.iterator* EndIterator(StringList* c, StringList.iterator* e)
+    {
+        MakeIterator(e, c->_Myhead, c);
+        StringList.iterator* h;
+        h = e;
+        return h;
+    }
+    internal static StringList.const_iterator* EndConstIterator(StringList* c, StringList.const_iterator* e)
+    {
+        bnl(e, c->_Myhead, c);
+        StringList.const_iterator* h;
+        h = e;
+        return h;
+    }
+    internal static uint GetSize(StringList* c)
+    {
+        uint e;
+        e = (uint)(*(int*)((IntPtr)c + 28).ToPointer());
+        return e;
+    }
+    internal static void ClearContainer(StringList* c)
+    {
+        EraseSubtree(c, *GetRootLink(c));
+        *GetRootLink(c) = c->_Myhead;
+        *(int*)((IntPtr)c + 28).ToPointer() = 0;
+        *GetRightmostLink(c) = c->_Myhead;
+        *GetLeftmostLink(c) = c->_Myhead;
+    }
+    [System.Diagnostics.DebuggerStepThrough]
+    internal static ToolTipHandle* AllocToolTipHandle(ToolTipHandle* c)
+    {
+        IntPtr e = (IntPtr)GCHandle.Alloc(null);
+        *(void**)c = e.ToPointer();
+        return c;
+    }
+    [System.Diagnostics.DebuggerStepThrough]
+    internal static void FreeToolTipHandle(ToolTipHandle* c)
+    {
+        GCHandle gCHandle = (GCHandle)new IntPtr(*(void**)c);
+        gCHandle.Free();
+        *(void**)c = null;
+    }
+    [System.Diagnostics.DebuggerStepThrough]
+    internal static ToolTipHandle* SetToolTipTarget(ToolTipHandle* c, Autodesk.Internal.Windows.ToolTip t)
+    {
+        GCHandle gCHandle = (GCHandle)new IntPtr(*(void**)c);
+        gCHandle.Target = t;
+        return c;
+    }
+    internal static Autodesk.Internal.Windows.ToolTip GetToolTipTarget(ToolTipHandle* c)
+    {
+        return (Autodesk.Internal.Windows.ToolTip)((GCHandle)new IntPtr(*(void**)c)).Target;
+    }
+    internal static Autodesk.Internal.Windows.ToolTip GetToolTip(ToolTipHandle* c)
+    {
+        return (Autodesk.Internal.Windows.ToolTip)((GCHandle)new IntPtr(*(void**)c)).Target;
+    }
+    [System.Diagnostics.DebuggerStepThrough]
+    internal static TimerHandle* AllocTimerHandle(TimerHandle* c)
+    {
+        IntPtr e = (IntPtr)GCHandle.Alloc(null);
+        *(void**)c = e.ToPointer();
+        return c;
+    }
+    [System.Diagnostics.DebuggerStepThrough]
+    internal static void FreeTimerHandle(TimerHandle* c)
+    {
+        GCHandle gCHandle = (GCHandle)new IntPtr(*(void**)c);
+        gCHandle.Free();
+        *(void**)c = null;
+    }
+    [System.Diagnostics.DebuggerStepThrough]
+    internal static TimerHandle* SetTimerTarget(TimerHandle* c, TimerMgr t)
+    {
+        GCHandle gCHandle = (GCHandle)new IntPtr(*(void**)c);
+        gCHandle.Target = t;
+        return c;
+    }
+    internal static TimerMgr GetTimerTarget(TimerHandle* c)
+    {
+        return (TimerMgr)((GCHandle)new IntPtr(*(void**)c)).Target;
+    }
+    internal static TimerMgr GetTimerMgr(TimerHandle* c)
+    {
+        return (TimerMgr)((GCHandle)new IntPtr(*(void**)c)).Target;
+    }
+    internal static NodeValue2* IteratorNode(StringList.iterator* c)
+    {
+        NodeValue2* e;
+        e = DerefIterator2(c);
+        return e;
+    }
+    internal static NodeValue2* ConstIteratorNode(StringList.const_iterator* c)
+    {
+        NodeValue2* e;
+        e = GetIteratorValue(c);
+        return e;
+    }
+    internal static bool IterEquals(StringList.const_iterator* c, StringList.const_iterator* _Right)
+    {
+        if (!abr((std._Iterator_base_aux*)c) || !abo((std._Iterator_base_aux*)c, (std._Iterator_base_aux*)_Right))
+        {
+            _invalid_parameter_noinfo();
+        }
+        int h;
+        h = c->_Ptr == _Right->_Ptr ? 1 : 0;
+        bool e;
+        e = h != 0;
+        return e;
+    }
+    internal static bool IterNotEquals(StringList.const_iterator* c, StringList.const_iterator* _Right)
+    {
+        int h;
+        if (!IterEquals(c, _Right))
+        {
+            h = 1;
+        }
+        else
+        {
+            h = 0;
+        }
+        bool e;
+        e = h != 0;
+        return e;
+    }
+    [System.Diagnostics.DebuggerStepThrough]
+    internal static void FreeObjectHandle(ObjectHandle* c)
+    {
+        GCHandle gCHandle = (GCHandle)new IntPtr(*(void**)c);
+        gCHandle.Free();
+        *(void**)c = null;
+    }
+    internal static object GetObjectTarget(ObjectHandle* c)
+    {
+        return ((GCHandle)new IntPtr(*(void**)c)).Target;
+    }
+    internal static TIP_MAP_VALUE* ResetTipMapValue(TIP_MAP_VALUE* c)
+    {
+        ResetBuffer(&c->tooltipContent);
+        return c;
+    }
+    internal static void ClearStringNode(NodeValue2* c)
+    {
+        ClearTipMapEntry((TIP_MAP_VALUE*)&c->second);
+    }
+    internal static void DisposeList(std.ez* c)
+    {
+        DisposeListBase((std.fa*)c);
+    }
+    internal static void DisposeListBase(std.fa* c)
+    {
+        DisposeListAux((std.fb*)c);
+    }
+    internal static void DisposeListAux(std.fb* c)
+    {
+        DisposeListCore((std.fc*)c);
+    }
+    internal static void DisposeListCore(std.fc* c)
+    {
+        bnf((std.fe*)c);
+    }
+    internal static sbyte* ColorFlagPointer(std.fb._Node* _Pnode)
+    {
+        return (sbyte*)((IntPtr)_Pnode + 65).ToPointer();
+    }
+    internal static sbyte* NilFlagPointer(std.fb._Node* _Pnode)
+    {
+        return (sbyte*)((IntPtr)_Pnode + 66).ToPointer();
+    }
+    internal static TIP_MAP_KEY* TipKeyOfNode(std.fb._Node* _Pnode)
+    {
+        TIP_MAP_KEY* c = ValueToKey(NodeToValue(_Pnode));
+        return c;
+    }
+    internal static std.fb._Node** LeftLinkSlot(std.fb._Node* _Pnode)
+    {
+        std.fb._Node** c = (std.fb._Node**)_Pnode;
+        return c;
+    }
+    internal static std.fb._Node** ParentLinkSlot(std.fb._Node* _Pnode)
+    {
+        std.fb._Node** c = (std.fb._Node**)((IntPtr)_Pnode + 4).ToPointer();
+        return c;
+    }
+    internal static std.fb._Node** RightLinkSlot(std.fb._Node* _Pnode)
+    {
+        std.fb._Node** c = (std.fb._Node**)((IntPtr)_Pnode + 8).ToPointer();
+        return c;
+    }
+    internal static StringList.iterator* FindIterator(StringList* c, StringList.iterator* e, TIP_MAP_KEY* _Keyval)
+    {
+        MakeIterator(e, FindLowerBound(c, _Keyval), c);
+        StringList.iterator* h;
+        h = e;
+        return h;
+    }
+    internal static StringList.const_iterator* FindConstIterator(StringList* c, StringList.const_iterator* e, TIP_MAP_KEY* _Keyval)
+    {
+        bnl(e, FindLowerBound(c, _Keyval), c);
+        StringList.const_iterator* h;
+        h = e;
+        return h;
+    }
+}

@@ -1,0 +1,12 @@
+using System.Runtime.CompilerServices;
+using System.Runtime.InteropServices;
+
+namespace Gdiplus
+{
+  [StructLayout(LayoutKind.Sequential, Size = 16)]
+  [NativeCppClass]
+  unsafe struct Font
+  {
+    private long cdm;
+  }
+}
