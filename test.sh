@@ -5,5 +5,4 @@ cd "$(dirname "$0")"
 dotnet build tests/AdApplicationFrame.Tests.csproj -c Release -nologo -v q
 out=tests/bin/Release/net48
 sh stubs/native/build.sh "$out"
-cp src/AdApplicationFrame.dll.config "$out/"
 sh mono32.sh "$out/AdApplicationFrame.Tests.exe" "$@"

@@ -70,6 +70,11 @@ internal partial class Module1
         *(Gdiplus.GpImage**)((byte*)c + 4) = nativeImage;
     }
 
+    internal static unsafe void DestroyImage(Gdiplus.Image* c)
+    {
+        GdipDisposeImage(*(Gdiplus.GpImage**)((byte*)c + 4));
+    }
+
     internal static unsafe void ConvertBitmapToImage(Gdiplus.Bitmap* c)
     {
         DestroyImage((Gdiplus.Image*)c);
@@ -84,6 +89,17 @@ internal partial class Module1
     internal static unsafe HWND__* GetButtonWindow(AdApplicationButtonWnd* c)
     {
         return *(HWND__**)((byte*)c + 20);
+    }
+
+    // The button window: a popup static control (WS_POPUP | SS_BITMAP) of the create struct's size,
+    // owned by its parent window; it shows the button's bitmap.
+    internal static unsafe int CreateButtonWindow(AdApplicationButtonWnd* c, _ADVE_CREATESTRUCT* lpCreateStruct)
+    {
+        fixed (char* className = "STATIC")
+        {
+            *(HWND__**)((byte*)c + 20) = CreateWindowExW(0x80u, className, null, 0x8000000Eu, 0, 0, *(int*)((byte*)lpCreateStruct + 12), *(int*)((byte*)lpCreateStruct + 16), *(HWND__**)((byte*)lpCreateStruct + 4), null, null, null);
+        }
+        return GetButtonWindow(c) != null ? 1 : 0;
     }
 
     internal static unsafe AdApplicationFrame* AssignFrame(AdApplicationFrame* c, AdApplicationFrame* e)
@@ -143,7 +159,7 @@ internal partial class Module1
         *(HWND__**)((byte*)c + 8) = parentWindow;
         bool show = IsWindowVisible(parentWindow) != 0 && *((byte*)c + 57) != 0;
         ShowWindow(GetButtonWindow(buttonWnd), show ? 8 : 0);
-        if (!InitializeVisualElement((AdVisualElementBase*)c, lpCreateStruct, pAppFrame))
+        if (!CreateVisualElement((AdVisualElementBase*)c, lpCreateStruct, pAppFrame))
         {
             return false;
         }
@@ -477,7 +493,7 @@ internal partial class Module1
 
     internal static unsafe sbyte* GetErrorMessage(std.logic_error* c)
     {
-        return GetBufferData((std.NativeString*)((byte*)c + 12));
+        return GetBufferData((std.TextBuffer*)((byte*)c + 12));
     }
 
     internal static unsafe std._Iterator_base_aux* ResetIteratorBase(std._Iterator_base_aux* c)
@@ -592,6 +608,11 @@ internal partial class Module1
         return status;
     }
 
+    internal static unsafe void DeleteBrush(Gdiplus.Brush* c)
+    {
+        GdipDeleteBrush(*(Gdiplus.GpBrush**)((byte*)c + 4));
+    }
+
     internal static unsafe void DeleteSolidBrush(Gdiplus.SolidBrush* c)
     {
         DeleteBrush((Gdiplus.Brush*)c);
@@ -617,6 +638,12 @@ internal partial class Module1
     {
         *(HBITMAP__**)((byte*)c + 4) = img;
         UpdateWindowBitmap(c);
+    }
+
+    // STM_SETIMAGE: the button window shows its bitmap (IMAGE_BITMAP).
+    internal static unsafe void UpdateWindowBitmap(AdApplicationButtonWnd* c)
+    {
+        SendMessage(GetButtonWindow(c), 370u, 0u, *(int*)((byte*)c + 4));
     }
 
     internal static unsafe void SetWindowOwner(AdApplicationButtonWnd* c, AdApplicationButton* pApplicationButton)
@@ -681,7 +708,7 @@ internal partial class Module1
 
     internal static unsafe void DestroyTreeNodeStorage(std.TreeNodeStorage* c)
     {
-        DestroyAllocatorBase((std.TreeAllocatorBase*)c);
+        DestroyTreeAllocator((std.TreeAllocatorBase*)c);
     }
 
     internal static unsafe sbyte* GetNodeColor(std.NodeTraits._Node* _Pnode)

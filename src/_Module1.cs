@@ -48,352 +48,352 @@ internal partial class Module1
     [FixedAddressValueType]
     internal static int InitDepth;
 
-    [DllImport("", SetLastError = true, CallingConvention = CallingConvention.ThisCall, EntryPoint = "??0exception@std@@QAE@ABV01@@Z")]
+    [DllImport("msvcr90.dll", SetLastError = true, CallingConvention = CallingConvention.ThisCall, EntryPoint = "??0exception@std@@QAE@ABV01@@Z")]
     [SuppressUnmanagedCodeSecurity]
     [MethodImpl(MethodImplOptions.Unmanaged)]
     public static extern unsafe exception* AssignException(exception* p0, exception* p1);
 
-    [DllImport("", SetLastError = true, CallingConvention = CallingConvention.ThisCall, EntryPoint = "??0?$basic_string@_WU?$char_traits@_W@std@@V?$allocator@_W@2@@std@@QAE@ABV01@@Z")]
+    [DllImport("msvcp90.dll", SetLastError = true, CallingConvention = CallingConvention.ThisCall, EntryPoint = "??0?$basic_string@_WU?$char_traits@_W@std@@V?$allocator@_W@2@@std@@QAE@ABV01@@Z")]
     [SuppressUnmanagedCodeSecurity]
     [MethodImpl(MethodImplOptions.Unmanaged)]
     public static extern unsafe av* AssignBuffer(av* p0, av* p1);
 
-    [DllImport("", SetLastError = true, CallingConvention = CallingConvention.ThisCall, EntryPoint = "?_Tidy@exception@std@@AAEXXZ")]
+    [DllImport("msvcr90.dll", SetLastError = true, CallingConvention = CallingConvention.ThisCall, EntryPoint = "?_Tidy@exception@std@@AAEXXZ")]
     [SuppressUnmanagedCodeSecurity]
     [MethodImpl(MethodImplOptions.Unmanaged)]
     public static extern unsafe void ReleaseException(exception* p0);
 
-    [DllImport("", SetLastError = true, CallingConvention = CallingConvention.ThisCall, EntryPoint = "?_Tidy@?$basic_string@_WU?$char_traits@_W@std@@V?$allocator@_W@2@@std@@AAEXI@Z")]
+    [DllImport("msvcp90.dll", SetLastError = true, CallingConvention = CallingConvention.ThisCall, EntryPoint = "?_Tidy@?$basic_string@_WU?$char_traits@_W@std@@V?$allocator@_W@2@@std@@AAEXI@Z")]
     [SuppressUnmanagedCodeSecurity]
     [MethodImpl(MethodImplOptions.Unmanaged)]
     public static extern unsafe void ReleaseBuffer(av* p0);
 
-    [DllImport("", SetLastError = true, CallingConvention = CallingConvention.ThisCall, EntryPoint = "?_C@?$basic_string@_WU?$char_traits@_W@std@@V?$allocator@_W@2@@std@@QBEPB_WXZ")]
+    [DllImport("msvcp90.dll", SetLastError = true, CallingConvention = CallingConvention.ThisCall, EntryPoint = "?_C@?$basic_string@_WU?$char_traits@_W@std@@V?$allocator@_W@2@@std@@QBEPB_WXZ")]
     [SuppressUnmanagedCodeSecurity]
     [MethodImpl(MethodImplOptions.Unmanaged)]
     public static extern unsafe sbyte* GetBufferData(av* p0);
 
-    [DllImport("", SetLastError = true, CallingConvention = CallingConvention.Cdecl, EntryPoint = "?_invalid_parameter_noinfo@@YAXXZ")]
+    [DllImport("msvcr90.dll", SetLastError = true, CallingConvention = CallingConvention.Cdecl, EntryPoint = "?_invalid_parameter_noinfo@@YAXXZ")]
     [SuppressUnmanagedCodeSecurity]
     [MethodImpl(MethodImplOptions.Unmanaged)]
     public static extern void _invalid_parameter_noinfo();
 
-    [DllImport("", SetLastError = true, CallingConvention = CallingConvention.StdCall, EntryPoint = "EnableWindow")]
+    [DllImport("user32.dll", SetLastError = true, CallingConvention = CallingConvention.StdCall, EntryPoint = "EnableWindow")]
     [SuppressUnmanagedCodeSecurity]
     [MethodImpl(MethodImplOptions.Unmanaged)]
     public static extern unsafe int EnableWindow(HWND__* p0, int p1);
 
-    [DllImport("", SetLastError = true, CallingConvention = CallingConvention.StdCall, EntryPoint = "PostMessageW")]
+    [DllImport("user32.dll", SetLastError = true, CallingConvention = CallingConvention.StdCall, EntryPoint = "PostMessageW")]
     [SuppressUnmanagedCodeSecurity]
     [MethodImpl(MethodImplOptions.Unmanaged)]
     public static extern unsafe int PostMessageW(HWND__* p0, uint p1, uint p2, int p3);
 
-    [DllImport("", SetLastError = true, CallingConvention = CallingConvention.StdCall, EntryPoint = "GetDoubleClickTime")]
+    [DllImport("user32.dll", SetLastError = true, CallingConvention = CallingConvention.StdCall, EntryPoint = "GetDoubleClickTime")]
     [SuppressUnmanagedCodeSecurity]
     [MethodImpl(MethodImplOptions.Unmanaged)]
     public static extern uint GetDoubleClickTime();
 
-    [DllImport("", SetLastError = true, CallingConvention = CallingConvention.StdCall, EntryPoint = "GetTickCount")]
+    [DllImport("kernel32.dll", SetLastError = true, CallingConvention = CallingConvention.StdCall, EntryPoint = "GetTickCount")]
     [SuppressUnmanagedCodeSecurity]
     [MethodImpl(MethodImplOptions.Unmanaged)]
     public static extern uint GetTickCount();
 
-    [DllImport("", SetLastError = true, CallingConvention = CallingConvention.StdCall, EntryPoint = "UpdateWindow")]
+    [DllImport("user32.dll", SetLastError = true, CallingConvention = CallingConvention.StdCall, EntryPoint = "UpdateWindow")]
     [SuppressUnmanagedCodeSecurity]
     [MethodImpl(MethodImplOptions.Unmanaged)]
     public static extern unsafe int UpdateWindow(HWND__* p0);
 
-    [DllImport("", SetLastError = true, CallingConvention = CallingConvention.StdCall, EntryPoint = "GetWindow")]
+    [DllImport("user32.dll", SetLastError = true, CallingConvention = CallingConvention.StdCall, EntryPoint = "GetWindow")]
     [SuppressUnmanagedCodeSecurity]
     [MethodImpl(MethodImplOptions.Unmanaged)]
     public static extern unsafe HWND__* GetWindow(HWND__* p0, uint p1);
 
-    [DllImport("", SetLastError = true, CallingConvention = CallingConvention.StdCall, EntryPoint = "IsWindow")]
+    [DllImport("user32.dll", SetLastError = true, CallingConvention = CallingConvention.StdCall, EntryPoint = "IsWindow")]
     [SuppressUnmanagedCodeSecurity]
     [MethodImpl(MethodImplOptions.Unmanaged)]
     public static extern unsafe int IsWindow(HWND__* p0);
 
-    [DllImport("", SetLastError = true, CallingConvention = CallingConvention.StdCall, EntryPoint = "GetObjectW")]
+    [DllImport("gdi32.dll", SetLastError = true, CallingConvention = CallingConvention.StdCall, EntryPoint = "GetObjectW")]
     [SuppressUnmanagedCodeSecurity]
     [MethodImpl(MethodImplOptions.Unmanaged)]
     public static extern unsafe int GetObjectW(void* p0, int p1, void* p2);
 
-    [DllImport("", SetLastError = true, CallingConvention = CallingConvention.StdCall, EntryPoint = "GetMonitorInfoW")]
+    [DllImport("user32.dll", SetLastError = true, CallingConvention = CallingConvention.StdCall, EntryPoint = "GetMonitorInfoW")]
     [SuppressUnmanagedCodeSecurity]
     [MethodImpl(MethodImplOptions.Unmanaged)]
     public static extern unsafe int GetMonitorInfoW(HMONITOR__* p0, tagMONITORINFO* p1);
 
-    [DllImport("", SetLastError = true, CallingConvention = CallingConvention.StdCall, EntryPoint = "MonitorFromWindow")]
+    [DllImport("user32.dll", SetLastError = true, CallingConvention = CallingConvention.StdCall, EntryPoint = "MonitorFromWindow")]
     [SuppressUnmanagedCodeSecurity]
     [MethodImpl(MethodImplOptions.Unmanaged)]
     public static extern unsafe HMONITOR__* MonitorFromWindow(HWND__* p0, uint p1);
 
-    [DllImport("", SetLastError = true, CallingConvention = CallingConvention.StdCall, EntryPoint = "SystemParametersInfoW")]
+    [DllImport("user32.dll", SetLastError = true, CallingConvention = CallingConvention.StdCall, EntryPoint = "SystemParametersInfoW")]
     [SuppressUnmanagedCodeSecurity]
     [MethodImpl(MethodImplOptions.Unmanaged)]
     public static extern unsafe int SystemParametersInfoW(uint p0, uint p1, void* p2, uint p3);
 
-    [DllImport("", SetLastError = true, CallingConvention = CallingConvention.StdCall, EntryPoint = "GetSystemMetrics")]
+    [DllImport("user32.dll", SetLastError = true, CallingConvention = CallingConvention.StdCall, EntryPoint = "GetSystemMetrics")]
     [SuppressUnmanagedCodeSecurity]
     [MethodImpl(MethodImplOptions.Unmanaged)]
     public static extern int GetSystemMetrics(int p0);
 
-    [DllImport("", SetLastError = true, CallingConvention = CallingConvention.StdCall, EntryPoint = "ReleaseDC")]
+    [DllImport("user32.dll", SetLastError = true, CallingConvention = CallingConvention.StdCall, EntryPoint = "ReleaseDC")]
     [SuppressUnmanagedCodeSecurity]
     [MethodImpl(MethodImplOptions.Unmanaged)]
     public static extern unsafe int ReleaseDC(HWND__* p0, HDC__* p1);
 
-    [DllImport("", SetLastError = true, CallingConvention = CallingConvention.StdCall, EntryPoint = "GetDeviceCaps")]
+    [DllImport("gdi32.dll", SetLastError = true, CallingConvention = CallingConvention.StdCall, EntryPoint = "GetDeviceCaps")]
     [SuppressUnmanagedCodeSecurity]
     [MethodImpl(MethodImplOptions.Unmanaged)]
     public static extern unsafe int GetDeviceCaps(HDC__* p0, int p1);
 
-    [DllImport("", SetLastError = true, CallingConvention = CallingConvention.StdCall, EntryPoint = "GetDC")]
+    [DllImport("user32.dll", SetLastError = true, CallingConvention = CallingConvention.StdCall, EntryPoint = "GetDC")]
     [SuppressUnmanagedCodeSecurity]
     [MethodImpl(MethodImplOptions.Unmanaged)]
     public static extern unsafe HDC__* GetDC(HWND__* p0);
 
-    [DllImport("", SetLastError = true, CallingConvention = CallingConvention.StdCall, EntryPoint = "InvalidateRect")]
+    [DllImport("user32.dll", SetLastError = true, CallingConvention = CallingConvention.StdCall, EntryPoint = "InvalidateRect")]
     [SuppressUnmanagedCodeSecurity]
     [MethodImpl(MethodImplOptions.Unmanaged)]
     public static extern unsafe int InvalidateRect(HWND__* p0, tagRECT* p1, int p2);
 
-    [DllImport("", SetLastError = true, CallingConvention = CallingConvention.StdCall, EntryPoint = "SetWindowPos")]
+    [DllImport("user32.dll", SetLastError = true, CallingConvention = CallingConvention.StdCall, EntryPoint = "SetWindowPos")]
     [SuppressUnmanagedCodeSecurity]
     [MethodImpl(MethodImplOptions.Unmanaged)]
     public static extern unsafe int SetWindowPos(HWND__* p0, HWND__* p1, int p2, int p3, int p4, int p5, uint p6);
 
-    [DllImport("", SetLastError = true, CallingConvention = CallingConvention.StdCall, EntryPoint = "ClientToScreen")]
+    [DllImport("user32.dll", SetLastError = true, CallingConvention = CallingConvention.StdCall, EntryPoint = "ClientToScreen")]
     [SuppressUnmanagedCodeSecurity]
     [MethodImpl(MethodImplOptions.Unmanaged)]
     public static extern unsafe int ClientToScreen(HWND__* p0, tagPOINT* p1);
 
-    [DllImport("", SetLastError = true, CallingConvention = CallingConvention.StdCall, EntryPoint = "DestroyWindow")]
+    [DllImport("user32.dll", SetLastError = true, CallingConvention = CallingConvention.StdCall, EntryPoint = "DestroyWindow")]
     [SuppressUnmanagedCodeSecurity]
     [MethodImpl(MethodImplOptions.Unmanaged)]
     public static extern unsafe int DestroyWindow(HWND__* p0);
 
-    [DllImport("", SetLastError = true, CallingConvention = CallingConvention.StdCall, EntryPoint = "DeleteObject")]
+    [DllImport("gdi32.dll", SetLastError = true, CallingConvention = CallingConvention.StdCall, EntryPoint = "DeleteObject")]
     [SuppressUnmanagedCodeSecurity]
     [MethodImpl(MethodImplOptions.Unmanaged)]
     public static extern unsafe int DeleteObject(void* p0);
 
-    [DllImport("", SetLastError = true, CallingConvention = CallingConvention.StdCall, EntryPoint = "ShowWindow")]
+    [DllImport("user32.dll", SetLastError = true, CallingConvention = CallingConvention.StdCall, EntryPoint = "ShowWindow")]
     [SuppressUnmanagedCodeSecurity]
     [MethodImpl(MethodImplOptions.Unmanaged)]
     public static extern unsafe int ShowWindow(HWND__* p0, int p1);
 
-    [DllImport("", SetLastError = true, CallingConvention = CallingConvention.StdCall, EntryPoint = "IsWindowVisible")]
+    [DllImport("user32.dll", SetLastError = true, CallingConvention = CallingConvention.StdCall, EntryPoint = "IsWindowVisible")]
     [SuppressUnmanagedCodeSecurity]
     [MethodImpl(MethodImplOptions.Unmanaged)]
     public static extern unsafe int IsWindowVisible(HWND__* p0);
 
-    [DllImport("", SetLastError = true, CallingConvention = CallingConvention.StdCall, EntryPoint = "GdipCreateBitmapFromHBITMAP")]
+    [DllImport("gdiplus.dll", SetLastError = true, CallingConvention = CallingConvention.StdCall, EntryPoint = "GdipCreateBitmapFromHBITMAP")]
     [SuppressUnmanagedCodeSecurity]
     [MethodImpl(MethodImplOptions.Unmanaged)]
     public static extern unsafe Gdiplus.Status GdipCreateBitmapFromHBITMAP(HBITMAP__* p0, HPALETTE__* p1, GpBitmap** p2);
 
-    [DllImport("", SetLastError = true, CallingConvention = CallingConvention.StdCall, EntryPoint = "GdipCloneImage")]
+    [DllImport("gdiplus.dll", SetLastError = true, CallingConvention = CallingConvention.StdCall, EntryPoint = "GdipCloneImage")]
     [SuppressUnmanagedCodeSecurity]
     [MethodImpl(MethodImplOptions.Unmanaged)]
     public static extern unsafe Gdiplus.Status GdipCloneImage(GpImage* p0, GpImage** p1);
 
-    [DllImport("", SetLastError = true, CallingConvention = CallingConvention.StdCall, EntryPoint = "GdipDeleteGraphics")]
+    [DllImport("gdiplus.dll", SetLastError = true, CallingConvention = CallingConvention.StdCall, EntryPoint = "GdipDeleteGraphics")]
     [SuppressUnmanagedCodeSecurity]
     [MethodImpl(MethodImplOptions.Unmanaged)]
     public static extern unsafe Gdiplus.Status GdipDeleteGraphics(GpGraphics* p0);
 
-    [DllImport("", SetLastError = true, CallingConvention = CallingConvention.StdCall, EntryPoint = "GdipCreateFromHDC")]
+    [DllImport("gdiplus.dll", SetLastError = true, CallingConvention = CallingConvention.StdCall, EntryPoint = "GdipCreateFromHDC")]
     [SuppressUnmanagedCodeSecurity]
     [MethodImpl(MethodImplOptions.Unmanaged)]
     public static extern unsafe Gdiplus.Status GdipCreateFromHDC(HDC__* p0, GpGraphics** p1);
 
-    [DllImport("", SetLastError = true, CallingConvention = CallingConvention.StdCall, EntryPoint = "GdipDisposeImage")]
+    [DllImport("gdiplus.dll", SetLastError = true, CallingConvention = CallingConvention.StdCall, EntryPoint = "GdipDisposeImage")]
     [SuppressUnmanagedCodeSecurity]
     [MethodImpl(MethodImplOptions.Unmanaged)]
     public static extern unsafe Gdiplus.Status GdipDisposeImage(GpImage* p0);
 
-    [DllImport("", SetLastError = true, CallingConvention = CallingConvention.Cdecl, EntryPoint = "??3@YAXPAX@Z")]
+    [DllImport("msvcr90.dll", SetLastError = true, CallingConvention = CallingConvention.Cdecl, EntryPoint = "??3@YAXPAX@Z")]
     [SuppressUnmanagedCodeSecurity]
     [MethodImpl(MethodImplOptions.Unmanaged)]
     public static extern unsafe void ReleaseRawMemory(void* p0);
 
-    [DllImport("", SetLastError = true, CallingConvention = CallingConvention.Cdecl, EntryPoint = "??3@YAXPAX@Z")]
+    [DllImport("msvcr90.dll", SetLastError = true, CallingConvention = CallingConvention.Cdecl, EntryPoint = "??3@YAXPAX@Z")]
     [SuppressUnmanagedCodeSecurity]
     [MethodImpl(MethodImplOptions.Unmanaged)]
     public static extern unsafe void delete(void* p0);
 
-    [DllImport("", SetLastError = true, CallingConvention = CallingConvention.StdCall, EntryPoint = "GdipAlloc")]
+    [DllImport("gdiplus.dll", SetLastError = true, CallingConvention = CallingConvention.StdCall, EntryPoint = "GdipAlloc")]
     [SuppressUnmanagedCodeSecurity]
     [MethodImpl(MethodImplOptions.Unmanaged)]
     public static extern unsafe void* GdipAlloc(uint p0);
 
-    [DllImport("", SetLastError = true, CallingConvention = CallingConvention.StdCall, EntryPoint = "GdipFree")]
+    [DllImport("gdiplus.dll", SetLastError = true, CallingConvention = CallingConvention.StdCall, EntryPoint = "GdipFree")]
     [SuppressUnmanagedCodeSecurity]
     [MethodImpl(MethodImplOptions.Unmanaged)]
     public static extern unsafe void GdipFree(void* p0);
 
-    [DllImport("", SetLastError = true, CallingConvention = CallingConvention.StdCall, EntryPoint = "SendMessageW")]
+    [DllImport("user32.dll", SetLastError = true, CallingConvention = CallingConvention.StdCall, EntryPoint = "SendMessageW")]
     [SuppressUnmanagedCodeSecurity]
     [MethodImpl(MethodImplOptions.Unmanaged)]
     public static extern unsafe int SendMessageW(HWND__* p0, uint p1, uint p2, int p3);
 
-    [DllImport("", SetLastError = true, CallingConvention = CallingConvention.StdCall, EntryPoint = "KillTimer")]
+    [DllImport("user32.dll", SetLastError = true, CallingConvention = CallingConvention.StdCall, EntryPoint = "KillTimer")]
     [SuppressUnmanagedCodeSecurity]
     [MethodImpl(MethodImplOptions.Unmanaged)]
     public static extern unsafe int KillTimer(HWND__* p0, uint p1);
 
-    [DllImport("", SetLastError = true, CallingConvention = CallingConvention.Cdecl, EntryPoint = "??2@YAPAXI@Z")]
+    [DllImport("msvcr90.dll", SetLastError = true, CallingConvention = CallingConvention.Cdecl, EntryPoint = "??2@YAPAXI@Z")]
     [SuppressUnmanagedCodeSecurity]
     [MethodImpl(MethodImplOptions.Unmanaged)]
     public static extern unsafe void* @new(uint p0);
 
-    [DllImport("", SetLastError = true, CallingConvention = CallingConvention.ThisCall, EntryPoint = "??0?$basic_string@_WU?$char_traits@_W@std@@V?$allocator@_W@2@@std@@QAE@PB_WABV?$allocator@_W@1@@Z")]
+    [DllImport("msvcp90.dll", SetLastError = true, CallingConvention = CallingConvention.ThisCall, EntryPoint = "??0?$basic_string@_WU?$char_traits@_W@std@@V?$allocator@_W@2@@std@@QAE@PB_WABV?$allocator@_W@1@@Z")]
     [SuppressUnmanagedCodeSecurity]
     [MethodImpl(MethodImplOptions.Unmanaged)]
     public static extern unsafe av* AssignAnsiText(av* p0, sbyte* p1);
 
-    [DllImport("", SetLastError = true, CallingConvention = CallingConvention.ThisCall, EntryPoint = "??0exception@std@@QAE@XZ")]
+    [DllImport("msvcr90.dll", SetLastError = true, CallingConvention = CallingConvention.ThisCall, EntryPoint = "??0exception@std@@QAE@XZ")]
     [SuppressUnmanagedCodeSecurity]
     [MethodImpl(MethodImplOptions.Unmanaged)]
     public static extern unsafe exception* GetExceptionMessage(exception* p0);
 
-    [DllImport("", SetLastError = true, CallingConvention = CallingConvention.ThisCall, EntryPoint = "??0exception@std@@QAE@ABQBD@Z")]
+    [DllImport("msvcr90.dll", SetLastError = true, CallingConvention = CallingConvention.ThisCall, EntryPoint = "??0exception@std@@QAE@ABQBD@Z")]
     [SuppressUnmanagedCodeSecurity]
     [MethodImpl(MethodImplOptions.Unmanaged)]
     public static extern unsafe exception* SetExceptionMessage(exception* p0, sbyte** p1);
 
-    [DllImport("", SetLastError = true, CallingConvention = CallingConvention.Cdecl, EntryPoint = "__CxxUnregisterExceptionObject")]
+    [DllImport("msvcr90.dll", SetLastError = true, CallingConvention = CallingConvention.Cdecl, EntryPoint = "__CxxUnregisterExceptionObject")]
     [SuppressUnmanagedCodeSecurity]
     [MethodImpl(MethodImplOptions.Unmanaged)]
     public static extern unsafe void __CxxUnregisterExceptionObject(void* p0, int p1);
 
-    [DllImport("", SetLastError = true, CallingConvention = CallingConvention.Cdecl, EntryPoint = "__CxxQueryExceptionSize")]
+    [DllImport("msvcr90.dll", SetLastError = true, CallingConvention = CallingConvention.Cdecl, EntryPoint = "__CxxQueryExceptionSize")]
     [SuppressUnmanagedCodeSecurity]
     [MethodImpl(MethodImplOptions.Unmanaged)]
     public static extern int __CxxQueryExceptionSize();
 
-    [DllImport("", SetLastError = true, CallingConvention = CallingConvention.Cdecl, EntryPoint = "__CxxDetectRethrow")]
+    [DllImport("msvcr90.dll", SetLastError = true, CallingConvention = CallingConvention.Cdecl, EntryPoint = "__CxxDetectRethrow")]
     [SuppressUnmanagedCodeSecurity]
     [MethodImpl(MethodImplOptions.Unmanaged)]
     public static extern unsafe int __CxxDetectRethrow(void* p0);
 
-    [DllImport("", SetLastError = true, CallingConvention = CallingConvention.Cdecl, EntryPoint = "__CxxRegisterExceptionObject")]
+    [DllImport("msvcr90.dll", SetLastError = true, CallingConvention = CallingConvention.Cdecl, EntryPoint = "__CxxRegisterExceptionObject")]
     [SuppressUnmanagedCodeSecurity]
     [MethodImpl(MethodImplOptions.Unmanaged)]
     public static extern unsafe int __CxxRegisterExceptionObject(void* p0, void* p1);
 
-    [DllImport("", SetLastError = true, CallingConvention = CallingConvention.Cdecl, EntryPoint = "__CxxExceptionFilter")]
+    [DllImport("msvcr90.dll", SetLastError = true, CallingConvention = CallingConvention.Cdecl, EntryPoint = "__CxxExceptionFilter")]
     [SuppressUnmanagedCodeSecurity]
     [MethodImpl(MethodImplOptions.Unmanaged)]
     public static extern unsafe int __CxxExceptionFilter(void* p0, void* p1, int p2, void* p3);
 
-    [DllImport("", SetLastError = true, CallingConvention = CallingConvention.StdCall, EntryPoint = "_CxxThrowException")]
+    [DllImport("msvcr90.dll", SetLastError = true, CallingConvention = CallingConvention.StdCall, EntryPoint = "_CxxThrowException")]
     [SuppressUnmanagedCodeSecurity]
     [MethodImpl(MethodImplOptions.Unmanaged)]
     public static extern unsafe void _CxxThrowException(void* p0, _s__ThrowInfo* p1);
 
-    [DllImport("", SetLastError = true, CallingConvention = CallingConvention.StdCall, EntryPoint = "DeleteDC")]
+    [DllImport("gdi32.dll", SetLastError = true, CallingConvention = CallingConvention.StdCall, EntryPoint = "DeleteDC")]
     [SuppressUnmanagedCodeSecurity]
     [MethodImpl(MethodImplOptions.Unmanaged)]
     public static extern unsafe int DeleteDC(HDC__* p0);
 
-    [DllImport("", SetLastError = true, CallingConvention = CallingConvention.StdCall, EntryPoint = "TrackMouseEvent")]
+    [DllImport("user32.dll", SetLastError = true, CallingConvention = CallingConvention.StdCall, EntryPoint = "TrackMouseEvent")]
     [SuppressUnmanagedCodeSecurity]
     [MethodImpl(MethodImplOptions.Unmanaged)]
     public static extern unsafe int TrackMouseEvent(tagTRACKMOUSEEVENT* p0);
 
-    [DllImport("", SetLastError = true, CallingConvention = CallingConvention.StdCall, EntryPoint = "CreateWindowExW")]
+    [DllImport("user32.dll", SetLastError = true, CallingConvention = CallingConvention.StdCall, EntryPoint = "CreateWindowExW")]
     [SuppressUnmanagedCodeSecurity]
     [MethodImpl(MethodImplOptions.Unmanaged)]
     public static extern unsafe HWND__* CreateWindowExW(uint p0, char* p1, char* p2, uint p3, int p4, int p5, int p6, int p7, HWND__* p8, HMENU__* p9, HINSTANCE__* p10, void* p11);
 
-    [DllImport("", SetLastError = true, CallingConvention = CallingConvention.StdCall, EntryPoint = "RegisterClassExW")]
+    [DllImport("user32.dll", SetLastError = true, CallingConvention = CallingConvention.StdCall, EntryPoint = "RegisterClassExW")]
     [SuppressUnmanagedCodeSecurity]
     [MethodImpl(MethodImplOptions.Unmanaged)]
     public static extern unsafe ushort RegisterClassExW(tagWNDCLASSEXW* p0);
 
-    [DllImport("", SetLastError = true, CallingConvention = CallingConvention.StdCall, EntryPoint = "GetStockObject")]
+    [DllImport("gdi32.dll", SetLastError = true, CallingConvention = CallingConvention.StdCall, EntryPoint = "GetStockObject")]
     [SuppressUnmanagedCodeSecurity]
     [MethodImpl(MethodImplOptions.Unmanaged)]
     public static extern unsafe void* GetStockObject(int p0);
 
-    [DllImport("", SetLastError = true, CallingConvention = CallingConvention.StdCall, EntryPoint = "LoadCursorW")]
+    [DllImport("user32.dll", SetLastError = true, CallingConvention = CallingConvention.StdCall, EntryPoint = "LoadCursorW")]
     [SuppressUnmanagedCodeSecurity]
     [MethodImpl(MethodImplOptions.Unmanaged)]
     public static extern unsafe HICON__* LoadCursorW(HINSTANCE__* p0, char* p1);
 
-    [DllImport("", SetLastError = true, CallingConvention = CallingConvention.StdCall, EntryPoint = "DefWindowProcW")]
+    [DllImport("user32.dll", SetLastError = true, CallingConvention = CallingConvention.StdCall, EntryPoint = "DefWindowProcW")]
     [SuppressUnmanagedCodeSecurity]
     [MethodImpl(MethodImplOptions.Unmanaged)]
     public static extern unsafe int DefWindowProcW(HWND__* p0, uint p1, uint p2, int p3);
 
-    [DllImport("", SetLastError = true, CallingConvention = CallingConvention.StdCall, EntryPoint = "EndPaint")]
+    [DllImport("user32.dll", SetLastError = true, CallingConvention = CallingConvention.StdCall, EntryPoint = "EndPaint")]
     [SuppressUnmanagedCodeSecurity]
     [MethodImpl(MethodImplOptions.Unmanaged)]
     public static extern unsafe int EndPaint(HWND__* p0, tagPAINTSTRUCT* p1);
 
-    [DllImport("", SetLastError = true, CallingConvention = CallingConvention.StdCall, EntryPoint = "GetClientRect")]
+    [DllImport("user32.dll", SetLastError = true, CallingConvention = CallingConvention.StdCall, EntryPoint = "GetClientRect")]
     [SuppressUnmanagedCodeSecurity]
     [MethodImpl(MethodImplOptions.Unmanaged)]
     public static extern unsafe int GetClientRect(HWND__* p0, tagRECT* p1);
 
-    [DllImport("", SetLastError = true, CallingConvention = CallingConvention.StdCall, EntryPoint = "BeginPaint")]
+    [DllImport("user32.dll", SetLastError = true, CallingConvention = CallingConvention.StdCall, EntryPoint = "BeginPaint")]
     [SuppressUnmanagedCodeSecurity]
     [MethodImpl(MethodImplOptions.Unmanaged)]
     public static extern unsafe HDC__* BeginPaint(HWND__* p0, tagPAINTSTRUCT* p1);
 
-    [DllImport("", SetLastError = true, CallingConvention = CallingConvention.StdCall, EntryPoint = "SetWindowRgn")]
+    [DllImport("user32.dll", SetLastError = true, CallingConvention = CallingConvention.StdCall, EntryPoint = "SetWindowRgn")]
     [SuppressUnmanagedCodeSecurity]
     [MethodImpl(MethodImplOptions.Unmanaged)]
     public static extern unsafe int SetWindowRgn(HWND__* p0, HRGN__* p1, int p2);
 
-    [DllImport("", SetLastError = true, CallingConvention = CallingConvention.StdCall, EntryPoint = "CreateRectRgnIndirect")]
+    [DllImport("gdi32.dll", SetLastError = true, CallingConvention = CallingConvention.StdCall, EntryPoint = "CreateRectRgnIndirect")]
     [SuppressUnmanagedCodeSecurity]
     [MethodImpl(MethodImplOptions.Unmanaged)]
     public static extern unsafe HRGN__* CreateRectRgnIndirect(tagRECT* p0);
 
-    [DllImport("", SetLastError = true, CallingConvention = CallingConvention.StdCall, EntryPoint = "OffsetRect")]
+    [DllImport("user32.dll", SetLastError = true, CallingConvention = CallingConvention.StdCall, EntryPoint = "OffsetRect")]
     [SuppressUnmanagedCodeSecurity]
     [MethodImpl(MethodImplOptions.Unmanaged)]
     public static extern unsafe int OffsetRect(tagRECT* p0, int p1, int p2);
 
-    [DllImport("", SetLastError = true, CallingConvention = CallingConvention.StdCall, EntryPoint = "GetWindowRect")]
+    [DllImport("user32.dll", SetLastError = true, CallingConvention = CallingConvention.StdCall, EntryPoint = "GetWindowRect")]
     [SuppressUnmanagedCodeSecurity]
     [MethodImpl(MethodImplOptions.Unmanaged)]
     public static extern unsafe int GetWindowRect(HWND__* p0, tagRECT* p1);
 
-    [DllImport("", SetLastError = true, CallingConvention = CallingConvention.StdCall, EntryPoint = "GdipFillRectangleI")]
+    [DllImport("gdiplus.dll", SetLastError = true, CallingConvention = CallingConvention.StdCall, EntryPoint = "GdipFillRectangleI")]
     [SuppressUnmanagedCodeSecurity]
     [MethodImpl(MethodImplOptions.Unmanaged)]
     public static extern unsafe Gdiplus.Status GdipFillRectangleI(Gdiplus.GpGraphics* p0, Gdiplus.GpBrush* p1, int p2, int p3, int p4, int p5);
 
-    [DllImport("", SetLastError = true, CallingConvention = CallingConvention.StdCall, EntryPoint = "GdipCreateSolidFill")]
+    [DllImport("gdiplus.dll", SetLastError = true, CallingConvention = CallingConvention.StdCall, EntryPoint = "GdipCreateSolidFill")]
     [SuppressUnmanagedCodeSecurity]
     [MethodImpl(MethodImplOptions.Unmanaged)]
     public static extern unsafe Gdiplus.Status GdipCreateSolidFill(uint p0, GpSolidFill** p1);
 
-    [DllImport("", SetLastError = true, CallingConvention = CallingConvention.StdCall, EntryPoint = "GdipCloneBrush")]
+    [DllImport("gdiplus.dll", SetLastError = true, CallingConvention = CallingConvention.StdCall, EntryPoint = "GdipCloneBrush")]
     [SuppressUnmanagedCodeSecurity]
     [MethodImpl(MethodImplOptions.Unmanaged)]
     public static extern unsafe Gdiplus.Status GdipCloneBrush(GpBrush* p0, GpBrush** p1);
 
-    [DllImport("", SetLastError = true, CallingConvention = CallingConvention.StdCall, EntryPoint = "GdipDeleteBrush")]
+    [DllImport("gdiplus.dll", SetLastError = true, CallingConvention = CallingConvention.StdCall, EntryPoint = "GdipDeleteBrush")]
     [SuppressUnmanagedCodeSecurity]
     [MethodImpl(MethodImplOptions.Unmanaged)]
     public static extern unsafe Gdiplus.Status GdipDeleteBrush(GpBrush* p0);
 
-    [DllImport("", SetLastError = true, CallingConvention = CallingConvention.StdCall, EntryPoint = "LoadLibraryW")]
+    [DllImport("kernel32.dll", SetLastError = true, CallingConvention = CallingConvention.StdCall, EntryPoint = "LoadLibraryW")]
     [SuppressUnmanagedCodeSecurity]
     [MethodImpl(MethodImplOptions.Unmanaged)]
     public static extern unsafe HINSTANCE__* LoadLibraryW(char* p0);
 
-    [DllImport("", SetLastError = true, CallingConvention = CallingConvention.Cdecl, EntryPoint = "wcscpy_s")]
+    [DllImport("msvcr90.dll", SetLastError = true, CallingConvention = CallingConvention.Cdecl, EntryPoint = "wcscpy_s")]
     [SuppressUnmanagedCodeSecurity]
     [MethodImpl(MethodImplOptions.Unmanaged)]
     public static extern unsafe int wcscpy_s(char* p0, uint p1, char* p2);
 
-    [DllImport("", SetLastError = true, CallingConvention = CallingConvention.Cdecl, EntryPoint = "wcslen")]
+    [DllImport("msvcr90.dll", SetLastError = true, CallingConvention = CallingConvention.Cdecl, EntryPoint = "wcslen")]
     [SuppressUnmanagedCodeSecurity]
     [MethodImpl(MethodImplOptions.Unmanaged)]
     public static extern unsafe uint wcslen(char* p0);
@@ -402,7 +402,7 @@ internal partial class Module1
     [SuppressUnmanagedCodeSecurity]
     public static extern unsafe void* AllocateMemory(uint p0);
 
-    [DllImport("", SetLastError = true, CallingConvention = CallingConvention.ThisCall, EntryPoint = "?empty@?$basic_string@_WU?$char_traits@_W@std@@V?$allocator@_W@2@@std@@QBE_NXZ")]
+    [DllImport("msvcp90.dll", SetLastError = true, CallingConvention = CallingConvention.ThisCall, EntryPoint = "?empty@?$basic_string@_WU?$char_traits@_W@std@@V?$allocator@_W@2@@std@@QBE_NXZ")]
     [SuppressUnmanagedCodeSecurity]
     [MethodImpl(MethodImplOptions.Unmanaged)]
     [return: MarshalAs(UnmanagedType.U1)]
@@ -413,22 +413,22 @@ internal partial class Module1
     [return: MarshalAs(UnmanagedType.U1)]
     public static extern unsafe bool IsBitmapValid(HBITMAP__* p0);
 
-    [DllImport("", SetLastError = true, CallingConvention = CallingConvention.StdCall, EntryPoint = "LoadImageW")]
+    [DllImport("user32.dll", SetLastError = true, CallingConvention = CallingConvention.StdCall, EntryPoint = "LoadImageW")]
     [SuppressUnmanagedCodeSecurity]
     [MethodImpl(MethodImplOptions.Unmanaged)]
     public static extern unsafe void* LoadImageW(HINSTANCE__* p0, char* p1, uint p2, int p3, int p4, uint p5);
 
-    [DllImport("", SetLastError = true, CallingConvention = CallingConvention.StdCall, EntryPoint = "UnhookWindowsHookEx")]
+    [DllImport("user32.dll", SetLastError = true, CallingConvention = CallingConvention.StdCall, EntryPoint = "UnhookWindowsHookEx")]
     [SuppressUnmanagedCodeSecurity]
     [MethodImpl(MethodImplOptions.Unmanaged)]
     public static extern unsafe int UnhookWindowsHookEx(HHOOK__* p0);
 
-    [DllImport("", SetLastError = true, CallingConvention = CallingConvention.StdCall, EntryPoint = "GetCurrentThreadId")]
+    [DllImport("kernel32.dll", SetLastError = true, CallingConvention = CallingConvention.StdCall, EntryPoint = "GetCurrentThreadId")]
     [SuppressUnmanagedCodeSecurity]
     [MethodImpl(MethodImplOptions.Unmanaged)]
     public static extern uint GetCurrentThreadId();
 
-    [DllImport("", SetLastError = true, CallingConvention = CallingConvention.ThisCall, EntryPoint = "?c_str@?$basic_string@_WU?$char_traits@_W@std@@V?$allocator@_W@2@@std@@QBEPB_WXZ")]
+    [DllImport("msvcp90.dll", SetLastError = true, CallingConvention = CallingConvention.ThisCall, EntryPoint = "?c_str@?$basic_string@_WU?$char_traits@_W@std@@V?$allocator@_W@2@@std@@QBEPB_WXZ")]
     [SuppressUnmanagedCodeSecurity]
     [MethodImpl(MethodImplOptions.Unmanaged)]
     public static extern unsafe char* GetBufferChars(TextBuffer* p0);
@@ -441,142 +441,142 @@ internal partial class Module1
     [SuppressUnmanagedCodeSecurity]
     public static extern unsafe void DrawBitmapFrame(HDC__* p0, HBITMAP__* p1, tagRECT p2, tagSIZE p3, int p4, int p5, [MarshalAs(UnmanagedType.U1)] bool p6);
 
-    [DllImport("", SetLastError = true, CallingConvention = CallingConvention.StdCall, EntryPoint = "CallNextHookEx")]
+    [DllImport("user32.dll", SetLastError = true, CallingConvention = CallingConvention.StdCall, EntryPoint = "CallNextHookEx")]
     [SuppressUnmanagedCodeSecurity]
     [MethodImpl(MethodImplOptions.Unmanaged)]
     public static extern unsafe int CallNextHookEx(HHOOK__* p0, int p1, uint p2, int p3);
 
-    [DllImport("", SetLastError = true, CallingConvention = CallingConvention.ThisCall, EntryPoint = "?_Eos@?$basic_string@_WU?$char_traits@_W@std@@V?$allocator@_W@2@@std@@AAEXI@Z")]
+    [DllImport("msvcp90.dll", SetLastError = true, CallingConvention = CallingConvention.ThisCall, EntryPoint = "?_Eos@?$basic_string@_WU?$char_traits@_W@std@@V?$allocator@_W@2@@std@@AAEXI@Z")]
     [SuppressUnmanagedCodeSecurity]
     [MethodImpl(MethodImplOptions.Unmanaged)]
     public static extern unsafe void DisposeBuffer(TextBuffer* p0);
 
-    [DllImport("", SetLastError = true, CallingConvention = CallingConvention.ThisCall, EntryPoint = "?assign@?$basic_string@_WU?$char_traits@_W@std@@V?$allocator@_W@2@@std@@QAEAAV12@PB_W@Z")]
+    [DllImport("msvcp90.dll", SetLastError = true, CallingConvention = CallingConvention.ThisCall, EntryPoint = "?assign@?$basic_string@_WU?$char_traits@_W@std@@V?$allocator@_W@2@@std@@QAEAAV12@PB_W@Z")]
     [SuppressUnmanagedCodeSecurity]
     [MethodImpl(MethodImplOptions.Unmanaged)]
     public static extern unsafe TextBuffer* AppendChars(TextBuffer* p0, char* p1);
 
-    [DllImport("", SetLastError = true, CallingConvention = CallingConvention.ThisCall, EntryPoint = "?append@?$basic_string@_WU?$char_traits@_W@std@@V?$allocator@_W@2@@std@@QAEAAV12@PB_W@Z")]
+    [DllImport("msvcp90.dll", SetLastError = true, CallingConvention = CallingConvention.ThisCall, EntryPoint = "?append@?$basic_string@_WU?$char_traits@_W@std@@V?$allocator@_W@2@@std@@QAEAAV12@PB_W@Z")]
     [SuppressUnmanagedCodeSecurity]
     [MethodImpl(MethodImplOptions.Unmanaged)]
     public static extern unsafe TextBuffer* AssignChars(TextBuffer* p0, char* p1);
 
-    [DllImport("", SetLastError = true, CallingConvention = CallingConvention.ThisCall, EntryPoint = "?length@?$basic_string@_WU?$char_traits@_W@std@@V?$allocator@_W@2@@std@@QBEIXZ")]
+    [DllImport("msvcp90.dll", SetLastError = true, CallingConvention = CallingConvention.ThisCall, EntryPoint = "?length@?$basic_string@_WU?$char_traits@_W@std@@V?$allocator@_W@2@@std@@QBEIXZ")]
     [SuppressUnmanagedCodeSecurity]
     [MethodImpl(MethodImplOptions.Unmanaged)]
     public static extern unsafe uint GetBufferLength(TextBuffer* p0);
 
-    [DllImport("", SetLastError = true, CallingConvention = CallingConvention.Cdecl, EntryPoint = "wcscat_s")]
+    [DllImport("msvcr90.dll", SetLastError = true, CallingConvention = CallingConvention.Cdecl, EntryPoint = "wcscat_s")]
     [SuppressUnmanagedCodeSecurity]
     [MethodImpl(MethodImplOptions.Unmanaged)]
     public static extern unsafe int wcscat_s(char* p0, uint p1, char* p2);
 
-    [DllImport("", SetLastError = true, CallingConvention = CallingConvention.Cdecl, EntryPoint = "_wsplitpath_s")]
+    [DllImport("msvcr90.dll", SetLastError = true, CallingConvention = CallingConvention.Cdecl, EntryPoint = "_wsplitpath_s")]
     [SuppressUnmanagedCodeSecurity]
     [MethodImpl(MethodImplOptions.Unmanaged)]
     public static extern unsafe int _wsplitpath_s(char* p0, char* p1, uint p2, char* p3, uint p4, char* p5, uint p6, char* p7, uint p8);
 
-    [DllImport("", SetLastError = true, CallingConvention = CallingConvention.Cdecl, EntryPoint = "wcschr")]
+    [DllImport("msvcr90.dll", SetLastError = true, CallingConvention = CallingConvention.Cdecl, EntryPoint = "wcschr")]
     [SuppressUnmanagedCodeSecurity]
     [MethodImpl(MethodImplOptions.Unmanaged)]
     public static extern unsafe char* FindLastCharacter(char* p0, [MarshalAs(UnmanagedType.U2)] char p1);
 
-    [DllImport("", SetLastError = true, CallingConvention = CallingConvention.ThisCall, EntryPoint = "?assign@?$basic_string@_WU?$char_traits@_W@std@@V?$allocator@_W@2@@std@@QAEAAV12@I_W@Z")]
+    [DllImport("msvcp90.dll", SetLastError = true, CallingConvention = CallingConvention.ThisCall, EntryPoint = "?assign@?$basic_string@_WU?$char_traits@_W@std@@V?$allocator@_W@2@@std@@QAEAAV12@I_W@Z")]
     [SuppressUnmanagedCodeSecurity]
     [MethodImpl(MethodImplOptions.Unmanaged)]
     public static extern unsafe TextBuffer* ConcatBuffers(TextBuffer* p0, TextBuffer* p1);
 
-    [DllImport("", SetLastError = true, CallingConvention = CallingConvention.StdCall, EntryPoint = "IsBadWritePtr")]
+    [DllImport("kernel32.dll", SetLastError = true, CallingConvention = CallingConvention.StdCall, EntryPoint = "IsBadWritePtr")]
     [SuppressUnmanagedCodeSecurity]
     [MethodImpl(MethodImplOptions.Unmanaged)]
     public static extern unsafe int IsBadWritePtr(void* p0, uint p1);
 
-    [DllImport("", SetLastError = true, CallingConvention = CallingConvention.StdCall, EntryPoint = "IsBadReadPtr")]
+    [DllImport("kernel32.dll", SetLastError = true, CallingConvention = CallingConvention.StdCall, EntryPoint = "IsBadReadPtr")]
     [SuppressUnmanagedCodeSecurity]
     [MethodImpl(MethodImplOptions.Unmanaged)]
     public static extern unsafe int IsBadReadPtr(void* p0, uint p1);
 
-    [DllImport("", SetLastError = true, CallingConvention = CallingConvention.ThisCall, EntryPoint = "?assign@?$basic_string@_WU?$char_traits@_W@std@@V?$allocator@_W@2@@std@@QAEAAV12@AB_W@Z")]
+    [DllImport("msvcp90.dll", SetLastError = true, CallingConvention = CallingConvention.ThisCall, EntryPoint = "?assign@?$basic_string@_WU?$char_traits@_W@std@@V?$allocator@_W@2@@std@@QAEAAV12@AB_W@Z")]
     [SuppressUnmanagedCodeSecurity]
     [MethodImpl(MethodImplOptions.Unmanaged)]
     public static extern unsafe TextBuffer* FindChars(TextBuffer* p0, char* p1);
 
-    [DllImport("", SetLastError = true, CallingConvention = CallingConvention.StdCall, EntryPoint = "SetBkMode")]
+    [DllImport("gdi32.dll", SetLastError = true, CallingConvention = CallingConvention.StdCall, EntryPoint = "SetBkMode")]
     [SuppressUnmanagedCodeSecurity]
     [MethodImpl(MethodImplOptions.Unmanaged)]
     public static extern unsafe int SetBkMode(HDC__* p0, int p1);
 
-    [DllImport("", SetLastError = true, CallingConvention = CallingConvention.Cdecl, EntryPoint = "wcsrchr")]
+    [DllImport("msvcr90.dll", SetLastError = true, CallingConvention = CallingConvention.Cdecl, EntryPoint = "wcsrchr")]
     [SuppressUnmanagedCodeSecurity]
     [MethodImpl(MethodImplOptions.Unmanaged)]
     public static extern unsafe char* wcsrchr(char* p0, [MarshalAs(UnmanagedType.U2)] char p1);
 
-    [DllImport("", SetLastError = true, CallingConvention = CallingConvention.StdCall, EntryPoint = "BitBlt")]
+    [DllImport("gdi32.dll", SetLastError = true, CallingConvention = CallingConvention.StdCall, EntryPoint = "BitBlt")]
     [SuppressUnmanagedCodeSecurity]
     [MethodImpl(MethodImplOptions.Unmanaged)]
     public static extern unsafe int BitBlt(HDC__* p0, int p1, int p2, int p3, int p4, HDC__* p5, int p6, int p7, uint p8);
 
-    [DllImport("", SetLastError = true, CallingConvention = CallingConvention.StdCall, EntryPoint = "DrawThemeTextEx")]
+    [DllImport("uxtheme.dll", SetLastError = true, CallingConvention = CallingConvention.StdCall, EntryPoint = "DrawThemeTextEx")]
     [SuppressUnmanagedCodeSecurity]
     [MethodImpl(MethodImplOptions.Unmanaged)]
     public static extern unsafe int DrawThemeTextEx(void* p0, HDC__* p1, int p2, int p3, char* p4, int p5, uint p6, tagRECT* p7, _DTTOPTS* p8);
 
-    [DllImport("", SetLastError = true, CallingConvention = CallingConvention.StdCall, EntryPoint = "CreateDIBSection")]
+    [DllImport("gdi32.dll", SetLastError = true, CallingConvention = CallingConvention.StdCall, EntryPoint = "CreateDIBSection")]
     [SuppressUnmanagedCodeSecurity]
     [MethodImpl(MethodImplOptions.Unmanaged)]
     public static extern unsafe HBITMAP__* CreateDIBSection(HDC__* p0, tagBITMAPINFO* p1, uint p2, void** p3, void* p4, uint p5);
 
-    [DllImport("", SetLastError = true, CallingConvention = CallingConvention.StdCall, EntryPoint = "CreateCompatibleDC")]
+    [DllImport("gdi32.dll", SetLastError = true, CallingConvention = CallingConvention.StdCall, EntryPoint = "CreateCompatibleDC")]
     [SuppressUnmanagedCodeSecurity]
     [MethodImpl(MethodImplOptions.Unmanaged)]
     public static extern unsafe HDC__* CreateCompatibleDC(HDC__* p0);
 
-    [DllImport("", SetLastError = true, CallingConvention = CallingConvention.StdCall, EntryPoint = "DrawTextW")]
+    [DllImport("user32.dll", SetLastError = true, CallingConvention = CallingConvention.StdCall, EntryPoint = "DrawTextW")]
     [SuppressUnmanagedCodeSecurity]
     [MethodImpl(MethodImplOptions.Unmanaged)]
     public static extern unsafe int DrawTextW(HDC__* p0, char* p1, int p2, tagRECT* p3, uint p4);
 
-    [DllImport("", SetLastError = true, CallingConvention = CallingConvention.StdCall, EntryPoint = "SetTextColor")]
+    [DllImport("gdi32.dll", SetLastError = true, CallingConvention = CallingConvention.StdCall, EntryPoint = "SetTextColor")]
     [SuppressUnmanagedCodeSecurity]
     [MethodImpl(MethodImplOptions.Unmanaged)]
     public static extern unsafe uint SetTextColor(HDC__* p0, uint p1);
 
-    [DllImport("", SetLastError = true, CallingConvention = CallingConvention.StdCall, EntryPoint = "SelectObject")]
+    [DllImport("gdi32.dll", SetLastError = true, CallingConvention = CallingConvention.StdCall, EntryPoint = "SelectObject")]
     [SuppressUnmanagedCodeSecurity]
     [MethodImpl(MethodImplOptions.Unmanaged)]
     public static extern unsafe void* SelectObject(HDC__* p0, void* p1);
 
-    [DllImport("", SetLastError = true, CallingConvention = CallingConvention.ThisCall, EntryPoint = "?assign@?$basic_string@_WU?$char_traits@_W@std@@V?$allocator@_W@2@@std@@QAEAAV12@ABV12@@Z")]
+    [DllImport("msvcp90.dll", SetLastError = true, CallingConvention = CallingConvention.ThisCall, EntryPoint = "?assign@?$basic_string@_WU?$char_traits@_W@std@@V?$allocator@_W@2@@std@@QAEAAV12@ABV12@@Z")]
     [SuppressUnmanagedCodeSecurity]
     [MethodImpl(MethodImplOptions.Unmanaged)]
     public static extern unsafe TextBuffer* CompareBuffers(TextBuffer* p0, TextBuffer* p1);
 
-    [DllImport("", SetLastError = true, CallingConvention = CallingConvention.StdCall, EntryPoint = "IsZoomed")]
+    [DllImport("user32.dll", SetLastError = true, CallingConvention = CallingConvention.StdCall, EntryPoint = "IsZoomed")]
     [SuppressUnmanagedCodeSecurity]
     [MethodImpl(MethodImplOptions.Unmanaged)]
     public static extern unsafe int IsZoomed(HWND__* p0);
 
-    [DllImport("", SetLastError = true, CallingConvention = CallingConvention.StdCall, EntryPoint = "CloseThemeData")]
+    [DllImport("uxtheme.dll", SetLastError = true, CallingConvention = CallingConvention.StdCall, EntryPoint = "CloseThemeData")]
     [SuppressUnmanagedCodeSecurity]
     [MethodImpl(MethodImplOptions.Unmanaged)]
     public static extern unsafe int CloseThemeData(void* p0);
 
-    [DllImport("", SetLastError = true, CallingConvention = CallingConvention.StdCall, EntryPoint = "OpenThemeData")]
+    [DllImport("uxtheme.dll", SetLastError = true, CallingConvention = CallingConvention.StdCall, EntryPoint = "OpenThemeData")]
     [SuppressUnmanagedCodeSecurity]
     [MethodImpl(MethodImplOptions.Unmanaged)]
     public static extern unsafe void* OpenThemeData(HWND__* p0, char* p1);
 
-    [DllImport("", SetLastError = true, CallingConvention = CallingConvention.StdCall, EntryPoint = "CreateFontIndirectW")]
+    [DllImport("gdi32.dll", SetLastError = true, CallingConvention = CallingConvention.StdCall, EntryPoint = "CreateFontIndirectW")]
     [SuppressUnmanagedCodeSecurity]
     [MethodImpl(MethodImplOptions.Unmanaged)]
     public static extern unsafe HFONT__* CreateFontIndirectW(tagLOGFONTW* p0);
 
-    [DllImport("", SetLastError = true, CallingConvention = CallingConvention.ThisCall, EntryPoint = "?assign@?$basic_string@_WU?$char_traits@_W@std@@V?$allocator@_W@2@@std@@QAEAAV12@ABV12@@Z")]
+    [DllImport("msvcp90.dll", SetLastError = true, CallingConvention = CallingConvention.ThisCall, EntryPoint = "?assign@?$basic_string@_WU?$char_traits@_W@std@@V?$allocator@_W@2@@std@@QAEAAV12@ABV12@@Z")]
     [SuppressUnmanagedCodeSecurity]
     [MethodImpl(MethodImplOptions.Unmanaged)]
     public static extern unsafe TextBuffer* ResetBuffer(TextBuffer* p0);
 
-    [DllImport("", SetLastError = true, CallingConvention = CallingConvention.ThisCall, EntryPoint = "?insert@?$basic_string@_WU?$char_traits@_W@std@@V?$allocator@_W@2@@std@@QAEAAV12@I_W@Z")]
+    [DllImport("msvcp90.dll", SetLastError = true, CallingConvention = CallingConvention.ThisCall, EntryPoint = "?insert@?$basic_string@_WU?$char_traits@_W@std@@V?$allocator@_W@2@@std@@QAEAAV12@I_W@Z")]
     [SuppressUnmanagedCodeSecurity]
     [MethodImpl(MethodImplOptions.Unmanaged)]
     public static extern unsafe TextBuffer* AppendBuffer(TextBuffer* p0, TextBuffer* p1);
@@ -585,22 +585,22 @@ internal partial class Module1
     [SuppressUnmanagedCodeSecurity]
     public static extern unsafe int ShowAdMenu(AdPopupMenu* p0, uint p1, uint p2, int p3, int* p4);
 
-    [DllImport("", SetLastError = true, CallingConvention = CallingConvention.StdCall, EntryPoint = "SetCursor")]
+    [DllImport("user32.dll", SetLastError = true, CallingConvention = CallingConvention.StdCall, EntryPoint = "SetCursor")]
     [SuppressUnmanagedCodeSecurity]
     [MethodImpl(MethodImplOptions.Unmanaged)]
     public static extern unsafe HICON__* SetCursor(HICON__* p0);
 
-    [DllImport("", SetLastError = true, CallingConvention = CallingConvention.StdCall, EntryPoint = "DeferWindowPos")]
+    [DllImport("user32.dll", SetLastError = true, CallingConvention = CallingConvention.StdCall, EntryPoint = "DeferWindowPos")]
     [SuppressUnmanagedCodeSecurity]
     [MethodImpl(MethodImplOptions.Unmanaged)]
     public static extern unsafe void* DeferWindowPos(void* p0, HWND__* p1, HWND__* p2, int p3, int p4, int p5, int p6, uint p7);
 
-    [DllImport("", SetLastError = true, CallingConvention = CallingConvention.StdCall, EntryPoint = "EqualRect")]
+    [DllImport("user32.dll", SetLastError = true, CallingConvention = CallingConvention.StdCall, EntryPoint = "EqualRect")]
     [SuppressUnmanagedCodeSecurity]
     [MethodImpl(MethodImplOptions.Unmanaged)]
     public static extern unsafe int EqualRect(tagRECT* p0, tagRECT* p1);
 
-    [DllImport("", SetLastError = true, CallingConvention = CallingConvention.StdCall, EntryPoint = "ScreenToClient")]
+    [DllImport("user32.dll", SetLastError = true, CallingConvention = CallingConvention.StdCall, EntryPoint = "ScreenToClient")]
     [SuppressUnmanagedCodeSecurity]
     [MethodImpl(MethodImplOptions.Unmanaged)]
     public static extern unsafe int ScreenToClient(HWND__* p0, tagPOINT* p1);
@@ -609,37 +609,37 @@ internal partial class Module1
     [SuppressUnmanagedCodeSecurity]
     public static extern unsafe Brush* CreateBrushFromBitmap(HBITMAP__* p0, Color* p1, int p2, int p3);
 
-    [DllImport("", SetLastError = true, CallingConvention = CallingConvention.StdCall, EntryPoint = "GetAsyncKeyState")]
+    [DllImport("user32.dll", SetLastError = true, CallingConvention = CallingConvention.StdCall, EntryPoint = "GetAsyncKeyState")]
     [SuppressUnmanagedCodeSecurity]
     [MethodImpl(MethodImplOptions.Unmanaged)]
     public static extern short GetAsyncKeyState(int p0);
 
-    [DllImport("", SetLastError = true, CallingConvention = CallingConvention.StdCall, EntryPoint = "TrackPopupMenu")]
+    [DllImport("user32.dll", SetLastError = true, CallingConvention = CallingConvention.StdCall, EntryPoint = "TrackPopupMenu")]
     [SuppressUnmanagedCodeSecurity]
     [MethodImpl(MethodImplOptions.Unmanaged)]
     public static extern unsafe int TrackPopupMenu(HMENU__* p0, uint p1, int p2, int p3, int p4, HWND__* p5, tagRECT* p6);
 
-    [DllImport("", SetLastError = true, CallingConvention = CallingConvention.StdCall, EntryPoint = "EnableMenuItem")]
+    [DllImport("user32.dll", SetLastError = true, CallingConvention = CallingConvention.StdCall, EntryPoint = "EnableMenuItem")]
     [SuppressUnmanagedCodeSecurity]
     [MethodImpl(MethodImplOptions.Unmanaged)]
     public static extern unsafe int EnableMenuItem(HMENU__* p0, uint p1, uint p2);
 
-    [DllImport("", SetLastError = true, CallingConvention = CallingConvention.StdCall, EntryPoint = "IsMenu")]
+    [DllImport("user32.dll", SetLastError = true, CallingConvention = CallingConvention.StdCall, EntryPoint = "IsMenu")]
     [SuppressUnmanagedCodeSecurity]
     [MethodImpl(MethodImplOptions.Unmanaged)]
     public static extern unsafe int IsMenu(HMENU__* p0);
 
-    [DllImport("", SetLastError = true, CallingConvention = CallingConvention.StdCall, EntryPoint = "GetSystemMenu")]
+    [DllImport("user32.dll", SetLastError = true, CallingConvention = CallingConvention.StdCall, EntryPoint = "GetSystemMenu")]
     [SuppressUnmanagedCodeSecurity]
     [MethodImpl(MethodImplOptions.Unmanaged)]
     public static extern unsafe HMENU__* GetSystemMenu(HWND__* p0, int p1);
 
-    [DllImport("", SetLastError = true, CallingConvention = CallingConvention.StdCall, EntryPoint = "PtInRect")]
+    [DllImport("user32.dll", SetLastError = true, CallingConvention = CallingConvention.StdCall, EntryPoint = "PtInRect")]
     [SuppressUnmanagedCodeSecurity]
     [MethodImpl(MethodImplOptions.Unmanaged)]
     public static extern unsafe int PtInRect(tagRECT* p0, tagPOINT p1);
 
-    [DllImport("", SetLastError = true, CallingConvention = CallingConvention.StdCall, EntryPoint = "GetPixel")]
+    [DllImport("gdi32.dll", SetLastError = true, CallingConvention = CallingConvention.StdCall, EntryPoint = "GetPixel")]
     [SuppressUnmanagedCodeSecurity]
     [MethodImpl(MethodImplOptions.Unmanaged)]
     public static extern unsafe uint GetPixel(HDC__* p0, int p1, int p2);
@@ -648,107 +648,107 @@ internal partial class Module1
     [SuppressUnmanagedCodeSecurity]
     public static extern unsafe void RefreshWindow(HWND__* p0);
 
-    [DllImport("", SetLastError = true, CallingConvention = CallingConvention.StdCall, EntryPoint = "GdiplusShutdown")]
+    [DllImport("gdiplus.dll", SetLastError = true, CallingConvention = CallingConvention.StdCall, EntryPoint = "GdiplusShutdown")]
     [SuppressUnmanagedCodeSecurity]
     [MethodImpl(MethodImplOptions.Unmanaged)]
     public static extern void GdiplusShutdown(uint p0);
 
-    [DllImport("", SetLastError = true, CallingConvention = CallingConvention.StdCall, EntryPoint = "FreeLibrary")]
+    [DllImport("kernel32.dll", SetLastError = true, CallingConvention = CallingConvention.StdCall, EntryPoint = "FreeLibrary")]
     [SuppressUnmanagedCodeSecurity]
     [MethodImpl(MethodImplOptions.Unmanaged)]
     public static extern unsafe int FreeLibrary(HINSTANCE__* p0);
 
-    [DllImport("", SetLastError = true, CallingConvention = CallingConvention.StdCall, EntryPoint = "CreatePen")]
+    [DllImport("gdi32.dll", SetLastError = true, CallingConvention = CallingConvention.StdCall, EntryPoint = "CreatePen")]
     [SuppressUnmanagedCodeSecurity]
     [MethodImpl(MethodImplOptions.Unmanaged)]
     public static extern unsafe HPEN__* CreatePen(int p0, int p1, uint p2);
 
-    [DllImport("", SetLastError = true, CallingConvention = CallingConvention.StdCall, EntryPoint = "Rectangle")]
+    [DllImport("gdi32.dll", SetLastError = true, CallingConvention = CallingConvention.StdCall, EntryPoint = "Rectangle")]
     [SuppressUnmanagedCodeSecurity]
     [MethodImpl(MethodImplOptions.Unmanaged)]
     public static extern unsafe int Rectangle(HDC__* p0, int p1, int p2, int p3, int p4);
 
-    [DllImport("", SetLastError = true, CallingConvention = CallingConvention.StdCall, EntryPoint = "CreateSolidBrush")]
+    [DllImport("gdi32.dll", SetLastError = true, CallingConvention = CallingConvention.StdCall, EntryPoint = "CreateSolidBrush")]
     [SuppressUnmanagedCodeSecurity]
     [MethodImpl(MethodImplOptions.Unmanaged)]
     public static extern unsafe HBRUSH__* CreateSolidBrush(uint p0);
 
-    [DllImport("", SetLastError = true, CallingConvention = CallingConvention.StdCall, EntryPoint = "SelectClipRgn")]
+    [DllImport("gdi32.dll", SetLastError = true, CallingConvention = CallingConvention.StdCall, EntryPoint = "SelectClipRgn")]
     [SuppressUnmanagedCodeSecurity]
     [MethodImpl(MethodImplOptions.Unmanaged)]
     public static extern unsafe int SelectClipRgn(HDC__* p0, HRGN__* p1);
 
-    [DllImport("", SetLastError = true, CallingConvention = CallingConvention.StdCall, EntryPoint = "CombineRgn")]
+    [DllImport("gdi32.dll", SetLastError = true, CallingConvention = CallingConvention.StdCall, EntryPoint = "CombineRgn")]
     [SuppressUnmanagedCodeSecurity]
     [MethodImpl(MethodImplOptions.Unmanaged)]
     public static extern unsafe int CombineRgn(HRGN__* p0, HRGN__* p1, HRGN__* p2, int p3);
 
-    [DllImport("", SetLastError = true, CallingConvention = CallingConvention.StdCall, EntryPoint = "CreateRectRgn")]
+    [DllImport("gdi32.dll", SetLastError = true, CallingConvention = CallingConvention.StdCall, EntryPoint = "CreateRectRgn")]
     [SuppressUnmanagedCodeSecurity]
     [MethodImpl(MethodImplOptions.Unmanaged)]
     public static extern unsafe HRGN__* CreateRectRgn(int p0, int p1, int p2, int p3);
 
-    [DllImport("", SetLastError = true, CallingConvention = CallingConvention.StdCall, EntryPoint = "GetWindowDC")]
+    [DllImport("user32.dll", SetLastError = true, CallingConvention = CallingConvention.StdCall, EntryPoint = "GetWindowDC")]
     [SuppressUnmanagedCodeSecurity]
     [MethodImpl(MethodImplOptions.Unmanaged)]
     public static extern unsafe HDC__* GetWindowDC(HWND__* p0);
 
-    [DllImport("", SetLastError = true, CallingConvention = CallingConvention.StdCall, EntryPoint = "SetFocus")]
+    [DllImport("user32.dll", SetLastError = true, CallingConvention = CallingConvention.StdCall, EntryPoint = "SetFocus")]
     [SuppressUnmanagedCodeSecurity]
     [MethodImpl(MethodImplOptions.Unmanaged)]
     public static extern unsafe HWND__* SetFocus(HWND__* p0);
 
-    [DllImport("", SetLastError = true, CallingConvention = CallingConvention.Cdecl, EntryPoint = "__RTDynamicCast")]
+    [DllImport("msvcr90.dll", SetLastError = true, CallingConvention = CallingConvention.Cdecl, EntryPoint = "__RTDynamicCast")]
     [SuppressUnmanagedCodeSecurity]
     [MethodImpl(MethodImplOptions.Unmanaged)]
     public static extern unsafe void* __RTDynamicCast(void* p0, int p1, void* p2, void* p3, int p4);
 
-    [DllImport("", SetLastError = true, CallingConvention = CallingConvention.StdCall, EntryPoint = "AlphaBlend")]
+    [DllImport("msimg32.dll", SetLastError = true, CallingConvention = CallingConvention.StdCall, EntryPoint = "AlphaBlend")]
     [SuppressUnmanagedCodeSecurity]
     [MethodImpl(MethodImplOptions.Unmanaged)]
     public static extern unsafe int AlphaBlend(HDC__* p0, int p1, int p2, int p3, int p4, HDC__* p5, int p6, int p7, int p8, int p9, _BLENDFUNCTION p10);
 
-    [DllImport("", SetLastError = true, CallingConvention = CallingConvention.StdCall, EntryPoint = "RestoreDC")]
+    [DllImport("gdi32.dll", SetLastError = true, CallingConvention = CallingConvention.StdCall, EntryPoint = "RestoreDC")]
     [SuppressUnmanagedCodeSecurity]
     [MethodImpl(MethodImplOptions.Unmanaged)]
     public static extern unsafe int RestoreDC(HDC__* p0, int p1);
 
-    [DllImport("", SetLastError = true, CallingConvention = CallingConvention.StdCall, EntryPoint = "SaveDC")]
+    [DllImport("gdi32.dll", SetLastError = true, CallingConvention = CallingConvention.StdCall, EntryPoint = "SaveDC")]
     [SuppressUnmanagedCodeSecurity]
     [MethodImpl(MethodImplOptions.Unmanaged)]
     public static extern unsafe int SaveDC(HDC__* p0);
 
-    [DllImport("", SetLastError = true, CallingConvention = CallingConvention.StdCall, EntryPoint = "CreateCompatibleBitmap")]
+    [DllImport("gdi32.dll", SetLastError = true, CallingConvention = CallingConvention.StdCall, EntryPoint = "CreateCompatibleBitmap")]
     [SuppressUnmanagedCodeSecurity]
     [MethodImpl(MethodImplOptions.Unmanaged)]
     public static extern unsafe HBITMAP__* CreateCompatibleBitmap(HDC__* p0, int p1, int p2);
 
-    [DllImport("", SetLastError = true, CallingConvention = CallingConvention.StdCall, EntryPoint = "SHAppBarMessage")]
+    [DllImport("shell32.dll", SetLastError = true, CallingConvention = CallingConvention.StdCall, EntryPoint = "SHAppBarMessage")]
     [SuppressUnmanagedCodeSecurity]
     [MethodImpl(MethodImplOptions.Unmanaged)]
     public static extern unsafe uint SHAppBarMessage(uint p0, _AppBarData* p1);
 
-    [DllImport("", SetLastError = true, CallingConvention = CallingConvention.Cdecl, EntryPoint = "tolower")]
+    [DllImport("msvcr90.dll", SetLastError = true, CallingConvention = CallingConvention.Cdecl, EntryPoint = "tolower")]
     [SuppressUnmanagedCodeSecurity]
     [MethodImpl(MethodImplOptions.Unmanaged)]
     public static extern int tolower(int p0);
 
-    [DllImport("", SetLastError = true, CallingConvention = CallingConvention.StdCall, EntryPoint = "GetParent")]
+    [DllImport("user32.dll", SetLastError = true, CallingConvention = CallingConvention.StdCall, EntryPoint = "GetParent")]
     [SuppressUnmanagedCodeSecurity]
     [MethodImpl(MethodImplOptions.Unmanaged)]
     public static extern unsafe HWND__* GetParent(HWND__* p0);
 
-    [DllImport("", SetLastError = true, CallingConvention = CallingConvention.Cdecl, EntryPoint = "memmove_s")]
+    [DllImport("msvcr90.dll", SetLastError = true, CallingConvention = CallingConvention.Cdecl, EntryPoint = "memmove_s")]
     [SuppressUnmanagedCodeSecurity]
     [MethodImpl(MethodImplOptions.Unmanaged)]
     public static extern unsafe int memmove_s(void* p0, uint p1, void* p2, uint p3);
 
-    [DllImport("", SetLastError = true, CallingConvention = CallingConvention.ThisCall, EntryPoint = "?max_size@?$basic_string@_WU?$char_traits@_W@std@@V?$allocator@_W@2@@std@@QBEIXZ")]
+    [DllImport("msvcp90.dll", SetLastError = true, CallingConvention = CallingConvention.ThisCall, EntryPoint = "?max_size@?$basic_string@_WU?$char_traits@_W@std@@V?$allocator@_W@2@@std@@QBEIXZ")]
     [SuppressUnmanagedCodeSecurity]
     [MethodImpl(MethodImplOptions.Unmanaged)]
     public static extern unsafe uint GetBufferCapacity(TextBuffer* p0);
 
-    [DllImport("", SetLastError = true, CallingConvention = CallingConvention.StdCall, EntryPoint = "CopyImage")]
+    [DllImport("user32.dll", SetLastError = true, CallingConvention = CallingConvention.StdCall, EntryPoint = "CopyImage")]
     [SuppressUnmanagedCodeSecurity]
     [MethodImpl(MethodImplOptions.Unmanaged)]
     public static extern unsafe void* CopyImage(void* p0, uint p1, int p2, int p3, uint p4);
@@ -757,213 +757,213 @@ internal partial class Module1
     [SuppressUnmanagedCodeSecurity]
     public static extern float GetScaleFactor();
 
-    [DllImport("", SetLastError = true, CallingConvention = CallingConvention.StdCall, EntryPoint = "SetWindowLongW")]
+    [DllImport("user32.dll", SetLastError = true, CallingConvention = CallingConvention.StdCall, EntryPoint = "SetWindowLongW")]
     [SuppressUnmanagedCodeSecurity]
     [MethodImpl(MethodImplOptions.Unmanaged)]
     public static extern unsafe int SetWindowLongW(HWND__* p0, int p1, int p2);
 
-    [DllImport("", SetLastError = true, CallingConvention = CallingConvention.StdCall, EntryPoint = "GdiplusStartup")]
+    [DllImport("gdiplus.dll", SetLastError = true, CallingConvention = CallingConvention.StdCall, EntryPoint = "GdiplusStartup")]
     [SuppressUnmanagedCodeSecurity]
     [MethodImpl(MethodImplOptions.Unmanaged)]
     public static extern unsafe Gdiplus.Status GdiplusStartup(uint* p0, GdiplusStartupInput* p1, GdiplusStartupOutput* p2);
 
-    [DllImport("", SetLastError = true, CallingConvention = CallingConvention.StdCall, EntryPoint = "GetWindowLongW")]
+    [DllImport("user32.dll", SetLastError = true, CallingConvention = CallingConvention.StdCall, EntryPoint = "GetWindowLongW")]
     [SuppressUnmanagedCodeSecurity]
     [MethodImpl(MethodImplOptions.Unmanaged)]
     public static extern unsafe int GetWindowLongW(HWND__* p0, int p1);
 
-    [DllImport("", SetLastError = true, CallingConvention = CallingConvention.StdCall, EntryPoint = "InflateRect")]
+    [DllImport("user32.dll", SetLastError = true, CallingConvention = CallingConvention.StdCall, EntryPoint = "InflateRect")]
     [SuppressUnmanagedCodeSecurity]
     [MethodImpl(MethodImplOptions.Unmanaged)]
     public static extern unsafe int InflateRect(tagRECT* p0, int p1, int p2);
 
-    [DllImport("", SetLastError = true, CallingConvention = CallingConvention.StdCall, EntryPoint = "IsIconic")]
+    [DllImport("user32.dll", SetLastError = true, CallingConvention = CallingConvention.StdCall, EntryPoint = "IsIconic")]
     [SuppressUnmanagedCodeSecurity]
     [MethodImpl(MethodImplOptions.Unmanaged)]
     public static extern unsafe int IsIconic(HWND__* p0);
 
-    [DllImport("", SetLastError = true, CallingConvention = CallingConvention.StdCall, EntryPoint = "IsWindowEnabled")]
+    [DllImport("user32.dll", SetLastError = true, CallingConvention = CallingConvention.StdCall, EntryPoint = "IsWindowEnabled")]
     [SuppressUnmanagedCodeSecurity]
     [MethodImpl(MethodImplOptions.Unmanaged)]
     public static extern unsafe int IsWindowEnabled(HWND__* p0);
 
-    [DllImport("", SetLastError = true, CallingConvention = CallingConvention.StdCall, EntryPoint = "GetForegroundWindow")]
+    [DllImport("user32.dll", SetLastError = true, CallingConvention = CallingConvention.StdCall, EntryPoint = "GetForegroundWindow")]
     [SuppressUnmanagedCodeSecurity]
     [MethodImpl(MethodImplOptions.Unmanaged)]
     public static extern unsafe HWND__* GetForegroundWindow();
 
-    [DllImport("", SetLastError = true, CallingConvention = CallingConvention.StdCall, EntryPoint = "RegisterWindowMessageW")]
+    [DllImport("user32.dll", SetLastError = true, CallingConvention = CallingConvention.StdCall, EntryPoint = "RegisterWindowMessageW")]
     [SuppressUnmanagedCodeSecurity]
     [MethodImpl(MethodImplOptions.Unmanaged)]
     public static extern unsafe uint RegisterWindowMessageW(char* p0);
 
-    [DllImport("", SetLastError = true, CallingConvention = CallingConvention.StdCall, EntryPoint = "GdipFillPath")]
+    [DllImport("gdiplus.dll", SetLastError = true, CallingConvention = CallingConvention.StdCall, EntryPoint = "GdipFillPath")]
     [SuppressUnmanagedCodeSecurity]
     [MethodImpl(MethodImplOptions.Unmanaged)]
     public static extern unsafe Gdiplus.Status GdipFillPath(Gdiplus.GpGraphics* p0, Gdiplus.GpBrush* p1, GpPath* p2);
 
-    [DllImport("", SetLastError = true, CallingConvention = CallingConvention.StdCall, EntryPoint = "GdipDrawPath")]
+    [DllImport("gdiplus.dll", SetLastError = true, CallingConvention = CallingConvention.StdCall, EntryPoint = "GdipDrawPath")]
     [SuppressUnmanagedCodeSecurity]
     [MethodImpl(MethodImplOptions.Unmanaged)]
     public static extern unsafe Gdiplus.Status GdipDrawPath(Gdiplus.GpGraphics* p0, GpPen* p1, GpPath* p2);
 
-    [DllImport("", SetLastError = true, CallingConvention = CallingConvention.StdCall, EntryPoint = "GdipDrawLineI")]
+    [DllImport("gdiplus.dll", SetLastError = true, CallingConvention = CallingConvention.StdCall, EntryPoint = "GdipDrawLineI")]
     [SuppressUnmanagedCodeSecurity]
     [MethodImpl(MethodImplOptions.Unmanaged)]
     public static extern unsafe Gdiplus.Status GdipDrawLineI(Gdiplus.GpGraphics* p0, GpPen* p1, int p2, int p3, int p4, int p5);
 
-    [DllImport("", SetLastError = true, CallingConvention = CallingConvention.StdCall, EntryPoint = "GdipAddPathRectangleI")]
+    [DllImport("gdiplus.dll", SetLastError = true, CallingConvention = CallingConvention.StdCall, EntryPoint = "GdipAddPathRectangleI")]
     [SuppressUnmanagedCodeSecurity]
     [MethodImpl(MethodImplOptions.Unmanaged)]
     public static extern unsafe Gdiplus.Status GdipAddPathRectangleI(GpPath* p0, int p1, int p2, int p3, int p4);
 
-    [DllImport("", SetLastError = true, CallingConvention = CallingConvention.StdCall, EntryPoint = "GdipAddPathLineI")]
+    [DllImport("gdiplus.dll", SetLastError = true, CallingConvention = CallingConvention.StdCall, EntryPoint = "GdipAddPathLineI")]
     [SuppressUnmanagedCodeSecurity]
     [MethodImpl(MethodImplOptions.Unmanaged)]
     public static extern unsafe Gdiplus.Status GdipAddPathLineI(GpPath* p0, int p1, int p2, int p3, int p4);
 
-    [DllImport("", SetLastError = true, CallingConvention = CallingConvention.StdCall, EntryPoint = "GdipResetPath")]
+    [DllImport("gdiplus.dll", SetLastError = true, CallingConvention = CallingConvention.StdCall, EntryPoint = "GdipResetPath")]
     [SuppressUnmanagedCodeSecurity]
     [MethodImpl(MethodImplOptions.Unmanaged)]
     public static extern unsafe Gdiplus.Status GdipResetPath(GpPath* p0);
 
-    [DllImport("", SetLastError = true, CallingConvention = CallingConvention.StdCall, EntryPoint = "GdipDeletePath")]
+    [DllImport("gdiplus.dll", SetLastError = true, CallingConvention = CallingConvention.StdCall, EntryPoint = "GdipDeletePath")]
     [SuppressUnmanagedCodeSecurity]
     [MethodImpl(MethodImplOptions.Unmanaged)]
     public static extern unsafe Gdiplus.Status GdipDeletePath(GpPath* p0);
 
-    [DllImport("", SetLastError = true, CallingConvention = CallingConvention.StdCall, EntryPoint = "GdipCreatePath")]
+    [DllImport("gdiplus.dll", SetLastError = true, CallingConvention = CallingConvention.StdCall, EntryPoint = "GdipCreatePath")]
     [SuppressUnmanagedCodeSecurity]
     [MethodImpl(MethodImplOptions.Unmanaged)]
     public static extern unsafe Gdiplus.Status GdipCreatePath(Gdiplus.FillMode p0, GpPath** p1);
 
-    [DllImport("", SetLastError = true, CallingConvention = CallingConvention.StdCall, EntryPoint = "GdipDeletePen")]
+    [DllImport("gdiplus.dll", SetLastError = true, CallingConvention = CallingConvention.StdCall, EntryPoint = "GdipDeletePen")]
     [SuppressUnmanagedCodeSecurity]
     [MethodImpl(MethodImplOptions.Unmanaged)]
     public static extern unsafe Gdiplus.Status GdipDeletePen(GpPen* p0);
 
-    [DllImport("", SetLastError = true, CallingConvention = CallingConvention.StdCall, EntryPoint = "GdipCreatePen1")]
+    [DllImport("gdiplus.dll", SetLastError = true, CallingConvention = CallingConvention.StdCall, EntryPoint = "GdipCreatePen1")]
     [SuppressUnmanagedCodeSecurity]
     [MethodImpl(MethodImplOptions.Unmanaged)]
     public static extern unsafe Gdiplus.Status GdipCreatePen1(uint p0, float p1, Unit p2, GpPen** p3);
 
-    [DllImport("", SetLastError = true, CallingConvention = CallingConvention.StdCall, EntryPoint = "GdipCreateLineBrushFromRectWithAngleI")]
+    [DllImport("gdiplus.dll", SetLastError = true, CallingConvention = CallingConvention.StdCall, EntryPoint = "GdipCreateLineBrushFromRectWithAngleI")]
     [SuppressUnmanagedCodeSecurity]
     [MethodImpl(MethodImplOptions.Unmanaged)]
     public static extern unsafe Gdiplus.Status GdipCreateLineBrushFromRectWithAngleI(Rect* p0, uint p1, uint p2, float p3, int p4, WrapMode p5, GpLineGradient** p6);
 
-    [DllImport("", SetLastError = true, CallingConvention = CallingConvention.ThisCall, EntryPoint = "?find_last_of@?$basic_string@_WU?$char_traits@_W@std@@V?$allocator@_W@2@@std@@QBEIG@Z")]
+    [DllImport("msvcp90.dll", SetLastError = true, CallingConvention = CallingConvention.ThisCall, EntryPoint = "?find_last_of@?$basic_string@_WU?$char_traits@_W@std@@V?$allocator@_W@2@@std@@QBEIG@Z")]
     [SuppressUnmanagedCodeSecurity]
     [MethodImpl(MethodImplOptions.Unmanaged)]
     public static extern unsafe uint FindCharFrom(TextBuffer* p0, [MarshalAs(UnmanagedType.U2)] char p1, uint p2);
 
-    [DllImport("", SetLastError = true, CallingConvention = CallingConvention.StdCall, EntryPoint = "DeleteMenu")]
+    [DllImport("user32.dll", SetLastError = true, CallingConvention = CallingConvention.StdCall, EntryPoint = "DeleteMenu")]
     [SuppressUnmanagedCodeSecurity]
     [MethodImpl(MethodImplOptions.Unmanaged)]
     public static extern unsafe int DeleteMenu(HMENU__* p0, uint p1, uint p2);
 
-    [DllImport("", SetLastError = true, CallingConvention = CallingConvention.StdCall, EntryPoint = "InsertMenuItemW")]
+    [DllImport("user32.dll", SetLastError = true, CallingConvention = CallingConvention.StdCall, EntryPoint = "InsertMenuItemW")]
     [SuppressUnmanagedCodeSecurity]
     [MethodImpl(MethodImplOptions.Unmanaged)]
     public static extern unsafe int InsertMenuItemW(HMENU__* p0, uint p1, int p2, tagMENUITEMINFOW* p3);
 
-    [DllImport("", SetLastError = true, CallingConvention = CallingConvention.StdCall, EntryPoint = "GetMenuState")]
+    [DllImport("user32.dll", SetLastError = true, CallingConvention = CallingConvention.StdCall, EntryPoint = "GetMenuState")]
     [SuppressUnmanagedCodeSecurity]
     [MethodImpl(MethodImplOptions.Unmanaged)]
     public static extern unsafe uint GetMenuState(HMENU__* p0, uint p1, uint p2);
 
-    [DllImport("", SetLastError = true, CallingConvention = CallingConvention.ThisCall, EntryPoint = "?append@?$basic_string@_WU?$char_traits@_W@std@@V?$allocator@_W@2@@std@@QAEAAV12@_W@Z")]
+    [DllImport("msvcp90.dll", SetLastError = true, CallingConvention = CallingConvention.ThisCall, EntryPoint = "?append@?$basic_string@_WU?$char_traits@_W@std@@V?$allocator@_W@2@@std@@QAEAAV12@_W@Z")]
     [SuppressUnmanagedCodeSecurity]
     [MethodImpl(MethodImplOptions.Unmanaged)]
     public static extern unsafe TextBuffer* AppendChar(TextBuffer* p0, [MarshalAs(UnmanagedType.U2)] char p1);
 
-    [DllImport("", SetLastError = true, CallingConvention = CallingConvention.StdCall, EntryPoint = "GetTextExtentPoint32W")]
+    [DllImport("gdi32.dll", SetLastError = true, CallingConvention = CallingConvention.StdCall, EntryPoint = "GetTextExtentPoint32W")]
     [SuppressUnmanagedCodeSecurity]
     [MethodImpl(MethodImplOptions.Unmanaged)]
     public static extern unsafe int GetTextExtentPoint32W(HDC__* p0, char* p1, int p2, tagSIZE* p3);
 
-    [DllImport("", SetLastError = true, CallingConvention = CallingConvention.StdCall, EntryPoint = "GetFocus")]
+    [DllImport("user32.dll", SetLastError = true, CallingConvention = CallingConvention.StdCall, EntryPoint = "GetFocus")]
     [SuppressUnmanagedCodeSecurity]
     [MethodImpl(MethodImplOptions.Unmanaged)]
     public static extern unsafe HWND__* GetFocus();
 
-    [DllImport("", SetLastError = true, CallingConvention = CallingConvention.StdCall, EntryPoint = "GetKeyState")]
+    [DllImport("user32.dll", SetLastError = true, CallingConvention = CallingConvention.StdCall, EntryPoint = "GetKeyState")]
     [SuppressUnmanagedCodeSecurity]
     [MethodImpl(MethodImplOptions.Unmanaged)]
     public static extern short GetKeyState(int p0);
 
-    [DllImport("", SetLastError = true, CallingConvention = CallingConvention.StdCall, EntryPoint = "MonitorFromPoint")]
+    [DllImport("user32.dll", SetLastError = true, CallingConvention = CallingConvention.StdCall, EntryPoint = "MonitorFromPoint")]
     [SuppressUnmanagedCodeSecurity]
     [MethodImpl(MethodImplOptions.Unmanaged)]
     public static extern unsafe HMONITOR__* MonitorFromPoint(tagPOINT p0, uint p1);
 
-    [DllImport("", SetLastError = true, CallingConvention = CallingConvention.StdCall, EntryPoint = "GetMenuItemInfoW")]
+    [DllImport("user32.dll", SetLastError = true, CallingConvention = CallingConvention.StdCall, EntryPoint = "GetMenuItemInfoW")]
     [SuppressUnmanagedCodeSecurity]
     [MethodImpl(MethodImplOptions.Unmanaged)]
     public static extern unsafe int GetMenuItemInfoW(HMENU__* p0, uint p1, int p2, tagMENUITEMINFOW* p3);
 
-    [DllImport("", SetLastError = true, CallingConvention = CallingConvention.StdCall, EntryPoint = "WindowFromPoint")]
+    [DllImport("user32.dll", SetLastError = true, CallingConvention = CallingConvention.StdCall, EntryPoint = "WindowFromPoint")]
     [SuppressUnmanagedCodeSecurity]
     [MethodImpl(MethodImplOptions.Unmanaged)]
     public static extern unsafe HWND__* WindowFromPoint(tagPOINT p0);
 
-    [DllImport("", SetLastError = true, CallingConvention = CallingConvention.StdCall, EntryPoint = "GetSubMenu")]
+    [DllImport("user32.dll", SetLastError = true, CallingConvention = CallingConvention.StdCall, EntryPoint = "GetSubMenu")]
     [SuppressUnmanagedCodeSecurity]
     [MethodImpl(MethodImplOptions.Unmanaged)]
     public static extern unsafe HMENU__* GetSubMenu(HMENU__* p0, int p1);
 
-    [DllImport("", SetLastError = true, CallingConvention = CallingConvention.StdCall, EntryPoint = "GetMenuStringW")]
+    [DllImport("user32.dll", SetLastError = true, CallingConvention = CallingConvention.StdCall, EntryPoint = "GetMenuStringW")]
     [SuppressUnmanagedCodeSecurity]
     [MethodImpl(MethodImplOptions.Unmanaged)]
     public static extern unsafe int GetMenuStringW(HMENU__* p0, uint p1, char* p2, int p3, uint p4);
 
-    [DllImport("", SetLastError = true, CallingConvention = CallingConvention.StdCall, EntryPoint = "GetMenuItemCount")]
+    [DllImport("user32.dll", SetLastError = true, CallingConvention = CallingConvention.StdCall, EntryPoint = "GetMenuItemCount")]
     [SuppressUnmanagedCodeSecurity]
     [MethodImpl(MethodImplOptions.Unmanaged)]
     public static extern unsafe int GetMenuItemCount(HMENU__* p0);
 
-    [DllImport("", SetLastError = true, CallingConvention = CallingConvention.StdCall, EntryPoint = "DestroyMenu")]
+    [DllImport("user32.dll", SetLastError = true, CallingConvention = CallingConvention.StdCall, EntryPoint = "DestroyMenu")]
     [SuppressUnmanagedCodeSecurity]
     [MethodImpl(MethodImplOptions.Unmanaged)]
     public static extern unsafe int DestroyMenu(HMENU__* p0);
 
-    [DllImport("", SetLastError = true, CallingConvention = CallingConvention.StdCall, EntryPoint = "AppendMenuW")]
+    [DllImport("user32.dll", SetLastError = true, CallingConvention = CallingConvention.StdCall, EntryPoint = "AppendMenuW")]
     [SuppressUnmanagedCodeSecurity]
     [MethodImpl(MethodImplOptions.Unmanaged)]
     public static extern unsafe int AppendMenuW(HMENU__* p0, uint p1, uint p2, char* p3);
 
-    [DllImport("", SetLastError = true, CallingConvention = CallingConvention.StdCall, EntryPoint = "CreatePopupMenu")]
+    [DllImport("user32.dll", SetLastError = true, CallingConvention = CallingConvention.StdCall, EntryPoint = "CreatePopupMenu")]
     [SuppressUnmanagedCodeSecurity]
     [MethodImpl(MethodImplOptions.Unmanaged)]
     public static extern unsafe HMENU__* CreatePopupMenu();
 
-    [DllImport("", SetLastError = true, CallingConvention = CallingConvention.StdCall, EntryPoint = "GdipDrawRectangleI")]
+    [DllImport("gdiplus.dll", SetLastError = true, CallingConvention = CallingConvention.StdCall, EntryPoint = "GdipDrawRectangleI")]
     [SuppressUnmanagedCodeSecurity]
     [MethodImpl(MethodImplOptions.Unmanaged)]
     public static extern unsafe Gdiplus.Status GdipDrawRectangleI(Gdiplus.GpGraphics* p0, GpPen* p1, int p2, int p3, int p4, int p5);
 
-    [DllImport("", SetLastError = true, CallingConvention = CallingConvention.StdCall, EntryPoint = "GetCursorPos")]
+    [DllImport("user32.dll", SetLastError = true, CallingConvention = CallingConvention.StdCall, EntryPoint = "GetCursorPos")]
     [SuppressUnmanagedCodeSecurity]
     [MethodImpl(MethodImplOptions.Unmanaged)]
     public static extern unsafe int GetCursorPos(tagPOINT* p0);
 
-    [DllImport("", SetLastError = true, CallingConvention = CallingConvention.Cdecl, EntryPoint = "abs")]
+    [DllImport("msvcr90.dll", SetLastError = true, CallingConvention = CallingConvention.Cdecl, EntryPoint = "abs")]
     [SuppressUnmanagedCodeSecurity]
     [MethodImpl(MethodImplOptions.Unmanaged)]
     public static extern int abs(int p0);
 
-    [DllImport("", SetLastError = true, CallingConvention = CallingConvention.Cdecl, EntryPoint = "@$?__E?$basic_string@_WU?$char_traits@_W@std@@V?$allocator@_W@2@@std@@qbXXZ@Z")]
+    [DllImport("msvcp90.dll", SetLastError = true, CallingConvention = CallingConvention.Cdecl, EntryPoint = "@$?__E?$basic_string@_WU?$char_traits@_W@std@@V?$allocator@_W@2@@std@@qbXXZ@Z")]
     [SuppressUnmanagedCodeSecurity]
     [MethodImpl(MethodImplOptions.Unmanaged)]
     [return: MarshalAs(UnmanagedType.U1)]
     public static extern unsafe bool IsBufferEqual(TextBuffer* p0, TextBuffer* p1);
 
-    [DllImport("", SetLastError = true, CallingConvention = CallingConvention.Cdecl, EntryPoint = "memset")]
+    [DllImport("msvcr90.dll", SetLastError = true, CallingConvention = CallingConvention.Cdecl, EntryPoint = "memset")]
     [SuppressUnmanagedCodeSecurity]
     [MethodImpl(MethodImplOptions.Unmanaged)]
     public static extern unsafe void* memset(void* p0, int p1, uint p2);
 
-    [DllImport("", SetLastError = true, CallingConvention = CallingConvention.StdCall, EntryPoint = "ChildWindowFromPointEx")]
+    [DllImport("user32.dll", SetLastError = true, CallingConvention = CallingConvention.StdCall, EntryPoint = "ChildWindowFromPointEx")]
     [SuppressUnmanagedCodeSecurity]
     [MethodImpl(MethodImplOptions.Unmanaged)]
     public static extern unsafe HWND__* ChildWindowFromPointEx(HWND__* p0, tagPOINT p1, uint p2);
@@ -972,47 +972,47 @@ internal partial class Module1
     [SuppressUnmanagedCodeSecurity]
     public static extern unsafe MapIteratorBase* FileStateCopy(MapIteratorBase* p0);
 
-    [DllImport("", SetLastError = true, CallingConvention = CallingConvention.StdCall, EntryPoint = "GdipBitmapGetPixel")]
+    [DllImport("gdiplus.dll", SetLastError = true, CallingConvention = CallingConvention.StdCall, EntryPoint = "GdipBitmapGetPixel")]
     [SuppressUnmanagedCodeSecurity]
     [MethodImpl(MethodImplOptions.Unmanaged)]
     public static extern unsafe Gdiplus.Status GdipBitmapGetPixel(GpBitmap* p0, int p1, int p2, uint* p3);
 
-    [DllImport("", SetLastError = true, CallingConvention = CallingConvention.StdCall, EntryPoint = "GdipRestoreGraphics")]
+    [DllImport("gdiplus.dll", SetLastError = true, CallingConvention = CallingConvention.StdCall, EntryPoint = "GdipRestoreGraphics")]
     [SuppressUnmanagedCodeSecurity]
     [MethodImpl(MethodImplOptions.Unmanaged)]
     public static extern unsafe Gdiplus.Status GdipRestoreGraphics(Gdiplus.GpGraphics* p0, uint p1);
 
-    [DllImport("", SetLastError = true, CallingConvention = CallingConvention.StdCall, EntryPoint = "GdipSaveGraphics")]
+    [DllImport("gdiplus.dll", SetLastError = true, CallingConvention = CallingConvention.StdCall, EntryPoint = "GdipSaveGraphics")]
     [SuppressUnmanagedCodeSecurity]
     [MethodImpl(MethodImplOptions.Unmanaged)]
     public static extern unsafe Gdiplus.Status GdipSaveGraphics(Gdiplus.GpGraphics* p0, uint* p1);
 
-    [DllImport("", SetLastError = true, CallingConvention = CallingConvention.StdCall, EntryPoint = "GdipCreateTextureIAI")]
+    [DllImport("gdiplus.dll", SetLastError = true, CallingConvention = CallingConvention.StdCall, EntryPoint = "GdipCreateTextureIAI")]
     [SuppressUnmanagedCodeSecurity]
     [MethodImpl(MethodImplOptions.Unmanaged)]
     public static extern unsafe Gdiplus.Status GdipCreateTextureIAI(GpImage* p0, GpImageAttributes* p1, int p2, int p3, int p4, int p5, GpTexture** p6);
 
-    [DllImport("", SetLastError = true, CallingConvention = CallingConvention.StdCall, EntryPoint = "GdipSetImageAttributesWrapMode")]
+    [DllImport("gdiplus.dll", SetLastError = true, CallingConvention = CallingConvention.StdCall, EntryPoint = "GdipSetImageAttributesWrapMode")]
     [SuppressUnmanagedCodeSecurity]
     [MethodImpl(MethodImplOptions.Unmanaged)]
     public static extern unsafe Gdiplus.Status GdipSetImageAttributesWrapMode(GpImageAttributes* p0, WrapMode p1, uint p2, int p3);
 
-    [DllImport("", SetLastError = true, CallingConvention = CallingConvention.StdCall, EntryPoint = "GdipSetImageAttributesRemapTable")]
+    [DllImport("gdiplus.dll", SetLastError = true, CallingConvention = CallingConvention.StdCall, EntryPoint = "GdipSetImageAttributesRemapTable")]
     [SuppressUnmanagedCodeSecurity]
     [MethodImpl(MethodImplOptions.Unmanaged)]
     public static extern unsafe Gdiplus.Status GdipSetImageAttributesRemapTable(GpImageAttributes* p0, ColorAdjustType p1, int p2, uint p3, ColorMap* p4);
 
-    [DllImport("", SetLastError = true, CallingConvention = CallingConvention.StdCall, EntryPoint = "GdipSetImageAttributesColorKeys")]
+    [DllImport("gdiplus.dll", SetLastError = true, CallingConvention = CallingConvention.StdCall, EntryPoint = "GdipSetImageAttributesColorKeys")]
     [SuppressUnmanagedCodeSecurity]
     [MethodImpl(MethodImplOptions.Unmanaged)]
     public static extern unsafe Gdiplus.Status GdipSetImageAttributesColorKeys(GpImageAttributes* p0, ColorAdjustType p1, int p2, uint p3, uint p4);
 
-    [DllImport("", SetLastError = true, CallingConvention = CallingConvention.StdCall, EntryPoint = "GdipDisposeImageAttributes")]
+    [DllImport("gdiplus.dll", SetLastError = true, CallingConvention = CallingConvention.StdCall, EntryPoint = "GdipDisposeImageAttributes")]
     [SuppressUnmanagedCodeSecurity]
     [MethodImpl(MethodImplOptions.Unmanaged)]
     public static extern unsafe Gdiplus.Status GdipDisposeImageAttributes(GpImageAttributes* p0);
 
-    [DllImport("", SetLastError = true, CallingConvention = CallingConvention.StdCall, EntryPoint = "GdipCreateImageAttributes")]
+    [DllImport("gdiplus.dll", SetLastError = true, CallingConvention = CallingConvention.StdCall, EntryPoint = "GdipCreateImageAttributes")]
     [SuppressUnmanagedCodeSecurity]
     [MethodImpl(MethodImplOptions.Unmanaged)]
     public static extern unsafe Gdiplus.Status GdipCreateImageAttributes(GpImageAttributes** p0);
@@ -1021,7 +1021,7 @@ internal partial class Module1
     [SuppressUnmanagedCodeSecurity]
     public static extern unsafe void* _getFiberPtrId();
 
-    [DllImport("", SetLastError = true, CallingConvention = CallingConvention.Cdecl, EntryPoint = "_amsg_exit")]
+    [DllImport("msvcr90.dll", SetLastError = true, CallingConvention = CallingConvention.Cdecl, EntryPoint = "_amsg_exit")]
     [SuppressUnmanagedCodeSecurity]
     [MethodImpl(MethodImplOptions.Unmanaged)]
     public static extern void _amsg_exit(int p0);
@@ -1030,62 +1030,62 @@ internal partial class Module1
     [SuppressUnmanagedCodeSecurity]
     public static extern void __security_init_cookie();
 
-    [DllImport("", SetLastError = true, CallingConvention = CallingConvention.StdCall, EntryPoint = "Sleep")]
+    [DllImport("kernel32.dll", SetLastError = true, CallingConvention = CallingConvention.StdCall, EntryPoint = "Sleep")]
     [SuppressUnmanagedCodeSecurity]
     [MethodImpl(MethodImplOptions.Unmanaged)]
     public static extern void Sleep(uint p0);
 
-    [DllImport("", SetLastError = true, CallingConvention = CallingConvention.Cdecl, EntryPoint = "?_Throw_Cpp_error@std@@YAXH@Z")]
+    [DllImport("msvcp90.dll", SetLastError = true, CallingConvention = CallingConvention.Cdecl, EntryPoint = "?_Throw_Cpp_error@std@@YAXH@Z")]
     [SuppressUnmanagedCodeSecurity]
     [MethodImpl(MethodImplOptions.Unmanaged)]
     public static extern void LogErrorWithException(string p0, Exception p1);
 
-    [DllImport("", SetLastError = true, CallingConvention = CallingConvention.Cdecl, EntryPoint = "")]
+    [DllImport("msvcr90.dll", SetLastError = true, CallingConvention = CallingConvention.Cdecl)]
     [SuppressUnmanagedCodeSecurity]
     [MethodImpl(MethodImplOptions.Unmanaged)]
     public static extern void LogError(string p0);
 
-    [DllImport("", SetLastError = true, CallingConvention = CallingConvention.Cdecl, EntryPoint = "_clockfp")]
+    [DllImport("msvcr90.dll", SetLastError = true, CallingConvention = CallingConvention.Cdecl, EntryPoint = "_clockfp")]
     [SuppressUnmanagedCodeSecurity]
     [MethodImpl(MethodImplOptions.Unmanaged)]
     public static extern void CloseLog();
 
-    [DllImport("", SetLastError = true, CallingConvention = CallingConvention.Cdecl, EntryPoint = "_CallSETranslator")]
+    [DllImport("msvcr90.dll", SetLastError = true, CallingConvention = CallingConvention.Cdecl, EntryPoint = "_CallSETranslator")]
     [SuppressUnmanagedCodeSecurity]
     [MethodImpl(MethodImplOptions.Unmanaged)]
     public static extern void ChainExceptions(Exception p0, Exception p1);
 
-    [DllImport("", SetLastError = true, CallingConvention = CallingConvention.Cdecl, EntryPoint = "_set_se_translator")]
+    [DllImport("msvcr90.dll", SetLastError = true, CallingConvention = CallingConvention.Cdecl, EntryPoint = "_set_se_translator")]
     [SuppressUnmanagedCodeSecurity]
     [MethodImpl(MethodImplOptions.Unmanaged)]
     public static extern void RegisterShutdownHandler(EventHandler p0);
 
-    [DllImport("", SetLastError = true, CallingConvention = CallingConvention.Cdecl, EntryPoint = "_cexit")]
+    [DllImport("msvcr90.dll", SetLastError = true, CallingConvention = CallingConvention.Cdecl, EntryPoint = "_cexit")]
     [SuppressUnmanagedCodeSecurity]
     [MethodImpl(MethodImplOptions.Unmanaged)]
     public static extern void _cexit();
 
-    [DllImport("", SetLastError = true, CallingConvention = CallingConvention.Cdecl, EntryPoint = "__FrameUnwindFilter")]
+    [DllImport("msvcr90.dll", SetLastError = true, CallingConvention = CallingConvention.Cdecl, EntryPoint = "__FrameUnwindFilter")]
     [SuppressUnmanagedCodeSecurity]
     [MethodImpl(MethodImplOptions.Unmanaged)]
     public static extern unsafe int __FrameUnwindFilter(_EXCEPTION_POINTERS* p0);
 
-    [DllImport("", SetLastError = true, CallingConvention = CallingConvention.Cdecl, EntryPoint = "terminate")]
+    [DllImport("msvcr90.dll", SetLastError = true, CallingConvention = CallingConvention.Cdecl, EntryPoint = "terminate")]
     [SuppressUnmanagedCodeSecurity]
     [MethodImpl(MethodImplOptions.Unmanaged)]
     public static extern void terminate();
 
-    [DllImport("", SetLastError = true, CallingConvention = CallingConvention.Cdecl, EntryPoint = "_encode_pointer")]
+    [DllImport("msvcr90.dll", SetLastError = true, CallingConvention = CallingConvention.Cdecl, EntryPoint = "_encode_pointer")]
     [SuppressUnmanagedCodeSecurity]
     [MethodImpl(MethodImplOptions.Unmanaged)]
     public static extern unsafe void* _encode_pointer(void* p0);
 
-    [DllImport("", SetLastError = true, CallingConvention = CallingConvention.Cdecl, EntryPoint = "_decode_pointer")]
+    [DllImport("msvcr90.dll", SetLastError = true, CallingConvention = CallingConvention.Cdecl, EntryPoint = "_decode_pointer")]
     [SuppressUnmanagedCodeSecurity]
     [MethodImpl(MethodImplOptions.Unmanaged)]
     public static extern unsafe void* _decode_pointer(void* p0);
 
-    [DllImport("", SetLastError = true, CallingConvention = CallingConvention.Cdecl, EntryPoint = "_encoded_null")]
+    [DllImport("msvcr90.dll", SetLastError = true, CallingConvention = CallingConvention.Cdecl, EntryPoint = "_encoded_null")]
     [SuppressUnmanagedCodeSecurity]
     [MethodImpl(MethodImplOptions.Unmanaged)]
     public static extern unsafe void* _encoded_null();

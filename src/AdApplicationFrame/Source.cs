@@ -27,6 +27,27 @@ internal unsafe partial class Module1
         GetRibbonHeight(c);
     }
 
+    // The scaled metrics, each measured once (bit 0 of its flags: measured).
+    internal static int captionBarHeight;
+    internal static uint captionBarHeightFlags;
+    internal static int iconSize;
+    internal static uint iconSizeFlags;
+    internal static int menuBarHeight;
+    internal static uint menuBarHeightFlags;
+    internal static int noOffset;
+    internal static uint noOffsetFlags;
+    internal static int tabHeight;
+    internal static uint tabHeightFlags;
+    internal static int rowHeight;
+    internal static uint rowHeightFlags;
+
+    // The resize cursors, each loaded once (bits 0 to 3 of resizeCursorFlags).
+    internal static uint resizeCursorFlags;
+    internal static HICON__* sizeNsCursor;
+    internal static HICON__* sizeNeswCursor;
+    internal static HICON__* sizeNwseCursor;
+    internal static HICON__* sizeWeCursor;
+
     internal static int GetCaptionBarHeight()
     {
         var needsInit = !(0 != (captionBarHeightFlags & 1));
@@ -231,7 +252,7 @@ internal unsafe partial class Module1
                     EnableMenuItem(systemMenu, 61440, 3);
                     EnableMenuItem(systemMenu, 61488, 3);
                 }
-                command = (uint)TrackPopupMenu(systemMenu, 384, ptScreen->x, ptScreen->y, 0, hWndMainFrame, 0);
+                command = (uint)TrackPopupMenu(systemMenu, 384, ptScreen->x, ptScreen->y, 0, hWndMainFrame, null);
                 skip = command == 0;
                 if (!skip)
                 {
@@ -413,9 +434,373 @@ internal unsafe partial class Module1
         return HandleNotify(c, id, pHeader, pResult);
     }
 
+    // The frame's visual elements, by their index in _visualElements (the frame creates them in this order).
+    internal const uint ElementApplicationButton = 0;
+    internal const uint ElementQuickAccessToolbar = 1;
+    internal const uint ElementCaptionBar = 2;
+    internal const uint ElementInfoCenterHost = 3;
+    internal const uint ElementSystemButtons = 4;
+    internal const uint ElementMenuBar = 5;
+    internal const uint ElementDocumentControl = 6;
+
+    internal static AdVisualElementBase* GetFrameElement(AdImpApplicationFrame* c, uint nIndex)
+    {
+        if (GetVectorSize(&c->_visualElements) <= nIndex)
+        {
+            return null;
+        }
+        return *GetVectorElementAt(&c->_visualElements, nIndex);
+    }
+
+    internal static AdDocumentName* GetCaptionBar(AdImpApplicationFrame* c)
+    {
+        return (AdDocumentName*)GetFrameElement(c, ElementCaptionBar);
+    }
+
+    internal static AdDocumentControl* GetDocumentControl(AdImpApplicationFrame* c)
+    {
+        return (AdDocumentControl*)GetFrameElement(c, ElementDocumentControl);
+    }
+
+    internal static AdInfoCenterHost* GetInfoCenterHost(AdImpApplicationFrame* c)
+    {
+        return (AdInfoCenterHost*)GetFrameElement(c, ElementInfoCenterHost);
+    }
+
+    internal static AdImpQuickAccessToolbar* GetQuickAccessToolbar(AdImpApplicationFrame* c)
+    {
+        return (AdImpQuickAccessToolbar*)GetFrameElement(c, ElementQuickAccessToolbar);
+    }
+
+    internal static bool IsQuickAccessEnabled(AdImpApplicationFrame* c)
+    {
+        var toolbar = GetQuickAccessToolbar(c);
+        return toolbar != null && IsEnabled((AdVisualElementBase*)toolbar);
+    }
+
+    internal static void RefreshCaption(AdDocumentName* c)
+    {
+        if (c != null)
+        {
+            InvalidateBounds((AdVisualElementBase*)c, 0, 0);
+        }
+    }
+
+    // Asks the main frame window (the host) for one of the frame's values: the host answers the
+    // registered message "AdApplicationFrameQuery" (wParam: nQuery, lParam: pValue) with the value
+    // and may fill *pValue.
+    internal static int QueryFrameValue(AdImpApplicationFrame* c, int nQuery, int* pValue)
+    {
+        fixed (char* name = "AdApplicationFrameQuery")
+        {
+            return SendMessage(c->_hWndMainFrame, RegisterWindowMessageW(name), (uint)nQuery, (int)pValue);
+        }
+    }
+
+    // Lays the elements out in the width cx: on the caption bar row, the application button and the
+    // quick access toolbar from the left, the window buttons and the info center host from the right
+    // and the names in between; below it, the menu bar and, at its right, the document window buttons.
+    internal static void LayoutFrameElements(AdImpApplicationFrame* c, int cx, int nSizingStage)
+    {
+        var cyCaption = GetCaptionBarHeight();
+        var left = 0;
+        var right = cx;
+        int width;
+        tagSIZE size;
+        var button = GetFrameElement(c, ElementApplicationButton);
+        if (button != null && IsVisible(button) && CanFitButtonSize((AdApplicationButton*)button, &size, null, nSizingStage))
+        {
+            SetElementBounds(button, left, 0, size.cx, size.cy, 0);
+            left += size.cx;
+        }
+        var toolbar = GetQuickAccessToolbar(c);
+        if (toolbar != null && IsVisible((AdVisualElementBase*)toolbar))
+        {
+            width = *(int*)((byte*)toolbar + 48);
+            SetElementBounds((AdVisualElementBase*)toolbar, left, 0, width, cyCaption, 0);
+            left += width;
+        }
+        var buttons = (AdSystemButtonGroup*)GetFrameElement(c, ElementSystemButtons);
+        if (buttons != null && IsVisible((AdVisualElementBase*)buttons))
+        {
+            width = 3 * GetSystemMetrics(30);
+            right -= width;
+            LayoutButtonGroup(buttons, right, 0, width, cyCaption, 0);
+        }
+        var infoCenterHost = GetInfoCenterHost(c);
+        if (infoCenterHost != null && IsVisible((AdVisualElementBase*)infoCenterHost))
+        {
+            width = System.Math.Max(0, System.Math.Min((int)(infoCenterHost->m_cxLogicalMaxWidth * GetScaleFactor()), right - left));
+            right -= width;
+            SetElementBounds((AdVisualElementBase*)infoCenterHost, right, 0, width, cyCaption, 0);
+        }
+        var captionBar = GetCaptionBar(c);
+        if (captionBar != null)
+        {
+            SetElementBounds((AdVisualElementBase*)captionBar, left, 0, System.Math.Max(0, right - left), cyCaption, 0);
+        }
+        right = cx;
+        var documentControl = GetDocumentControl(c);
+        if (documentControl != null && (documentControl->m_dwFlags & 1) != 0)
+        {
+            width = 3 * GetSystemMetrics(54);
+            right -= width;
+            ResizeDocumentControl(documentControl, right, cyCaption, width, GetMenuBarHeight(), 0);
+        }
+        var menuBar = ash(c);
+        if (menuBar != null && IsVisible((AdVisualElementBase*)menuBar))
+        {
+            SetMenuBarBounds(menuBar, 0, cyCaption, right, GetMenuBarHeight(), 0);
+        }
+    }
+
+    internal static void InvalidateFrameLayout(AdImpApplicationFrame* c)
+    {
+        RecalculateLayout(c);
+        InvalidateRect(c->_hWindow, null, 1);
+    }
+
+    // The main frame window was minimized, maximized or restored: each registered reactor hears
+    // whether it is maximized, and the frame lays its elements out again.
+    internal static void UpdateFrameState(AdImpApplicationFrame* c)
+    {
+        var maximized = (byte)(IsZoomed(c->_hWndMainFrame) != 0 ? 1 : 0);
+        std.ReactorList.iterator reactor;
+        std.ReactorList.iterator end;
+        GetListBegin(&c->_frameReactors, &reactor);
+        GetListEnd(&c->_frameReactors, &end);
+        for (; ListIteratorNotEqual((std.ReactorList.const_iterator*)&reactor, (std.ReactorList.const_iterator*)&end); IncrementListIterator(&reactor))
+        {
+            var pReactor = *DereferenceListIterator(&reactor);
+            pReactor->vfptr->OnApplicationFrameMaximizedChanged(pReactor, maximized);
+        }
+        InvalidateFrameLayout(c);
+    }
+
+    // The index of the visible element under point (frame window coordinates), or -1.
+    internal static int HitTestElements(AdImpApplicationFrame* c, tagPOINT point)
+    {
+        for (uint i = 0; i < GetVectorSize(&c->_visualElements); i++)
+        {
+            var element = *GetVectorElementAt(&c->_visualElements, i);
+            if (element != null && IsVisible(element) && PtInRect(&element->m_rcBounds, point) != 0)
+            {
+                return (int)i;
+            }
+        }
+        return -1;
+    }
+
+    // Hands a mouse message to the element at nIndex, in the element's own coordinates: to the
+    // element kind's own handler, else to the base member. Bit 2 of m_nState: the mouse is over it.
+    internal static void DispatchElementMouse(AdImpApplicationFrame* c, uint nIndex, uint message, tagPOINT point)
+    {
+        var element = *GetVectorElementAt(&c->_visualElements, nIndex);
+        var x = point.x - element->m_rcBounds.left;
+        var y = point.y - element->m_rcBounds.top;
+        switch (message)
+        {
+            case 0x0201: // WM_LBUTTONDOWN
+            case 0x0203: // WM_LBUTTONDBLCLK
+            {
+                if (nIndex == ElementCaptionBar && message == 0x0203)
+                {
+                    HandleMaximizeRestoreClick((AdDocumentName*)element, x, y);
+                }
+                else if (nIndex == ElementCaptionBar)
+                {
+                    BeginCaptionDrag((AdDocumentName*)element, x, y);
+                }
+                else if (nIndex == ElementSystemButtons)
+                {
+                    HandleButtonPress((AdSystemButtonGroup*)element, x, y);
+                }
+                else if (nIndex == ElementDocumentControl)
+                {
+                    SetPressedSegment((AdDocumentControl*)element, x, y);
+                }
+                else if (nIndex == ElementApplicationButton)
+                {
+                    SetMouseLeftDown((AdApplicationButton*)element, true);
+                }
+                else
+                {
+                    OnMouseDown(element, x, y);
+                }
+                break;
+            }
+            case 0x0202: // WM_LBUTTONUP
+            {
+                if (nIndex == ElementSystemButtons)
+                {
+                    HandleButtonRelease((AdSystemButtonGroup*)element, x, y);
+                }
+                else if (nIndex == ElementDocumentControl)
+                {
+                    HandleSegmentClick((AdDocumentControl*)element, x, y);
+                }
+                else if (nIndex == ElementApplicationButton)
+                {
+                    SetMouseLeftDown((AdApplicationButton*)element, false);
+                    HandleButtonClick((AdApplicationButton*)element);
+                }
+                else
+                {
+                    OnMouseUp(element, x, y);
+                }
+                break;
+            }
+            case 0x0200: // WM_MOUSEMOVE
+            {
+                if ((element->m_nState & 2) == 0)
+                {
+                    element->m_nState |= 2;
+                    OnMouseEnter(element, x, y);
+                }
+                if (nIndex == ElementSystemButtons)
+                {
+                    HandleButtonHover((AdSystemButtonGroup*)element, x, y);
+                }
+                else if (nIndex == ElementDocumentControl)
+                {
+                    UpdateHoverSegment((AdDocumentControl*)element, x, y);
+                }
+                else
+                {
+                    OnMouseMove(element, x, y);
+                }
+                break;
+            }
+            case 0x02A3: // WM_MOUSELEAVE
+            {
+                element->m_nState &= ~2;
+                if (nIndex == ElementSystemButtons)
+                {
+                    ClearButtonState((AdSystemButtonGroup*)element);
+                }
+                else if (nIndex == ElementDocumentControl)
+                {
+                    ClearHoverState((AdDocumentControl*)element);
+                }
+                else
+                {
+                    OnMouseLeave(element, x, y);
+                }
+                break;
+            }
+        }
+    }
+
+    internal static void HandleLButtonDown(AdImpApplicationFrame* c, uint nFlags, tagPOINT point)
+    {
+        ClearMenuBarHighlight(c);
+        var index = HitTestElements(c, point);
+        if (index >= 0)
+        {
+            DispatchElementMouse(c, (uint)index, 0x0201, point);
+        }
+    }
+
+    internal static void HandleLButtonUp(AdImpApplicationFrame* c, uint nFlags, tagPOINT point)
+    {
+        var index = HitTestElements(c, point);
+        if (index >= 0)
+        {
+            DispatchElementMouse(c, (uint)index, 0x0202, point);
+        }
+    }
+
+    internal static void HandleLButtonDblClk(AdImpApplicationFrame* c, uint nFlags, tagPOINT point)
+    {
+        var index = HitTestElements(c, point);
+        if (index >= 0)
+        {
+            DispatchElementMouse(c, (uint)index, 0x0203, point);
+        }
+    }
+
+    internal static void HandleRButtonDown(AdImpApplicationFrame* c, uint nFlags, tagPOINT point)
+    {
+        ClearMenuBarHighlight(c);
+    }
+
+    // A right click on the caption bar (or on no element) shows the main frame's system menu there.
+    internal static void HandleRButtonUp(AdImpApplicationFrame* c, uint nFlags, tagPOINT point)
+    {
+        var index = HitTestElements(c, point);
+        if (index < 0 || index == ElementCaptionBar)
+        {
+            ClientToScreen(c->_hWindow, &point);
+            ShowSystemMenu(c, c->_hWndMainFrame, c->_hWindow, &point);
+        }
+    }
+
+    // The element under the mouse hears the move; one that the mouse left hears that it left.
+    internal static void HandleMouseMove(AdImpApplicationFrame* c, uint nFlags, tagPOINT point)
+    {
+        var index = HitTestElements(c, point);
+        for (uint i = 0; i < GetVectorSize(&c->_visualElements); i++)
+        {
+            var element = *GetVectorElementAt(&c->_visualElements, i);
+            if (i != index && element != null && (element->m_nState & 2) != 0)
+            {
+                DispatchElementMouse(c, i, 0x02A3, point);
+            }
+        }
+        if (index >= 0)
+        {
+            tagTRACKMOUSEEVENT track;
+            track.cbSize = 16;
+            track.dwFlags = 2;
+            track.hwndTrack = c->_hWindow;
+            track.dwHoverTime = 0;
+            TrackMouseEvent(&track);
+            DispatchElementMouse(c, (uint)index, 0x0200, point);
+        }
+    }
+
+    internal static void HandleMouseLeave(AdImpApplicationFrame* c)
+    {
+        tagPOINT point;
+        point.x = -1;
+        point.y = -1;
+        for (uint i = 0; i < GetVectorSize(&c->_visualElements); i++)
+        {
+            var element = *GetVectorElementAt(&c->_visualElements, i);
+            if (element != null && (element->m_nState & 2) != 0)
+            {
+                DispatchElementMouse(c, i, 0x02A3, point);
+            }
+        }
+    }
+
+    // WM_NCPAINT: the elements draw into the frame window's whole DC.
+    internal static void PaintNonClientArea(AdImpApplicationFrame* c)
+    {
+        tagRECT rcWindow;
+        GetWindowRect(c->_hWindow, &rcWindow);
+        OffsetRect(&rcWindow, -rcWindow.left, -rcWindow.top);
+        var hdc = GetWindowDC(c->_hWindow);
+        atd(c, hdc, rcWindow);
+        ReleaseDC(c->_hWindow, hdc);
+    }
+
+    // WM_NOTIFY: the first element that handles the notification ends it.
+    internal static int HandleNotify(AdImpApplicationFrame* c, uint id, tagNMHDR* pHeader, int* pResult)
+    {
+        for (uint i = 0; i < GetVectorSize(&c->_visualElements); i++)
+        {
+            if (OnNotify(*GetVectorElementAt(&c->_visualElements, i), pHeader))
+            {
+                return 1;
+            }
+        }
+        return 0;
+    }
+
     internal static void ClearMenuBarHighlight(AdImpApplicationFrame* c)
     {
-        var menuBar = GetMenuBar(c);
+        var menuBar = ash(c);
         if (menuBar != null)
         {
             SetFocusState(menuBar, false);
@@ -434,7 +819,7 @@ internal unsafe partial class Module1
                 var loaded = false;
                 try
                 {
-                    sizeNsCursor = LoadCursorW(null, 32645);
+                    sizeNsCursor = LoadCursorW(null, (char*)32645);
                     loaded = true;
                 }
                 finally
@@ -451,7 +836,7 @@ internal unsafe partial class Module1
                 var loaded = false;
                 try
                 {
-                    sizeNeswCursor = LoadCursorW(null, 32643);
+                    sizeNeswCursor = LoadCursorW(null, (char*)32643);
                     loaded = true;
                 }
                 finally
@@ -468,7 +853,7 @@ internal unsafe partial class Module1
                 var loaded = false;
                 try
                 {
-                    sizeNwseCursor = LoadCursorW(null, 32642);
+                    sizeNwseCursor = LoadCursorW(null, (char*)32642);
                     loaded = true;
                 }
                 finally
@@ -485,7 +870,7 @@ internal unsafe partial class Module1
                 var loaded = false;
                 try
                 {
-                    sizeWeCursor = LoadCursorW(null, 32644);
+                    sizeWeCursor = LoadCursorW(null, (char*)32644);
                     loaded = true;
                 }
                 finally
@@ -630,7 +1015,7 @@ internal unsafe partial class Module1
 
     internal static void SetApplicationButtonEnabled(AdImpApplicationFrame* c, bool bEnable)
     {
-        var button = GetApplicationButton(c);
+        var button = GetApplicationButton(&c->m_context);
         if (button != null)
         {
             EnableButton(button, bEnable);
@@ -766,7 +1151,7 @@ internal unsafe partial class Module1
         var valid = HasContainer((std._Iterator_base_aux*)c);
         if (valid)
         {
-            valid = IsSameContainer((std._Iterator_base_aux*)c, (std._Iterator_base_aux*)_Right);
+            valid = HasSameContainer((std._Iterator_base_aux*)c, (std._Iterator_base_aux*)_Right);
         }
         if (!valid)
         {
@@ -990,7 +1375,7 @@ internal unsafe partial class Module1
         var valid = HasContainer((std._Iterator_base_aux*)c);
         if (valid)
         {
-            valid = IsSameContainer((std._Iterator_base_aux*)c, (std._Iterator_base_aux*)_Right);
+            valid = HasSameContainer((std._Iterator_base_aux*)c, (std._Iterator_base_aux*)_Right);
         }
         if (!valid)
         {
@@ -1060,7 +1445,7 @@ internal unsafe partial class Module1
         var valid = HasContainer((std._Iterator_base_aux*)c);
         if (valid)
         {
-            valid = IsSameContainer((std._Iterator_base_aux*)c, (std._Iterator_base_aux*)_Right);
+            valid = HasSameContainer((std._Iterator_base_aux*)c, (std._Iterator_base_aux*)_Right);
         }
         if (!valid)
         {
@@ -1132,13 +1517,13 @@ internal unsafe partial class Module1
 
     internal static std.VectorIteratorCore* ResetStackIterator(std.VectorIteratorCore* c)
     {
-        InitIteratorBase((std._Iterator_base_aux*)c);
+        ResetIteratorBase((std._Iterator_base_aux*)c);
         return c;
     }
 
     internal static std.MapIteratorCore* ResetQueueIterator(std.MapIteratorCore* c)
     {
-        InitIteratorBase((std._Iterator_base_aux*)c);
+        ResetIteratorBase((std._Iterator_base_aux*)c);
         return c;
     }
 

@@ -14,6 +14,14 @@ public unsafe class Watcher : DispatcherObject
     public delegate void EventFileChangedInternalDelegate(Object source, FileSystemEventArgs e);
     private EventFileChangedInternalDelegate mDelegateInst;
 
+    // Watches the settings file of pWrapper; a change of it is posted to fileChangedDelegate on this
+    // object's dispatcher (the creating thread's).
+    public Watcher(WebServicesWrapper* pWrapper, EventFileChangedInternalDelegate fileChangedDelegate)
+    {
+        mpWrapper = pWrapper;
+        mDelegateInst = fileChangedDelegate;
+    }
+
     public void StartWatching()
     {
         if (!mbWatching)
@@ -68,7 +76,7 @@ public unsafe class Watcher : DispatcherObject
         if (!mbNotificationInQueue)
         {
             mbNotificationInQueue = true;
-            Dispatcher.BeginInvoke(mDelegateInst, DispatcherPriority.Normal, new object[2] { source, e});
+            Dispatcher.BeginInvoke(DispatcherPriority.Normal, mDelegateInst, source, e);
         }
     }
 

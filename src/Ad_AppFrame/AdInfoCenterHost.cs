@@ -116,7 +116,7 @@ internal unsafe partial class Module1
         if (_Plist == null)
             _invalid_parameter_noinfo();
 
-        SetIteratorContainer((std._Iterator_base_aux*)iter, (std._Container_base_aux*)_Plist);
+        AdoptContainer((std._Iterator_base_aux*)iter, (std._Container_base_aux*)_Plist);
         return iter;
     }
 
@@ -125,7 +125,7 @@ internal unsafe partial class Module1
         if (!HasContainer((std._Iterator_base_aux*)iter))
             _invalid_parameter_noinfo();
 
-        if (*(int*)((byte*)iter + 4) == *(int*)((byte*)GetContainer((std._Iterator_base_aux*)iter) + 24))
+        if (*(int*)((byte*)iter + 4) == *(int*)((byte*)GetIteratorContainer((std._Iterator_base_aux*)iter) + 24))
             _invalid_parameter_noinfo();
 
         return NodeToValue(*(std.StringTreeNodes._Node**)((byte*)iter + 4));
@@ -150,7 +150,7 @@ internal unsafe partial class Module1
 
     internal static std.IteratorBaseHolder* ResetIteratorBase(std.IteratorBaseHolder* holder)
     {
-        InitIteratorBaseAux((std._Iterator_base_aux*)holder);
+        ResetIteratorBase((std._Iterator_base_aux*)holder);
         return holder;
     }
 
@@ -448,6 +448,19 @@ internal unsafe partial class Module1
         return _Result;
     }
 
+    // The frame moved to (xPos, yPos) on the screen: the host's control window follows its bounds.
+    internal static void ShowInfoCenterContextMenu(AdInfoCenterHost* host, int xPos, int yPos)
+    {
+        if (*((int*)((byte*)host + 44)) != 0)
+            SetWindowPos(*(HWND__**)((byte*)host + 44), null, *((int*)((byte*)host + 12)) + xPos, *((int*)((byte*)host + 16)) + yPos, *((int*)((byte*)host + 20)) - *((int*)((byte*)host + 12)), *((int*)((byte*)host + 24)) - *((int*)((byte*)host + 16)), 20u);
+    }
+
+    internal static void RefreshInfoCenter(AdInfoCenterHost* host)
+    {
+        if (*((int*)((byte*)host + 44)) != 0)
+            InvalidateRect(*(HWND__**)((byte*)host + 44), null, 1);
+    }
+
     internal static bool GetMenuItemHelpText(AdMenuBar* menuBar, uint nItemID, char** wszHelpString)
     {
         var bResult = GetImpMenuItemHelpText(*(AdImpMenuBar**)((byte*)menuBar + 4), nItemID, wszHelpString);
@@ -475,6 +488,40 @@ internal unsafe partial class Module1
     {
         var bResult = IsPopupSuppressed(*(AdImpMenuBar**)((byte*)menuBar + 4));
         return bResult;
+    }
+
+    // A menu item's help text is the string that its item data points at (MIIM_DATA).
+    internal static bool GetImpMenuItemHelpText(AdImpMenuBar* menuBar, uint nItemID, char** wszHelpString)
+    {
+        tagMENUITEMINFOW info = default;
+        info.cbSize = 48u;
+        info.fMask = 32u;
+        if (GetMenuItemInfoW(*(HMENU__**)((byte*)menuBar + 96), nItemID, 0, &info) == 0 || info.dwItemData == 0u)
+            return false;
+
+        *wszHelpString = (char*)info.dwItemData;
+        return true;
+    }
+
+    internal static bool GetImpMenuItemHelpByHandle(AdImpMenuBar* menuBar, HMENU__* hMenu, uint nMenuItemId)
+    {
+        tagMENUITEMINFOW info = default;
+        info.cbSize = 48u;
+        info.fMask = 32u;
+        var bResult = GetMenuItemInfoW(hMenu, nMenuItemId, 0, &info) != 0 && info.dwItemData != 0u;
+        return bResult;
+    }
+
+    // Flag 64 of the menu bar: shown (IsMenuBarShown); the frame lays its elements out again.
+    internal static void SetImpMenuBarVisible(AdImpMenuBar* menuBar, bool bShow)
+    {
+        *((int*)((byte*)menuBar + 136)) &= -65;
+        if (bShow)
+            *((int*)((byte*)menuBar + 136)) |= 64;
+
+        SetVisible((AdVisualElementBase*)menuBar, bShow);
+        if (*((int*)((byte*)menuBar + 40)) != 0)
+            InvalidateFrameLayout(*(AdImpApplicationFrame**)((byte*)menuBar + 40));
     }
 
     internal static std.MapContainer.iterator* GetBeginIterator(std.MapContainer* map, std.MapContainer.iterator* result)
@@ -550,7 +597,7 @@ internal unsafe partial class Module1
 
     internal static bool IsMapIteratorEqual(std.MapContainer.const_iterator* iter, std.MapContainer.const_iterator* _Right)
     {
-        if (!HasContainer((std._Iterator_base_aux*)iter) || !IsSameContainer((std._Iterator_base_aux*)iter, (std._Iterator_base_aux*)_Right))
+        if (!HasContainer((std._Iterator_base_aux*)iter) || !HasSameContainer((std._Iterator_base_aux*)iter, (std._Iterator_base_aux*)_Right))
             _invalid_parameter_noinfo();
 
         var bResult = *((int*)((byte*)iter + 4)) == *((int*)((byte*)_Right + 4)) ? 1 : 0;
@@ -574,7 +621,7 @@ internal unsafe partial class Module1
         if (_Plist == null)
             _invalid_parameter_noinfo();
 
-        SetIteratorContainer((std._Iterator_base_aux*)iter, (std._Container_base_aux*)_Plist);
+        AdoptContainer((std._Iterator_base_aux*)iter, (std._Container_base_aux*)_Plist);
         return iter;
     }
 
@@ -583,7 +630,7 @@ internal unsafe partial class Module1
         if (!HasContainer((std._Iterator_base_aux*)iter))
             _invalid_parameter_noinfo();
 
-        if (*((int*)((byte*)iter + 4)) == *((int*)((byte*)GetContainer((std._Iterator_base_aux*)iter) + 24)))
+        if (*((int*)((byte*)iter + 4)) == *((int*)((byte*)GetIteratorContainer((std._Iterator_base_aux*)iter) + 24)))
             _invalid_parameter_noinfo();
 
         return GetNodeValue2(*(std.MapTreeNodes._Node**)((byte*)iter + 4));
@@ -655,7 +702,7 @@ internal unsafe partial class Module1
         *((int*)((byte*)group + 52)) = cx / 3;
         *((int*)((byte*)group + 56)) = cy;
         SetElementBounds((AdVisualElementBase*)group, x, y, cx, cy, uFlags);
-        UpdateButtonLayout(group);
+        ClearButtonState(group);
     }
 
     internal static void HandleButtonHover(AdSystemButtonGroup* group, int x, int y)
@@ -780,7 +827,7 @@ internal unsafe partial class Module1
 
     internal static bool LoadButtonBitmap(AdSystemButtonGroup* group, HINSTANCE__* hInstRsrc, uint uRsrcId)
     {
-        *(void**)((byte*)group + 60) = LoadImageW(hInstRsrc, (ushort)uRsrcId, 0u, 0, 0, 8192u);
+        *(void**)((byte*)group + 60) = LoadImageW(hInstRsrc, (char*)(ushort)uRsrcId, 0u, 0, 0, 8192u);
         if (*((int*)((byte*)group + 60)) != 0)
             IsBitmapValid(*(HBITMAP__**)((byte*)group + 60));
 
@@ -876,7 +923,7 @@ internal unsafe partial class Module1
 
     internal static void DisposeTextureBrush(Gdiplus.TextureBrush* brush)
     {
-        DestroyBrush((Gdiplus.Brush*)brush);
+        DeleteBrush((Gdiplus.Brush*)brush);
     }
 
     internal static Gdiplus.Status RestoreGraphicsState(Gdiplus.Graphics* graphics, uint gstate)
@@ -906,6 +953,19 @@ internal unsafe partial class Module1
 
     internal static void NoOpElementDispose(AdVisualElementBase* element)
     {
+    }
+
+    // The base element's creation: it draws in the frame's window (+4), sends its commands to the
+    // main frame window (+8), knows its frame (+40), takes the create struct's size and starts
+    // visible and enabled.
+    internal static bool CreateVisualElement(AdVisualElementBase* element, _ADVE_CREATESTRUCT* lpCreateStruct, AdImpApplicationFrame* pAppFrame)
+    {
+        *(HWND__**)((byte*)element + 4) = pAppFrame != null ? GetFrameWindow(pAppFrame) : null;
+        *(HWND__**)((byte*)element + 8) = *(HWND__**)((byte*)lpCreateStruct + 4);
+        *(AdImpApplicationFrame**)((byte*)element + 40) = pAppFrame;
+        SetElementBounds(element, 0, 0, *((int*)((byte*)lpCreateStruct + 12)), *((int*)((byte*)lpCreateStruct + 16)), 0u);
+        *((int*)((byte*)element + 28)) |= StateVisible | StateEnabled;
+        return IsWindow(*(HWND__**)((byte*)element + 4)) != 0;
     }
 
     internal static void SetElementBounds(AdVisualElementBase* element, int x, int y, int cx, int cy, uint uFlags)

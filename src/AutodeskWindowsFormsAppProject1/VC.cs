@@ -3,9 +3,9 @@ using System.Runtime.InteropServices;
 
 internal unsafe partial class Module1
 {
-    internal static void RotateLeft(OrderedMap* c, NodeBase._Node* _Wherenode)
+    internal static void RotateLeft(std.OrderedMap* c, std.NodeBase._Node* _Wherenode)
     {
-        NodeBase._Node* e = *GetNodeRightSlot(_Wherenode);
+        std.NodeBase._Node* e = *GetNodeRightSlot(_Wherenode);
         *GetNodeRightSlot(_Wherenode) = *GetNodeLeftSlot(e);
         if (*GetNodeIsNil(*GetNodeLeftSlot(e)) == 0)
         {
@@ -27,9 +27,9 @@ internal unsafe partial class Module1
         *GetNodeLeftSlot(e) = _Wherenode;
         *GetNodeParentSlot(_Wherenode) = e;
     }
-    internal static NodeBase._Node* LeftmostNode(NodeBase._Node* _Pnode)
+    internal static std.NodeBase._Node* LeftmostNode(std.NodeBase._Node* _Pnode)
     {
-        NodeBase._Node* c;
+        std.NodeBase._Node* c;
         while (*GetNodeIsNil(*GetNodeRightSlot(_Pnode)) == 0)
         {
             _Pnode = *GetNodeRightSlot(_Pnode);
@@ -37,9 +37,9 @@ internal unsafe partial class Module1
         c = _Pnode;
         return c;
     }
-    internal static NodeBase._Node* RightmostNode(NodeBase._Node* _Pnode)
+    internal static std.NodeBase._Node* RightmostNode(std.NodeBase._Node* _Pnode)
     {
-        NodeBase._Node* c;
+        std.NodeBase._Node* c;
         while (*GetNodeIsNil(*GetNodeLeftSlot(_Pnode)) == 0)
         {
             _Pnode = *GetNodeLeftSlot(_Pnode);
@@ -47,21 +47,21 @@ internal unsafe partial class Module1
         c = _Pnode;
         return c;
     }
-    internal static NodeBase._Node** LeftmostLink(OrderedMap* c)
+    internal static std.NodeBase._Node** LeftmostLink(std.OrderedMap* c)
     {
-        NodeBase._Node** e;
+        std.NodeBase._Node** e;
         e = GetNodeRightSlot(c->_Myhead);
         return e;
     }
-    internal static NodeBase._Node** RootLink(OrderedMap* c)
+    internal static std.NodeBase._Node** RootLink(std.OrderedMap* c)
     {
-        NodeBase._Node** e;
+        std.NodeBase._Node** e;
         e = GetNodeParentSlot(c->_Myhead);
         return e;
     }
-    internal static void EraseNodeMirrored(OrderedMap* c, NodeBase._Node* _Wherenode)
+    internal static void EraseNodeMirrored(std.OrderedMap* c, std.NodeBase._Node* _Wherenode)
     {
-        NodeBase._Node* e = *GetNodeLeftSlot(_Wherenode);
+        std.NodeBase._Node* e = *GetNodeLeftSlot(_Wherenode);
         *GetNodeLeftSlot(_Wherenode) = *GetNodeRightSlot(e);
         if (*GetNodeIsNil(*GetNodeRightSlot(e)) == 0)
         {
@@ -83,17 +83,17 @@ internal unsafe partial class Module1
         *GetNodeRightSlot(e) = _Wherenode;
         *GetNodeParentSlot(_Wherenode) = e;
     }
-    internal static uint* ToUintPointer(MapValue* _Val)
+    internal static uint* ToUintPointer(std.MapValue* _Val)
     {
         uint* c;
         c = (uint*)_Val;
         return c;
     }
-    internal static NativeRefMovable* AllocatorSelf(NativeRefMovable* c)
+    internal static std.NativeRefMovable* AllocatorSelf(std.NativeRefMovable* c)
     {
         return c;
     }
-    internal static bool KeyLess(KeyComparer* c, uint* _Left, uint* _Right)
+    internal static bool KeyLess(std.KeyComparer* c, uint* _Left, uint* _Right)
     {
         int h;
         h = *_Left < *_Right ? 1 : 0;
@@ -101,54 +101,54 @@ internal unsafe partial class Module1
         e = h != 0;
         return e;
     }
-    internal static void DeallocateNode(NodeAllocator2* c, NodeBase._Node* _Ptr, uint __unnamed001)
+    internal static void DeallocateNode(std.NodeAllocator2* c, std.NodeBase._Node* _Ptr, uint __unnamed001)
     {
         @delete((void*)_Ptr);
     }
-    internal static void DestroyNode(NodeAllocator2* c, NodeBase._Node* _Ptr)
+    internal static void DestroyNode(std.NodeAllocator2* c, std.NodeBase._Node* _Ptr)
     {
         DestroyNodeStorage(_Ptr);
     }
-    internal static OrderedMap.iterator* MakeIterator(OrderedMap.iterator* c, NodeBase._Node* _Pnode, OrderedMap* _Plist)
+    internal static std.OrderedMap.iterator* MakeIterator(std.OrderedMap.iterator* c, std.NodeBase._Node* _Pnode, std.OrderedMap* _Plist)
     {
-        InitConstIterator((OrderedMap.const_iterator*)c, _Pnode, _Plist);
+        InitConstIterator((std.OrderedMap.const_iterator*)c, _Pnode, _Plist);
         return c;
     }
-    internal static MapValue* DerefIterator(OrderedMap.iterator* c)
+    internal static std.MapValue* DerefIterator(std.OrderedMap.iterator* c)
     {
-        MapValue* e;
-        e = ReadConstIterator((OrderedMap.const_iterator*)c);
+        std.MapValue* e;
+        e = ReadConstIterator((std.OrderedMap.const_iterator*)c);
         return e;
     }
-    internal static OrderedMap.iterator* IncrementIterator(OrderedMap.iterator* c)
+    internal static std.OrderedMap.iterator* IncrementIterator(std.OrderedMap.iterator* c)
     {
-        AdvanceConst((OrderedMap.const_iterator*)c);
-        OrderedMap.iterator* e = c;
+        AdvanceConst((std.OrderedMap.const_iterator*)c);
+        std.OrderedMap.iterator* e = c;
         return e;
     }
-    internal static OrderedMap.iterator* DecrementIterator(OrderedMap.iterator* c)
+    internal static std.OrderedMap.iterator* DecrementIterator(std.OrderedMap.iterator* c)
     {
-        var _ = StepConstIterator((OrderedMap.const_iterator*)c);
-        OrderedMap.iterator* e = c;
+        var _ = StepConstIterator((std.OrderedMap.const_iterator*)c);
+        std.OrderedMap.iterator* e = c;
         return e;
     }
-    internal static OrderedMap.const_iterator* AdvanceConst(OrderedMap.const_iterator* c)
+    internal static std.OrderedMap.const_iterator* AdvanceConst(std.OrderedMap.const_iterator* c)
     {
         DecrementConst(c);
-        OrderedMap.const_iterator* e = c;
+        std.OrderedMap.const_iterator* e = c;
         return e;
     }
-    internal static NodeBase._Node* CurrentNode(OrderedMap.const_iterator* c)
+    internal static std.NodeBase._Node* CurrentNode(std.OrderedMap.const_iterator* c)
     {
-        NodeBase._Node* e;
+        std.NodeBase._Node* e;
         e = c->_Ptr;
         return e;
     }
-    internal static ContainerBase* ResetContainer(ContainerBase* c)
+    internal static std.NodeList.ContainerBase* ResetContainer(std.NodeList.ContainerBase* c)
     {
-        InitializeIteratorBase((IteratorBase*)c);
+        InitializeIteratorBase((std.IteratorBase*)c);
         *(int*)((IntPtr)c + 4).ToPointer() = 0;
-        ContainerBase* e = c;
+        std.NodeList.ContainerBase* e = c;
         return e;
     }
     internal static void ReleaseBase(std.el* c)
@@ -157,45 +157,45 @@ internal unsafe partial class Module1
     }
     internal static void ReleaseAux(std.em* c)
     {
-        ReleaseCore((NodeBase*)c);
+        ReleaseCore((std.NodeBase*)c);
     }
-    internal static void ReleaseCore(NodeBase* c)
+    internal static void ReleaseCore(std.NodeBase* c)
     {
         ReleaseFull((std.ej*)c);
     }
     internal static void ReleaseFull(std.ej* c)
     {
-        bhx((std.en*)c);
+        DestroyTreeAllocator((std.TreeAllocatorBase*)c);
     }
-    internal static MapValue* NodeValue(NodeBase._Node* _Pnode)
+    internal static std.MapValue* NodeValue(std.NodeBase._Node* _Pnode)
     {
-        MapValue* c = (MapValue*)((IntPtr)_Pnode + 12).ToPointer();
+        std.MapValue* c = (std.MapValue*)((IntPtr)_Pnode + 12).ToPointer();
         return c;
     }
-    internal static uint MaxSize(OrderedMap* c)
+    internal static uint MaxSize(std.OrderedMap* c)
     {
         uint e;
-        e = MaxNodeCount((NativeRefMovable*)((IntPtr)c + 20).ToPointer());
+        e = MaxNodeCount((std.NativeRefMovable*)((IntPtr)c + 20).ToPointer());
         return e;
     }
-    internal static void InitMapHead(OrderedMap* c)
+    internal static void InitMapHead(std.OrderedMap* c)
     {
-        c->_Myhead = bhv(c);
+        c->_Myhead = BuyHeadNode(c);
         *GetNodeIsNil(c->_Myhead) = 1;
         *RootLink(c) = c->_Myhead;
         *GetRootSlot(c) = c->_Myhead;
         *LeftmostLink(c) = c->_Myhead;
         c->_Mysize = 0;
     }
-    internal static NodeBase._Node* FindLowerBound(OrderedMap* c, uint* _Keyval)
+    internal static std.NodeBase._Node* FindLowerBound(std.OrderedMap* c, uint* _Keyval)
     {
-        NodeBase._Node* e;
-        NodeBase._Node* h;
+        std.NodeBase._Node* e;
+        std.NodeBase._Node* h;
         e = *RootLink(c);
         h = c->_Myhead;
         while (*GetNodeIsNil(e) == 0)
         {
-            if (KeyLess((KeyComparer*)((IntPtr)c + 8).ToPointer(), GetNodeValuePointer(e), _Keyval))
+            if (KeyLess((std.KeyComparer*)((IntPtr)c + 8).ToPointer(), GetNodeValuePointer(e), _Keyval))
             {
                 e = *GetNodeRightSlot(e);
             }
@@ -205,48 +205,48 @@ internal unsafe partial class Module1
                 e = *GetNodeLeftSlot(e);
             }
         }
-        NodeBase._Node* m;
+        std.NodeBase._Node* m;
         m = h;
         return m;
     }
-    internal static NativeRefMovable* AssignAllocator(NativeRefMovable* c, NativeRefMovable* e)
+    internal static std.NativeRefMovable* AssignAllocator(std.NativeRefMovable* c, std.NativeRefMovable* e)
     {
         return c;
     }
-    internal static OrderedMap.const_iterator* InitConstIterator(OrderedMap.const_iterator* c, NodeBase._Node* _Pnode, OrderedMap* _Plist)
+    internal static std.OrderedMap.const_iterator* InitConstIterator(std.OrderedMap.const_iterator* c, std.NodeBase._Node* _Pnode, std.OrderedMap* _Plist)
     {
-        BaseInit((IteratorAux*)c);
+        BaseInit((std.IteratorAux*)c);
         c->_Ptr = _Pnode;
         if (_Plist == null)
         {
             _invalid_parameter_noinfo();
         }
-        abd((std._Iterator_base_aux*)c, (std._Container_base_aux*)_Plist);
+        AdoptContainer((std._Iterator_base_aux*)c, (std._Container_base_aux*)_Plist);
         return c;
     }
-    internal static MapValue* ReadConstIterator(OrderedMap.const_iterator* c)
+    internal static std.MapValue* ReadConstIterator(std.OrderedMap.const_iterator* c)
     {
-        if (!abr((std._Iterator_base_aux*)c))
+        if (!HasContainer((std._Iterator_base_aux*)c))
         {
             _invalid_parameter_noinfo();
         }
-        if (c->_Ptr == *(NodeBase._Node**)((IntPtr)abq((std._Iterator_base_aux*)c) + 24).ToPointer())
+        if (c->_Ptr == *(std.NodeBase._Node**)((IntPtr)GetIteratorContainer((std._Iterator_base_aux*)c) + 24).ToPointer())
         {
             _invalid_parameter_noinfo();
         }
-        MapValue* e;
+        std.MapValue* e;
         e = NodeValue(c->_Ptr);
         return e;
     }
-    internal static OrderedMap.const_iterator* StepConstIterator(OrderedMap.const_iterator* c)
+    internal static std.OrderedMap.const_iterator* StepConstIterator(std.OrderedMap.const_iterator* c)
     {
         PrevConstIterator(c);
-        OrderedMap.const_iterator* e = c;
+        std.OrderedMap.const_iterator* e = c;
         return e;
     }
-    internal static void DecrementConst(OrderedMap.const_iterator* c)
+    internal static void DecrementConst(std.OrderedMap.const_iterator* c)
     {
-        if (!abr((std._Iterator_base_aux*)c))
+        if (!HasContainer((std._Iterator_base_aux*)c))
         {
             _invalid_parameter_noinfo();
         }
@@ -260,7 +260,7 @@ internal unsafe partial class Module1
         }
         else
         {
-            NodeBase._Node* e;
+            std.NodeBase._Node* e;
             while (true)
             {
                 e = *GetNodeParentSlot(c->_Ptr);
@@ -273,17 +273,17 @@ internal unsafe partial class Module1
             c->_Ptr = e;
         }
     }
-    internal static IteratorAux* BaseInit(IteratorAux* c)
+    internal static std.IteratorAux* BaseInit(std.IteratorAux* c)
     {
-        BaseInitAux((IteratorAuxBase*)c);
+        BaseInitAux((std.IteratorAuxBase*)c);
         return c;
     }
-    internal static IteratorAuxBase* BaseInitAux(IteratorAuxBase* c)
+    internal static std.IteratorAuxBase* BaseInitAux(std.IteratorAuxBase* c)
     {
-        abn((std._Iterator_base_aux*)c);
+        ResetIteratorBase((std._Iterator_base_aux*)c);
         return c;
     }
-    internal static uint MaxNodeCount(NativeRefMovable* c)
+    internal static uint MaxNodeCount(std.NativeRefMovable* c)
     {
         uint e;
         uint m;
@@ -293,20 +293,20 @@ internal unsafe partial class Module1
         h = m;
         return h;
     }
-    internal static NodeBase._Node* AllocateNodes(NodeAllocator2* c, uint _Count)
+    internal static std.NodeBase._Node* AllocateNodes(std.NodeAllocator2* c, uint _Count)
     {
-        NodeBase._Node* e;
-        e = bir(_Count, (void*)0);
+        std.NodeBase._Node* e;
+        e = AllocateOrderedMapNodes(_Count, (void*)0);
         return e;
     }
-    internal static void DeallocatePointer(std.eq* c, NodeBase._Node** _Ptr)
+    internal static void DeallocatePointer(std.eq* c, std.NodeBase._Node** _Ptr)
     {
         DestroyPointer(_Ptr);
     }
-    internal static void PrevConstIterator(OrderedMap.const_iterator* c)
+    internal static void PrevConstIterator(std.OrderedMap.const_iterator* c)
     {
         // decrement ordered list iterator to previous node
-        if (!abr((std._Iterator_base_aux*)c))
+        if (!HasContainer((std._Iterator_base_aux*)c))
         {
             _invalid_parameter_noinfo();
         }
@@ -324,7 +324,7 @@ internal unsafe partial class Module1
         }
         else
         {
-            NodeBase._Node* e;
+            std.NodeBase._Node* e;
             while (true)
             {
                 e = *GetNodeParentSlot(c->_Ptr);
@@ -344,31 +344,31 @@ internal unsafe partial class Module1
             }
         }
     }
-    internal static void ConstructPointer(std.eq* c, NodeBase._Node** _Ptr, NodeBase._Node** _Val)
+    internal static void ConstructPointer(std.eq* c, std.NodeBase._Node** _Ptr, std.NodeBase._Node** _Val)
     {
         AllocateCopy(_Ptr, _Val);
     }
-    internal static void DestroyNodeStorage(NodeBase._Node* _Ptr)
+    internal static void DestroyNodeStorage(std.NodeBase._Node* _Ptr)
     {
     }
-    internal static std.eq* Identity(std.eq* c, NativeRefMovable* e)
+    internal static std.eq* Identity(std.eq* c, std.NativeRefMovable* e)
     {
         return c;
     }
-    internal static void DestroyPointer(NodeBase._Node** _Ptr)
+    internal static void DestroyPointer(std.NodeBase._Node** _Ptr)
     {
 
     }
-    internal static NodeAllocator2* AllocatorIdentity(NodeAllocator2* c, NativeRefMovable* e)
+    internal static std.NodeAllocator2* AllocatorIdentity(std.NodeAllocator2* c, std.NativeRefMovable* e)
     {
         return c;
     }
-    internal static void AllocateCopy(NodeBase._Node** _Ptr, NodeBase._Node** _Val)
+    internal static void AllocateCopy(std.NodeBase._Node** _Ptr, std.NodeBase._Node** _Val)
     {
 
         void* h = (void*)_Ptr;
-        NodeBase._Node** c = (NodeBase._Node**)@new(4u, h);
-        NodeBase._Node** e;
+        std.NodeBase._Node** c = (std.NodeBase._Node**)@new(4u, h);
+        std.NodeBase._Node** e;
         if (c != null)
         {
             *c = *_Val;
@@ -379,7 +379,7 @@ internal unsafe partial class Module1
             e = default;
         }
     }
-    internal static Allocator* AllocatorPassThrough(Allocator* c, NativeRefMovable* e)
+    internal static std.Allocator* AllocatorPassThrough(std.Allocator* c, std.NativeRefMovable* e)
     {
         return c;
     }
@@ -392,7 +392,7 @@ internal unsafe partial class Module1
     internal static bool OnCreateToolbar(AdImpQuickAccessToolbar* c, _ADVE_CREATESTRUCT* lpCreateStruct, AdImpApplicationFrame* pAppFrame)
     {
         bool e;
-        if (btw((AdVisualElementBase*)c, lpCreateStruct, pAppFrame) == false)
+        if (CreateVisualElement((AdVisualElementBase*)c, lpCreateStruct, pAppFrame) == false)
         {
             e = false;
         }
@@ -471,7 +471,7 @@ internal unsafe partial class Module1
         }
         return e;
     }
-    internal static void ClearTipMapValue(NativeLargeValue* c)
+    internal static void ClearTipMapValue(std.NativeLargeValue* c)
     {
         ClearTipMapEntry((TIP_MAP_VALUE*)&c->second);
     }
@@ -487,7 +487,7 @@ internal unsafe partial class Module1
     }
     internal static void ClearTipStrings(std.eu* c)
     {
-        blk((StringList*)c);
+        ClearContainer((std.StringList*)c);
     }
     internal static void CloseToolTip(AdImpToolTip* c, bool bImmediately)
     {
@@ -517,7 +517,7 @@ internal unsafe partial class Module1
     internal static int GetTipCount(AdImpToolTip* c)
     {
         int e;
-        e = (int)GetSize((StringList*)&c->tooltipTimeCache);
+        e = (int)GetSize((std.StringList*)&c->tooltipTimeCache);
         return e;
     }
     internal static void ReplaceToolTipText(AdImpToolTip* c, char* strContent)
@@ -746,7 +746,7 @@ internal unsafe partial class Module1
         e = *(AdToolTipContentProvider**)((IntPtr)c + 68).ToPointer();
         return e;
     }
-    internal static object GetContentObject(AdImpToolTip* c, TextBuffer* strContent, HWND__* hwnd)
+    internal static object GetContentObject(AdImpToolTip* c, std.TextBuffer* strContent, HWND__* hwnd)
     {
         object e;
         if (IsBufferEmpty(strContent))
@@ -782,41 +782,41 @@ internal unsafe partial class Module1
     {
         sm = nDelay;
     }
-    internal static StringList.iterator* BeginIterator(StringList* c, StringList.iterator* e)
+    internal static std.StringList.iterator* BeginIterator(std.StringList* c, std.StringList.iterator* e)
     {
         MakeIterator(e, *GetRightmostLink(c), c);
-        StringList.iterator* h;
+        std.StringList.iterator* h;
         h = e;
         return h;
     }
-    internal static StringList.const_iterator* BeginConstIterator(StringList* c, StringList.const_iterator* e)
+    internal static std.StringList.const_iterator* BeginConstIterator(std.StringList* c, std.StringList.const_iterator* e)
     {
-        bnl(e, *GetRightmostLink(c), c);
-        StringList.const_iterator* h;
+        ConstructConstIterator(e, *GetRightmostLink(c), c);
+        std.StringList.const_iterator* h;
         h = e;
         return h;
     }
-    internal static StringList.iterator* EndIterator(StringList* c, StringList.iterator* e)
+    internal static std.StringList.iterator* EndIterator(std.StringList* c, std.StringList.iterator* e)
     {
         MakeIterator(e, c->_Myhead, c);
-        StringList.iterator* h;
+        std.StringList.iterator* h;
         h = e;
         return h;
     }
-    internal static StringList.const_iterator* EndConstIterator(StringList* c, StringList.const_iterator* e)
+    internal static std.StringList.const_iterator* EndConstIterator(std.StringList* c, std.StringList.const_iterator* e)
     {
-        bnl(e, c->_Myhead, c);
-        StringList.const_iterator* h;
+        ConstructConstIterator(e, c->_Myhead, c);
+        std.StringList.const_iterator* h;
         h = e;
         return h;
     }
-    internal static uint GetSize(StringList* c)
+    internal static uint GetSize(std.StringList* c)
     {
         uint e;
         e = (uint)(*(int*)((IntPtr)c + 28).ToPointer());
         return e;
     }
-    internal static void ClearContainer(StringList* c)
+    internal static void ClearContainer(std.StringList* c)
     {
         EraseSubtree(c, *GetRootLink(c));
         *GetRootLink(c) = c->_Myhead;
@@ -882,21 +882,21 @@ internal unsafe partial class Module1
     {
         return (TimerMgr)((GCHandle)new IntPtr(*(void**)c)).Target;
     }
-    internal static NodeValue2* IteratorNode(StringList.iterator* c)
+    internal static std.NodeValue2* IteratorNode(std.StringList.iterator* c)
     {
-        NodeValue2* e;
+        std.NodeValue2* e;
         e = DerefIterator2(c);
         return e;
     }
-    internal static NodeValue2* ConstIteratorNode(StringList.const_iterator* c)
+    internal static std.NodeValue2* ConstIteratorNode(std.StringList.const_iterator* c)
     {
-        NodeValue2* e;
+        std.NodeValue2* e;
         e = GetIteratorValue(c);
         return e;
     }
-    internal static bool IterEquals(StringList.const_iterator* c, StringList.const_iterator* _Right)
+    internal static bool IterEquals(std.StringList.const_iterator* c, std.StringList.const_iterator* _Right)
     {
-        if (!abr((std._Iterator_base_aux*)c) || !abo((std._Iterator_base_aux*)c, (std._Iterator_base_aux*)_Right))
+        if (!HasContainer((std._Iterator_base_aux*)c) || !HasSameContainer((std._Iterator_base_aux*)c, (std._Iterator_base_aux*)_Right))
         {
             _invalid_parameter_noinfo();
         }
@@ -906,7 +906,7 @@ internal unsafe partial class Module1
         e = h != 0;
         return e;
     }
-    internal static bool IterNotEquals(StringList.const_iterator* c, StringList.const_iterator* _Right)
+    internal static bool IterNotEquals(std.StringList.const_iterator* c, std.StringList.const_iterator* _Right)
     {
         int h;
         if (!IterEquals(c, _Right))
@@ -937,7 +937,7 @@ internal unsafe partial class Module1
         ResetBuffer(&c->tooltipContent);
         return c;
     }
-    internal static void ClearStringNode(NodeValue2* c)
+    internal static void ClearStringNode(std.NodeValue2* c)
     {
         ClearTipMapEntry((TIP_MAP_VALUE*)&c->second);
     }
@@ -947,55 +947,55 @@ internal unsafe partial class Module1
     }
     internal static void DisposeListBase(std.fa* c)
     {
-        DisposeListAux((std.fb*)c);
+        DisposeListAux((std.StringTreeNodes*)c);
     }
-    internal static void DisposeListAux(std.fb* c)
+    internal static void DisposeListAux(std.StringTreeNodes* c)
     {
         DisposeListCore((std.fc*)c);
     }
     internal static void DisposeListCore(std.fc* c)
     {
-        bnf((std.fe*)c);
+        DestroyTreeAllocator((std.TreeAllocatorBase*)c);
     }
-    internal static sbyte* ColorFlagPointer(std.fb._Node* _Pnode)
+    internal static sbyte* ColorFlagPointer(std.StringTreeNodes._Node* _Pnode)
     {
         return (sbyte*)((IntPtr)_Pnode + 65).ToPointer();
     }
-    internal static sbyte* NilFlagPointer(std.fb._Node* _Pnode)
+    internal static sbyte* NilFlagPointer(std.StringTreeNodes._Node* _Pnode)
     {
         return (sbyte*)((IntPtr)_Pnode + 66).ToPointer();
     }
-    internal static TIP_MAP_KEY* TipKeyOfNode(std.fb._Node* _Pnode)
+    internal static TIP_MAP_KEY* TipKeyOfNode(std.StringTreeNodes._Node* _Pnode)
     {
         TIP_MAP_KEY* c = ValueToKey(NodeToValue(_Pnode));
         return c;
     }
-    internal static std.fb._Node** LeftLinkSlot(std.fb._Node* _Pnode)
+    internal static std.StringTreeNodes._Node** LeftLinkSlot(std.StringTreeNodes._Node* _Pnode)
     {
-        std.fb._Node** c = (std.fb._Node**)_Pnode;
+        std.StringTreeNodes._Node** c = (std.StringTreeNodes._Node**)_Pnode;
         return c;
     }
-    internal static std.fb._Node** ParentLinkSlot(std.fb._Node* _Pnode)
+    internal static std.StringTreeNodes._Node** ParentLinkSlot(std.StringTreeNodes._Node* _Pnode)
     {
-        std.fb._Node** c = (std.fb._Node**)((IntPtr)_Pnode + 4).ToPointer();
+        std.StringTreeNodes._Node** c = (std.StringTreeNodes._Node**)((IntPtr)_Pnode + 4).ToPointer();
         return c;
     }
-    internal static std.fb._Node** RightLinkSlot(std.fb._Node* _Pnode)
+    internal static std.StringTreeNodes._Node** RightLinkSlot(std.StringTreeNodes._Node* _Pnode)
     {
-        std.fb._Node** c = (std.fb._Node**)((IntPtr)_Pnode + 8).ToPointer();
+        std.StringTreeNodes._Node** c = (std.StringTreeNodes._Node**)((IntPtr)_Pnode + 8).ToPointer();
         return c;
     }
-    internal static StringList.iterator* FindIterator(StringList* c, StringList.iterator* e, TIP_MAP_KEY* _Keyval)
+    internal static std.StringList.iterator* FindIterator(std.StringList* c, std.StringList.iterator* e, TIP_MAP_KEY* _Keyval)
     {
         MakeIterator(e, FindLowerBound(c, _Keyval), c);
-        StringList.iterator* h;
+        std.StringList.iterator* h;
         h = e;
         return h;
     }
-    internal static StringList.const_iterator* FindConstIterator(StringList* c, StringList.const_iterator* e, TIP_MAP_KEY* _Keyval)
+    internal static std.StringList.const_iterator* FindConstIterator(std.StringList* c, std.StringList.const_iterator* e, TIP_MAP_KEY* _Keyval)
     {
-        bnl(e, FindLowerBound(c, _Keyval), c);
-        StringList.const_iterator* h;
+        ConstructConstIterator(e, FindLowerBound(c, _Keyval), c);
+        std.StringList.const_iterator* h;
         h = e;
         return h;
     }

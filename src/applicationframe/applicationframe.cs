@@ -161,6 +161,43 @@ internal partial class Module1
 		return result;
 	}
 
+	// The info center is expanded while its last item is enabled (see TryGetLastRibbonItemEnabled).
+	internal unsafe static void SetInfoCenterExpanded(AdApplicationFrameHostImp* c, bool bExpand)
+	{
+		ToolBarSource toolBarSource = GetInfoCenterToolBarSource(c);
+		if (toolBarSource != null && toolBarSource.Items.Count > 0)
+		{
+			toolBarSource.Items[checked(toolBarSource.Items.Count - 1)].IsEnabled = bExpand;
+		}
+	}
+
+	// The info center toolbar's laid out size (what its SizeChanged reports to the service).
+	internal unsafe static bool GetInfoCenterSize(AdApplicationFrameHostImp* c, double* dWidth, double* dHeight)
+	{
+		ToolBarControl toolBarControl = Autodesk.Windows.ComponentManager.InfoCenterToolBar;
+		if (toolBarControl == null)
+		{
+			return false;
+		}
+		*dWidth = toolBarControl.ActualWidth;
+		*dHeight = toolBarControl.ActualHeight;
+		return true;
+	}
+
+	// The size that the quick access toolbar's tray asks for, within its MaxWidth.
+	internal unsafe static bool GetQuickAccessToolBarSize(AdApplicationFrameHostImp* c, double* dWidth, double* dHeight)
+	{
+		ToolBarTrayControl toolBarTrayControl = GetTrayTarget((FrameRootHost*)c);
+		if (toolBarTrayControl == null)
+		{
+			return false;
+		}
+		toolBarTrayControl.Measure(new System.Windows.Size(double.PositiveInfinity, double.PositiveInfinity));
+		*dWidth = toolBarTrayControl.DesiredSize.Width;
+		*dHeight = toolBarTrayControl.DesiredSize.Height;
+		return true;
+	}
+
 	internal unsafe static void SetApplicationButtonVisible(AdApplicationFrameHostImp* c, bool bVisible)
 	{
 		Autodesk.Windows.ComponentManager.IsApplicationButtonVisible = bVisible;
@@ -447,6 +484,9 @@ internal partial class Module1
 	{
 	}
 
+	// The application menu (one for the process).
+	internal unsafe static AdApplicationMenu* ly;
+
 	internal unsafe static void ReleaseApplicationMenu()
 	{
 		AdApplicationMenu* menu = ly;
@@ -511,6 +551,43 @@ internal partial class Module1
 		return c;
 	}
 
+	// ApplicationMenu.Opening: the frame's application button shows its popup state while the menu is open.
+	internal unsafe static void anc(object sender, EventArgs e)
+	{
+		if (qb != null)
+		{
+			AdApplicationButton* button = GetApplicationButton(&qb->m_context);
+			if (button != null)
+			{
+				UpdatePopupState(button, true);
+			}
+		}
+	}
+
+	// ApplicationMenu.Closing: the application button leaves its popup state.
+	internal unsafe static void ane(object sender, EventArgs e)
+	{
+		if (qb != null)
+		{
+			AdApplicationButton* button = GetApplicationButton(&qb->m_context);
+			if (button != null)
+			{
+				UpdatePopupState(button, false);
+			}
+		}
+	}
+
+	// ApplicationButtonKeyTipPopup.Opened: the key tip covers the application button, so its tool tip
+	// timer stops and the tool tip closes.
+	internal unsafe static void anf(object sender, EventArgs e)
+	{
+		AdApplicationButtonTooltipTimer* timer = GetTooltipTimer();
+		if (timer != null)
+		{
+			StopTooltipTimer(timer);
+		}
+	}
+
 	internal unsafe static void ResetApplicationMenuImpl(AdApplicationMenuImp* c)
 	{
 	}
@@ -523,6 +600,12 @@ internal partial class Module1
 	internal unsafe static void SetApplicationMenuOpenImpl(AdApplicationMenuImp* c, bool bShow)
 	{
 		Autodesk.Windows.ComponentManager.ApplicationMenu.IsOpen = bShow;
+	}
+
+	// Opens the application menu below the application button at pos (screen) of the given size.
+	internal unsafe static void ank(AdApplicationMenuImp* c, tagPOINT* pos, tagSIZE* size)
+	{
+		Autodesk.Windows.ComponentManager.ApplicationMenu.Show(pos->x, pos->y + size->cy);
 	}
 
 	internal unsafe static AdColorTheme* CopyColorTheme(AdColorTheme* c, AdColorTheme* theme)

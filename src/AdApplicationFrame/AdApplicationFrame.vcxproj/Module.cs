@@ -34,7 +34,7 @@ internal unsafe partial class Module1 {
 		return (iteratorBase);
 	}
 	internal static unsafe std.TreeIteratorBaseAux* ResetIteratorBaseAux(std.TreeIteratorBaseAux* iteratorBase) {
-		InitIteratorBaseAux((std._Iterator_base_aux*)iteratorBase);
+		ResetIteratorBase((std._Iterator_base_aux*)iteratorBase);
 		return (iteratorBase);
 	}
 	internal static unsafe std.NodeValue* GetNodeValue(std.NodeTraits._Node* _Pnode) {
@@ -47,21 +47,21 @@ internal unsafe partial class Module1 {
 	}
 	internal static unsafe void InitializeTree(std.TreeContainer* tree) {
 		(*(int*)((nint)(tree) + 24)) = ((int)(BuyHeadNode(tree)));
-		(*IsNil(((std.NodeTraits._Node*)(*(int*)((nint)(tree) + 24))))) = 1;
-		(*(int*)RootRef(tree)) = (*(int*)((nint)(tree) + 24));
-		(*(int*)LeftmostRef(tree)) = (*(int*)((nint)(tree) + 24));
-		(*(int*)RightmostRef(tree)) = (*(int*)((nint)(tree) + 24));
+		(*GetNodeIsNil(((std.NodeTraits._Node*)(*(int*)((nint)(tree) + 24))))) = 1;
+		(*(int*)GetRootNode(tree)) = (*(int*)((nint)(tree) + 24));
+		(*(int*)GetLeftmostNode(tree)) = (*(int*)((nint)(tree) + 24));
+		(*(int*)GetRightmostNode(tree)) = (*(int*)((nint)(tree) + 24));
 		(*(int*)((nint)(tree) + 28)) = 0;
 	}
 	internal static unsafe std.NodeTraits._Node* FindInsertPosition(std.TreeContainer* tree, HWND__** _Keyval) {
-		std.NodeTraits._Node* node = ((std.NodeTraits._Node*)(*(int*)RootRef(tree)));
+		std.NodeTraits._Node* node = ((std.NodeTraits._Node*)(*(int*)GetRootNode(tree)));
 		std.NodeTraits._Node* whereNode = ((std.NodeTraits._Node*)(*(int*)((nint)(tree) + 24)));
-		while ((*IsNil(node)) == 0) {
-			if (KeyLess(((std.NodeComparer*)((nint)(tree) + 8)), KeyOf(node), _Keyval)) {
-				node = ((std.NodeTraits._Node*)(*(int*)RightOf(node)));
+		while ((*GetNodeIsNil(node)) == 0) {
+			if (CompareKeys(((std.NodeComparer*)((nint)(tree) + 8)), GetNodeKey(node), _Keyval)) {
+				node = ((std.NodeTraits._Node*)(*(int*)GetRightNode(node)));
 			} else {
 				whereNode = node;
-				node = ((std.NodeTraits._Node*)(*(int*)LeftOf(node)));
+				node = ((std.NodeTraits._Node*)(*(int*)GetLeftNode(node)));
 			}
 		}
 		std.NodeTraits._Node* result = whereNode;
@@ -90,7 +90,7 @@ internal unsafe partial class Module1 {
 		if (!HasContainer(((std._Iterator_base_aux*)iterator))) {
 			_invalid_parameter_noinfo();
 		}
-		if ((*(int*)((nint)(iterator) + 4)) == (*(int*)((nint)(GetContainer(((std._Iterator_base_aux*)iterator))) + 24))) {
+		if ((*(int*)((nint)(iterator) + 4)) == (*(int*)((nint)(GetIteratorContainer(((std._Iterator_base_aux*)iterator))) + 24))) {
 			_invalid_parameter_noinfo();
 		}
 		std.NodeValue* value = GetNodeValue(((std.NodeTraits._Node*)(*(int*)((nint)(iterator) + 4))));
@@ -105,19 +105,19 @@ internal unsafe partial class Module1 {
 		if (!HasContainer(((std._Iterator_base_aux*)iterator))) {
 			_invalid_parameter_noinfo();
 		}
-		if ((*IsNil(((std.NodeTraits._Node*)(*(int*)((nint)(iterator) + 4))))) != 0) {
+		if ((*GetNodeIsNil(((std.NodeTraits._Node*)(*(int*)((nint)(iterator) + 4))))) != 0) {
 			_invalid_parameter_noinfo();
 		}
 
- else if ((*IsNil(((std.NodeTraits._Node*)(*(int*)RightOf(((std.NodeTraits._Node*)(*(int*)((nint)(iterator) + 4)))))))) == 0) {
-			(*(int*)((nint)(iterator) + 4)) = ((int)(MinNode(((std.NodeTraits._Node*)(*(int*)RightOf(((std.NodeTraits._Node*)(*(int*)((nint)(iterator) + 4)))))))));
+ else if ((*GetNodeIsNil(((std.NodeTraits._Node*)(*(int*)GetRightNode(((std.NodeTraits._Node*)(*(int*)((nint)(iterator) + 4)))))))) == 0) {
+			(*(int*)((nint)(iterator) + 4)) = ((int)(GetMinNode(((std.NodeTraits._Node*)(*(int*)GetRightNode(((std.NodeTraits._Node*)(*(int*)((nint)(iterator) + 4)))))))));
 		}
 
  else {
 			std.NodeTraits._Node* parent;
 			while (true) {
-				parent = ((std.NodeTraits._Node*)(*(int*)ParentOf(((std.NodeTraits._Node*)(*(int*)((nint)(iterator) + 4))))));
-				if ((((*IsNil(parent)) != 0)||((*(int*)((nint)(iterator) + 4)) != (*(int*)RightOf(parent))))) {
+				parent = ((std.NodeTraits._Node*)(*(int*)GetParentNode(((std.NodeTraits._Node*)(*(int*)((nint)(iterator) + 4))))));
+				if ((((*GetNodeIsNil(parent)) != 0)||((*(int*)((nint)(iterator) + 4)) != (*(int*)GetRightNode(parent))))) {
 					break;
 				}
 				(*(int*)((nint)(iterator) + 4)) = ((int)(parent));
@@ -126,11 +126,11 @@ internal unsafe partial class Module1 {
 		}
 	}
 	internal static unsafe void ClearTree(std.TreeContainer* tree) {
-		EraseSubtree(tree, ((std.NodeTraits._Node*)(*(int*)RootRef(tree))));
-		(*(int*)RootRef(tree)) = (*(int*)((nint)(tree) + 24));
+		EraseSubtree(tree, ((std.NodeTraits._Node*)(*(int*)GetRootNode(tree))));
+		(*(int*)GetRootNode(tree)) = (*(int*)((nint)(tree) + 24));
 		(*(int*)((nint)(tree) + 28)) = 0;
-		(*(int*)LeftmostRef(tree)) = (*(int*)((nint)(tree) + 24));
-		(*(int*)RightmostRef(tree)) = (*(int*)((nint)(tree) + 24));
+		(*(int*)GetLeftmostNode(tree)) = (*(int*)((nint)(tree) + 24));
+		(*(int*)GetRightmostNode(tree)) = (*(int*)((nint)(tree) + 24));
 	}
 	internal static unsafe uint GetMaxAllocationSize(std.NativeSwappable* self) {
 		uint maxSize = 536870911;
@@ -156,27 +156,27 @@ internal unsafe partial class Module1 {
 		if (!HasContainer(((std._Iterator_base_aux*)iterator))) {
 			_invalid_parameter_noinfo();
 		}
-		if ((*IsNil(((std.NodeTraits._Node*)(*(int*)((nint)(iterator) + 4))))) != 0) {
-			(*(int*)((nint)(iterator) + 4)) = ((*(int*)RightOf(((std.NodeTraits._Node*)(*(int*)((nint)(iterator) + 4))))));
-			if ((*IsNil(((std.NodeTraits._Node*)(*(int*)((nint)(iterator) + 4))))) != 0) {
+		if ((*GetNodeIsNil(((std.NodeTraits._Node*)(*(int*)((nint)(iterator) + 4))))) != 0) {
+			(*(int*)((nint)(iterator) + 4)) = ((*(int*)GetRightNode(((std.NodeTraits._Node*)(*(int*)((nint)(iterator) + 4))))));
+			if ((*GetNodeIsNil(((std.NodeTraits._Node*)(*(int*)((nint)(iterator) + 4))))) != 0) {
 				_invalid_parameter_noinfo();
 			}
 		}
 
- else if ((*IsNil(((std.NodeTraits._Node*)(*(int*)LeftOf(((std.NodeTraits._Node*)(*(int*)((nint)(iterator) + 4)))))))) == 0) {
-			(*(int*)((nint)(iterator) + 4)) = ((int)(MaxNode(((std.NodeTraits._Node*)(*(int*)LeftOf(((std.NodeTraits._Node*)(*(int*)((nint)(iterator) + 4)))))))));
+ else if ((*GetNodeIsNil(((std.NodeTraits._Node*)(*(int*)GetLeftNode(((std.NodeTraits._Node*)(*(int*)((nint)(iterator) + 4)))))))) == 0) {
+			(*(int*)((nint)(iterator) + 4)) = ((int)(GetMaxNode(((std.NodeTraits._Node*)(*(int*)GetLeftNode(((std.NodeTraits._Node*)(*(int*)((nint)(iterator) + 4)))))))));
 		}
 
  else {
 			std.NodeTraits._Node* parent;
 			while (true) {
-				parent = ((std.NodeTraits._Node*)(*(int*)ParentOf(((std.NodeTraits._Node*)(*(int*)((nint)(iterator) + 4))))));
-				if ((((*IsNil(parent)) != 0)||((*(int*)((nint)(iterator) + 4)) != (*(int*)LeftOf(parent))))) {
+				parent = ((std.NodeTraits._Node*)(*(int*)GetParentNode(((std.NodeTraits._Node*)(*(int*)((nint)(iterator) + 4))))));
+				if ((((*GetNodeIsNil(parent)) != 0)||((*(int*)((nint)(iterator) + 4)) != (*(int*)GetLeftNode(parent))))) {
 					break;
 				}
 				(*(int*)((nint)(iterator) + 4)) = ((int)(parent));
 			}
-			if ((*IsNil(((std.NodeTraits._Node*)(*(int*)((nint)(iterator) + 4))))) != 0) {
+			if ((*GetNodeIsNil(((std.NodeTraits._Node*)(*(int*)((nint)(iterator) + 4))))) != 0) {
 				_invalid_parameter_noinfo();
 			}
 
@@ -187,9 +187,9 @@ internal unsafe partial class Module1 {
 	}
 	internal static unsafe void EraseSubtree(std.TreeContainer* tree, std.NodeTraits._Node* _Rootnode) {
 		std.NodeTraits._Node* node = _Rootnode;
-		while ((*IsNil(node)) == 0) {
-			EraseSubtree(tree, ((std.NodeTraits._Node*)(*(int*)RightOf(node))));
-			node = ((std.NodeTraits._Node*)(*(int*)LeftOf(node)));
+		while ((*GetNodeIsNil(node)) == 0) {
+			EraseSubtree(tree, ((std.NodeTraits._Node*)(*(int*)GetRightNode(node))));
+			node = ((std.NodeTraits._Node*)(*(int*)GetLeftNode(node)));
 			DestroyAllocatedNode(((std.NodeAllocator*)((nint)(tree) + 12)), _Rootnode);
 			DeallocateNode(((std.NodeAllocator*)((nint)(tree) + 12)), _Rootnode, 1);
 			_Rootnode = node;
@@ -339,6 +339,23 @@ internal unsafe partial class Module1 {
 		return (result);
 	}
 	[return: MarshalAs(System.Runtime.InteropServices.UnmanagedType.U1)]
+	internal static unsafe bool SetMenuBarMainMenu(AdMenuBar* menuBar, HMENU__* hMainMenu) {
+		AdImpMenuBar* impMenuBar = ((AdImpMenuBar*)(*(int*)((nint)(menuBar) + 4)));
+		bool result;
+		if ((impMenuBar != null)) {
+			(*(int*)((nint)(impMenuBar) + 96)) = ((int)(hMainMenu));
+			ClearSelectionState(impMenuBar);
+			if (((*(int*)((nint)(impMenuBar) + 40)) != 0)) {
+				InvalidateFrameLayout(((AdImpApplicationFrame*)(*(int*)((nint)(impMenuBar) + 40))));
+			}
+			result = true;
+		} else {
+			result = false;
+		}
+
+		return (result);
+	}
+	[return: MarshalAs(System.Runtime.InteropServices.UnmanagedType.U1)]
 	internal static unsafe bool SetMainFrameWindow(AdApplicationFrame* frame, HWND__* hWndMainFrame) {
 		bool result = SetMainFrameWindow(((AdImpApplicationFrame*)(*(int*)((nint)(frame) + 4))), hWndMainFrame);
 		return (result);
@@ -445,6 +462,8 @@ internal unsafe partial class Module1 {
 	internal static unsafe void SetFrameActive(AdApplicationFrame* frame, [MarshalAs(System.Runtime.InteropServices.UnmanagedType.U1)] bool bEnable) {
 		SetApplicationMenuEnabled(((AdImpApplicationFrame*)(*(int*)((nint)(frame) + 4))), bEnable);
 	}
+	// The frame host (one for the process).
+	internal static unsafe AdApplicationFrameHost* frameHostInstance;
 	internal static unsafe AdApplicationFrameHost* GetFrameHost() {
 		AdApplicationFrameHost* host = frameHostInstance;
 		return (host);
@@ -471,6 +490,30 @@ internal unsafe partial class Module1 {
 
 		void* result = ((void*)(hostImp));
 		return (result);
+	}
+	internal static unsafe void DestructFrameHostImp(AdApplicationFrameHostImp* hostImp) {
+		EventHandlerHandle* eventHandler = ((EventHandlerHandle*)((nint)(hostImp) + 16));
+		if (((*(int*)eventHandler) != 0)) {
+			if ((((object)(GetEventHandlerTarget(eventHandler))) != null)) {
+				ReadEventHandlerTarget(eventHandler).RemoveSizeChangedEvent();
+			}
+			FreeEventHandlerHandle(eventHandler);
+		}
+		if (((*(int*)((nint)(hostImp) + 20)) != 0)) {
+			FreeOperationHandle(((OperationHandle*)((nint)(hostImp) + 20)));
+		}
+		if (((*(int*)((nint)(hostImp) + 12)) != 0)) {
+			FreeTraySourceHandle(((TraySourceHandle*)((nint)(hostImp) + 12)));
+		}
+		if (((*(int*)((nint)(hostImp) + 8)) != 0)) {
+			FreeToolBarSourceHandle(((MenuBarHost*)((nint)(hostImp) + 8)));
+		}
+		if (((*(int*)((nint)(hostImp) + 4)) != 0)) {
+			FreeQatSourceHandle(((FrameWindowHost*)((nint)(hostImp) + 4)));
+		}
+		if (((*(int*)hostImp) != 0)) {
+			FreeTrayHandle(((FrameRootHost*)hostImp));
+		}
 	}
 	internal static unsafe void SetFrameHostVisible(AdApplicationFrameHost* host, [MarshalAs(System.Runtime.InteropServices.UnmanagedType.U1)] bool bShow) {
 		SetFrameHostShown(((AdApplicationFrameHostImp*)(*(int*)host)), bShow);
@@ -581,6 +624,11 @@ internal unsafe partial class Module1 {
 		System.IntPtr handle = ReadQatSourceTarget(((FrameWindowHost*)((nint)(hostImp) + 4))).Handle;
 		result = ((HWND__*)(handle.ToPointer()));
 		return (result);
+	}
+	internal static unsafe void UpdateFrameHostLayout() {
+		if ((qb != null)) {
+			InvalidateFrameLayout(qb);
+		}
 	}
 	internal static void OnRibbonItemsChanged(System.Object sender, NotifyCollectionChangedEventArgs e) {
 		UpdateFrameHostLayout();

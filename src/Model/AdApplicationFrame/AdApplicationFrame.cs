@@ -2,35 +2,35 @@ using System;
 using System.Runtime.InteropServices;
 
 internal partial class Module1 {
-    internal static unsafe void ReleaseNodeSlot(std.ad* _This, std.u._Node** _Ptr) {
+    internal static unsafe void ReleaseNodeSlot(std.SetNodePointerAllocator* _This, std.SetNodeHolder._Node** _Ptr) {
         DestroyNodeSlot(_Ptr);
     }
 
-    internal static unsafe std.cu* ConstructIterator(std.cu* _This, AdVisualElementBase** _Ptr,
+    internal static unsafe std.VectorConstIterator* ConstructIterator(std.VectorConstIterator* _This, AdVisualElementBase** _Ptr,
         std._Container_base_aux* _Pvector) {
-        ResetDequeIterator((std.dp*)_This);
+        ResetDequeIterator((std.VectorIteratorBase*)_This);
         if (_Pvector == (std._Container_base_aux*)null ||
             (uint)*(int*)((byte*)_Pvector + 12) > (nuint)_Ptr ||
             (nuint)_Ptr > *(uint*)((byte*)_Pvector + 16))
             _invalid_parameter_noinfo();
-        abd((std._Iterator_base_aux*)_This, _Pvector);
+        AdoptContainer((std._Iterator_base_aux*)_This, _Pvector);
         *(int*)((byte*)_This + 4) = (int)_Ptr;
         return _This;
     }
 
-    internal static unsafe std.cu* AdvanceIterator(std.cu* _This) {
-        if (!abr((std._Iterator_base_aux*)_This))
+    internal static unsafe std.VectorConstIterator* AdvanceIterator(std.VectorConstIterator* _This) {
+        if (!HasContainer((std._Iterator_base_aux*)_This))
             _invalid_parameter_noinfo();
         if ((uint)*(int*)((byte*)_This + 4) >=
-            (uint)*(int*)((byte*)abq((std._Iterator_base_aux*)_This) + 16))
+            (uint)*(int*)((byte*)GetIteratorContainer((std._Iterator_base_aux*)_This) + 16))
             _invalid_parameter_noinfo();
         *(int*)((byte*)_This + 4) = *(int*)((byte*)_This + 4) + 4;
         return _This;
     }
 
-    internal static unsafe int IteratorDistance(std.cu* _This, std.cu* _Right) {
-        if (!abr((std._Iterator_base_aux*)_This)
-            || !abo((std._Iterator_base_aux*)_This,
+    internal static unsafe int IteratorDistance(std.VectorConstIterator* _This, std.VectorConstIterator* _Right) {
+        if (!HasContainer((std._Iterator_base_aux*)_This)
+            || !HasSameContainer((std._Iterator_base_aux*)_This,
                 (std._Iterator_base_aux*)_Right))
             _invalid_parameter_noinfo();
         int result = *(int*)((byte*)_This + 4) - *(int*)((byte*)_Right + 4) >>
@@ -38,124 +38,124 @@ internal partial class Module1 {
         return result;
     }
 
-    internal static unsafe std.u._Node* GetFirstNode(std.i.j* _This) {
-        std.u._Node* result = *(std.u._Node**)((byte*)_This + 4);
+    internal static unsafe std.SetNodeHolder._Node* GetFirstNode(std.NodeSet.ConstIterator* _This) {
+        std.SetNodeHolder._Node* result = *(std.SetNodeHolder._Node**)((byte*)_This + 4);
         return result;
     }
 
-    internal static unsafe std.dm._Node** GetNodeLeftLink(std.dm._Node* _Pnode) {
-        std.dm._Node** result = (std.dm._Node**)((byte*)_Pnode + 4uL);
+    internal static unsafe std.MapNodeHolder._Node** GetNodeLeftLink(std.MapNodeHolder._Node* _Pnode) {
+        std.MapNodeHolder._Node** result = (std.MapNodeHolder._Node**)((byte*)_Pnode + 4uL);
         return result;
     }
 
-    internal static unsafe AdVisualElementBase** GetNodeValueSlot(std.dm._Node* _Pnode) {
+    internal static unsafe AdVisualElementBase** GetNodeValueSlot(std.MapNodeHolder._Node* _Pnode) {
         AdVisualElementBase** result =
             (AdVisualElementBase**)((byte*)_Pnode + 8uL);
         return result;
     }
 
-    internal static unsafe void ClearTree(std.db* _This) {
-        std.dm._Node* _Pnext, _Pnode;
-        _Pnode = *(std.dm._Node**)CastToMapNodePointer(*(std.dm._Node**)((byte*)_This + 20));
-        *(std.dm._Node**)CastToMapNodePointer(*(std.dm._Node**)((byte*)_This + 20)) =
-            *(std.dm._Node**)((byte*)_This + 20);
-        *(std.dm._Node**)GetNodeLeftLink(*(std.dm._Node**)((byte*)_This + 20)) =
-            *(std.dm._Node**)((byte*)_This + 20);
+    internal static unsafe void ClearTree(std.NodeMap* _This) {
+        std.MapNodeHolder._Node* _Pnext, _Pnode;
+        _Pnode = *(std.MapNodeHolder._Node**)CastToMapNodePointer(*(std.MapNodeHolder._Node**)((byte*)_This + 20));
+        *(std.MapNodeHolder._Node**)CastToMapNodePointer(*(std.MapNodeHolder._Node**)((byte*)_This + 20)) =
+            *(std.MapNodeHolder._Node**)((byte*)_This + 20);
+        *(std.MapNodeHolder._Node**)GetNodeLeftLink(*(std.MapNodeHolder._Node**)((byte*)_This + 20)) =
+            *(std.MapNodeHolder._Node**)((byte*)_This + 20);
         *(int*)((byte*)_This + 24) = 0;
-        while (_Pnode != *(std.dm._Node**)((byte*)_This + 20)) {
-            _Pnext = *(std.dm._Node**)CastToMapNodePointer(_Pnode);
-            DestroyNode((std.dv*)((byte*)_This + 8), _Pnode);
-            FreeNode((std.dv*)((byte*)_This + 8), _Pnode, 1);
+        while (_Pnode != *(std.MapNodeHolder._Node**)((byte*)_This + 20)) {
+            _Pnext = *(std.MapNodeHolder._Node**)CastToMapNodePointer(_Pnode);
+            DestroyNode((std.MapNodeAllocator*)((byte*)_This + 8), _Pnode);
+            FreeNode((std.MapNodeAllocator*)((byte*)_This + 8), _Pnode, 1);
             _Pnode = _Pnext;
         }
     }
 
-    internal static unsafe void FreeNode(std.dv* _This, std.dm._Node* _Ptr, uint _Count) {
+    internal static unsafe void FreeNode(std.MapNodeAllocator* _This, std.MapNodeHolder._Node* _Ptr, uint _Count) {
         delete((void*)_Ptr);
     }
 
-    internal static unsafe std.dm._Node* AllocateNodes(std.dv* _This, uint _Count) {
-        std.dm._Node* result = bcx(_Count, (std.dm._Node*)null);
+    internal static unsafe std.MapNodeHolder._Node* AllocateNodes(std.MapNodeAllocator* _This, uint _Count) {
+        std.MapNodeHolder._Node* result = AllocateMapNodes(_Count, (std.MapNodeHolder._Node*)null);
         return result;
     }
 
-    internal static unsafe void ConstructNodePointer(std.dw* _This, std.dm._Node** _Ptr,
-        std.dm._Node** _Val) {
+    internal static unsafe void ConstructNodePointer(std.MapNodePointerAllocator* _This, std.MapNodeHolder._Node** _Ptr,
+        std.MapNodeHolder._Node** _Val) {
         ConstructTreeNodePointer(_Ptr, _Val);
     }
 
-    internal static unsafe void DestroyNodePointer(std.dw* _This, std.dm._Node** _Ptr) {
+    internal static unsafe void DestroyNodePointer(std.MapNodePointerAllocator* _This, std.MapNodeHolder._Node** _Ptr) {
         DestroyTreeNodePointer(_Ptr);
     }
 
-    internal static unsafe std.cw.ContainerBase* ConstructListIterator(std.cw.ContainerBase* _This, std.dl._Node* _Pnode,
-        std.cw* _Plist) {
+    internal static unsafe std.NodeList.ContainerBase* ConstructListIterator(std.NodeList.ContainerBase* _This, std.ListNodeHolder._Node* _Pnode,
+        std.NodeList* _Plist) {
         InitializeIteratorBase((std.IteratorBase*)_This);
-        *(std.dl._Node**)((byte*)_This + 4) = _Pnode;
-        if (_Plist == (std.cw*)null)
+        *(std.ListNodeHolder._Node**)((byte*)_This + 4) = _Pnode;
+        if (_Plist == (std.NodeList*)null)
             _invalid_parameter_noinfo();
-        abd((std._Iterator_base_aux*)_This,
+        AdoptContainer((std._Iterator_base_aux*)_This,
              (std._Container_base_aux*)_Plist);
         return _This;
     }
 
-    internal static unsafe std.cw.ContainerBase* AdvanceListIterator(std.cw.ContainerBase* _This) {
-        if (!abr((std._Iterator_base_aux*)_This))
+    internal static unsafe std.NodeList.ContainerBase* AdvanceListIterator(std.NodeList.ContainerBase* _This) {
+        if (!HasContainer((std._Iterator_base_aux*)_This))
             _invalid_parameter_noinfo();
-        if (*(std.dl._Node**)((byte*)_This + 4) ==
-            *(std.dl._Node**)((byte*)abq((std._Iterator_base_aux*)_This) + 20))
+        if (*(std.ListNodeHolder._Node**)((byte*)_This + 4) ==
+            *(std.ListNodeHolder._Node**)((byte*)GetIteratorContainer((std._Iterator_base_aux*)_This) + 20))
             _invalid_parameter_noinfo();
-        *(std.dl._Node**)((byte*)_This + 4) =
-            *(std.dl._Node**)CastToNodePointer(*(std.dl._Node**)((byte*)_This + 4));
+        *(std.ListNodeHolder._Node**)((byte*)_This + 4) =
+            *(std.ListNodeHolder._Node**)CastToNodePointer(*(std.ListNodeHolder._Node**)((byte*)_This + 4));
         return _This;
     }
 
-    internal static unsafe std.cw.ContainerBase* RetreatListIterator(std.cw.ContainerBase* _This) {
-        if (!abr((std._Iterator_base_aux*)_This))
+    internal static unsafe std.NodeList.ContainerBase* RetreatListIterator(std.NodeList.ContainerBase* _This) {
+        if (!HasContainer((std._Iterator_base_aux*)_This))
             _invalid_parameter_noinfo();
-        *(std.dl._Node**)((byte*)_This + 4) =
-            *(std.dl._Node**)GetNodeNextLink(*(std.dl._Node**)((byte*)_This + 4));
-        if (*(std.dl._Node**)((byte*)_This + 4) ==
-            *(std.dl._Node**)((byte*)abq((std._Iterator_base_aux*)_This) + 20))
+        *(std.ListNodeHolder._Node**)((byte*)_This + 4) =
+            *(std.ListNodeHolder._Node**)GetNodeNextLink(*(std.ListNodeHolder._Node**)((byte*)_This + 4));
+        if (*(std.ListNodeHolder._Node**)((byte*)_This + 4) ==
+            *(std.ListNodeHolder._Node**)((byte*)GetIteratorContainer((std._Iterator_base_aux*)_This) + 20))
             _invalid_parameter_noinfo();
         return _This;
     }
 
-    internal static unsafe std.db.dc* ConstructTreeIterator(std.db.dc* _This, std.dm._Node* _Pnode,
-        std.db* _Plist) {
-        ResetSetIterator((std.dq*)_This);
-        *(std.dm._Node**)((byte*)_This + 4) = _Pnode;
-        if (_Plist == (std.db*)null)
+    internal static unsafe std.NodeMap.ConstIterator* ConstructTreeIterator(std.NodeMap.ConstIterator* _This, std.MapNodeHolder._Node* _Pnode,
+        std.NodeMap* _Plist) {
+        ResetSetIterator((std.MapIteratorBase*)_This);
+        *(std.MapNodeHolder._Node**)((byte*)_This + 4) = _Pnode;
+        if (_Plist == (std.NodeMap*)null)
             _invalid_parameter_noinfo();
-        abd((std._Iterator_base_aux*)_This,
+        AdoptContainer((std._Iterator_base_aux*)_This,
              (std._Container_base_aux*)_Plist);
         return _This;
     }
 
-    internal static unsafe std.db.dc* AdvanceTreeIterator(std.db.dc* _This) {
-        if (!abr((std._Iterator_base_aux*)_This))
+    internal static unsafe std.NodeMap.ConstIterator* AdvanceTreeIterator(std.NodeMap.ConstIterator* _This) {
+        if (!HasContainer((std._Iterator_base_aux*)_This))
             _invalid_parameter_noinfo();
-        if (*(std.dm._Node**)((byte*)_This + 4) ==
-            *(std.dm._Node**)((byte*)abq((std._Iterator_base_aux*)_This) + 20))
+        if (*(std.MapNodeHolder._Node**)((byte*)_This + 4) ==
+            *(std.MapNodeHolder._Node**)((byte*)GetIteratorContainer((std._Iterator_base_aux*)_This) + 20))
             _invalid_parameter_noinfo();
-        *(std.dm._Node**)((byte*)_This + 4) =
-            *(std.dm._Node**)CastToMapNodePointer(*(std.dm._Node**)((byte*)_This + 4));
+        *(std.MapNodeHolder._Node**)((byte*)_This + 4) =
+            *(std.MapNodeHolder._Node**)CastToMapNodePointer(*(std.MapNodeHolder._Node**)((byte*)_This + 4));
         return _This;
     }
 
-    internal static unsafe std.db.dc* RetreatTreeIterator(std.db.dc* _This) {
-        if (!abr((std._Iterator_base_aux*)_This))
+    internal static unsafe std.NodeMap.ConstIterator* RetreatTreeIterator(std.NodeMap.ConstIterator* _This) {
+        if (!HasContainer((std._Iterator_base_aux*)_This))
             _invalid_parameter_noinfo();
-        *(std.dm._Node**)((byte*)_This + 4) =
-            *(std.dm._Node**)GetNodeLeftLink(*(std.dm._Node**)((byte*)_This + 4));
-        if (*(std.dm._Node**)((byte*)_This + 4) ==
-            *(std.dm._Node**)((byte*)abq((std._Iterator_base_aux*)_This) + 20))
+        *(std.MapNodeHolder._Node**)((byte*)_This + 4) =
+            *(std.MapNodeHolder._Node**)GetNodeLeftLink(*(std.MapNodeHolder._Node**)((byte*)_This + 4));
+        if (*(std.MapNodeHolder._Node**)((byte*)_This + 4) ==
+            *(std.MapNodeHolder._Node**)((byte*)GetIteratorContainer((std._Iterator_base_aux*)_This) + 20))
             _invalid_parameter_noinfo();
         return _This;
     }
 
-    internal static unsafe std.dm._Node* GetTreeIteratorNode(std.db.dc* _This) {
-        std.dm._Node* result = *(std.dm._Node**)((byte*)_This + 4);
+    internal static unsafe std.MapNodeHolder._Node* GetTreeIteratorNode(std.NodeMap.ConstIterator* _This) {
+        std.MapNodeHolder._Node* result = *(std.MapNodeHolder._Node**)((byte*)_This + 4);
         return result;
     }
 
@@ -165,11 +165,11 @@ internal partial class Module1 {
     }
 
     internal static unsafe std.dy* InitializeIteratorBaseCore(std.dy* _This) {
-        abn((std._Iterator_base_aux*)_This);
+        ResetIteratorBase((std._Iterator_base_aux*)_This);
         return _This;
     }
 
-    internal static unsafe void DestroyListNode(std.dt* _This, std.dl._Node* _Ptr) {
+    internal static unsafe void DestroyListNode(std.ListNodeAllocator* _This, std.ListNodeHolder._Node* _Ptr) {
         DestroyListNodeBody(_Ptr);
     }
 
@@ -191,7 +191,7 @@ internal partial class Module1 {
         return _Diff;
     }
 
-    internal static unsafe uint GetMaxSize(std.i* _This) {
+    internal static unsafe uint GetMaxSize(std.NodeSet* _This) {
         uint result = GetMaxCount((std.NativeMovable*)((byte*)_This + 16uL));
         return result;
     }
@@ -201,26 +201,26 @@ internal partial class Module1 {
         ConstructReactorSlot(_Ptr, _Val);
     }
 
-    internal static unsafe std.df* OffsetIterator(std.df* _This, int _Off) {
-        OffsetIteratorChecked((std.cu*)_This, _Off);
+    internal static unsafe std.VectorIterator* OffsetIterator(std.VectorIterator* _This, int _Off) {
+        OffsetIteratorChecked((std.VectorConstIterator*)_This, _Off);
         return _This;
     }
 
-    internal static unsafe uint GetTreeMaxSize(std.db* _This) {
+    internal static unsafe uint GetTreeMaxSize(std.NodeMap* _This) {
         uint result = GetMaxElementCount((std.NativeCopyable*)((byte*)_This + 16uL));
         return result;
     }
 
-    internal static unsafe void DestroyNode(std.dv* _This, std.dm._Node* _Ptr) {
+    internal static unsafe void DestroyNode(std.MapNodeAllocator* _This, std.MapNodeHolder._Node* _Ptr) {
         DestroyTreeNodeBody(_Ptr);
     }
 
-    internal static unsafe std.dl._Node* GetListIteratorNode(std.cw.ContainerBase* _This) {
-        std.dl._Node* result = *(std.dl._Node**)((byte*)_This + 4uL);
+    internal static unsafe std.ListNodeHolder._Node* GetListIteratorNode(std.NodeList.ContainerBase* _This) {
+        std.ListNodeHolder._Node* result = *(std.ListNodeHolder._Node**)((byte*)_This + 4uL);
         return result;
     }
 
-    internal static unsafe uint GetListMaxSize(std.cw* _This) {
+    internal static unsafe uint GetListMaxSize(std.NodeList* _This) {
         uint result = GetMaxAllocCount((std.NativeRefCopyable*)((byte*)_This + 16uL));
         return result;
     }
@@ -242,13 +242,13 @@ internal partial class Module1 {
         return _Diff;
     }
 
-    internal static unsafe std.cu* OffsetIteratorChecked(std.cu* _This, int _Off) {
-        if (!abr((std._Iterator_base_aux*)_This))
+    internal static unsafe std.VectorConstIterator* OffsetIteratorChecked(std.VectorConstIterator* _This, int _Off) {
+        if (!HasContainer((std._Iterator_base_aux*)_This))
             _invalid_parameter_noinfo();
         if ((uint)(*(int*)((byte*)_This + 4) + _Off * 4) >
-            *(uint*)((byte*)abq((std._Iterator_base_aux*)_This) + 16) ||
+            *(uint*)((byte*)GetIteratorContainer((std._Iterator_base_aux*)_This) + 16) ||
             (uint)(*(int*)((byte*)_This + 4) + _Off * 4) <
-            *(uint*)((byte*)abq((std._Iterator_base_aux*)_This) + 12))
+            *(uint*)((byte*)GetIteratorContainer((std._Iterator_base_aux*)_This) + 12))
             _invalid_parameter_noinfo();
         *(int*)((byte*)_This + 4) = *(int*)((byte*)_This + 4) + _Off * 4;
         return _This;
@@ -267,28 +267,28 @@ internal partial class Module1 {
         return _Diff;
     }
 
-    internal static unsafe std.du* ReturnAllocatorRef(std.du* _This, std.NativeRefCopyable* _Al) {
+    internal static unsafe std.ListNodePointerAllocator* ReturnAllocatorRef(std.ListNodePointerAllocator* _This, std.NativeRefCopyable* _Al) {
         return _This;
     }
 
-    internal static unsafe void PlacementConstructListNodePointer(std.dl._Node** _Ptr, std.dl._Node** _Val) {
-        std.dl._Node** _Val1;
+    internal static unsafe void PlacementConstructListNodePointer(std.ListNodeHolder._Node** _Ptr, std.ListNodeHolder._Node** _Val) {
+        std.ListNodeHolder._Node** _Val1;
         void* _V = (void*)_Ptr;
-        _Val1 = (std.dl._Node**)@new(4u, _V);
-        if (_Val1 != (std.dl._Node**)null) {
+        _Val1 = (std.ListNodeHolder._Node**)@new(4u, _V);
+        if (_Val1 != (std.ListNodeHolder._Node**)null) {
             *_Val1 = *_Val;
         }
     }
 
-    internal static unsafe void DestroyListNodePointer(std.dl._Node** _Ptr) {
+    internal static unsafe void DestroyListNodePointer(std.ListNodeHolder._Node** _Ptr) {
         return;
     }
 
-    internal static unsafe AdVisualElementBase** CopyElementRange(std.g* _This,
+    internal static unsafe AdVisualElementBase** CopyElementRange(std.ElementVector* _This,
         AdVisualElementBase** _First, AdVisualElementBase** _Last,
         AdVisualElementBase** _Ptr) {
         AdVisualElementBase** result =
-            bdp(_First, _Last, _Ptr, (std.NativeCopyable*)((byte*)_This + 8uL));
+            CopyRangeWithAllocator(_First, _Last, _Ptr, (std.NativeCopyable*)((byte*)_This + 8uL));
         return result;
     }
 
@@ -296,49 +296,49 @@ internal partial class Module1 {
         return _This;
     }
 
-    internal static unsafe std.ad* ReturnAllocHolderRef(std.ad* _This, std.NativeMovable* _Al) {
+    internal static unsafe std.SetNodePointerAllocator* ReturnAllocHolderRef(std.SetNodePointerAllocator* _This, std.NativeMovable* _Al) {
         return _This;
     }
 
-    internal static unsafe void DestroyUnusedNode(std.u._Node* _Ptr) {
+    internal static unsafe void DestroyUnusedNode(std.SetNodeHolder._Node* _Ptr) {
         return;
     }
 
-    internal static unsafe void PlacementConstructNode(std.u._Node** _Ptr, std.u._Node** _Val) {
-        std.u._Node** _Val1;
+    internal static unsafe void PlacementConstructNode(std.SetNodeHolder._Node** _Ptr, std.SetNodeHolder._Node** _Val) {
+        std.SetNodeHolder._Node** _Val1;
         void* _V = (void*)_Ptr;
-        _Val1 = (std.u._Node**)@new(4u, _V);
-        if (_Val1 != (std.u._Node**)null) {
+        _Val1 = (std.SetNodeHolder._Node**)@new(4u, _V);
+        if (_Val1 != (std.SetNodeHolder._Node**)null) {
             *_Val1 = *_Val;
         }
     }
 
-    internal static unsafe void DestroyNodeSlot(std.u._Node** _Ptr) {
+    internal static unsafe void DestroyNodeSlot(std.SetNodeHolder._Node** _Ptr) {
         return;
     }
 
-    internal static unsafe std.dw* ReturnNodeAllocRef(std.dw* _This, std.NativeCopyable* _Al) {
+    internal static unsafe std.MapNodePointerAllocator* ReturnNodeAllocRef(std.MapNodePointerAllocator* _This, std.NativeCopyable* _Al) {
         return _This;
     }
 
-    internal static unsafe void ConstructTreeNodePointer(std.dm._Node** _Ptr, std.dm._Node** _Val) {
-        std.dm._Node** _Val1;
+    internal static unsafe void ConstructTreeNodePointer(std.MapNodeHolder._Node** _Ptr, std.MapNodeHolder._Node** _Val) {
+        std.MapNodeHolder._Node** _Val1;
         void* _V = (void*)_Ptr;
-        _Val1 = (std.dm._Node**)@new(4u, _V);
-        if (_Val1 != (std.dm._Node**)null) {
+        _Val1 = (std.MapNodeHolder._Node**)@new(4u, _V);
+        if (_Val1 != (std.MapNodeHolder._Node**)null) {
             *_Val1 = *_Val;
         }
     }
 
-    internal static unsafe void DestroyTreeNodePointer(std.dm._Node** _Ptr) {
+    internal static unsafe void DestroyTreeNodePointer(std.MapNodeHolder._Node** _Ptr) {
         return;
     }
 
-    internal static unsafe std.dt* ReturnWrapperRef(std.dt* _This, std.NativeRefCopyable* _Al) {
+    internal static unsafe std.ListNodeAllocator* ReturnWrapperRef(std.ListNodeAllocator* _This, std.NativeRefCopyable* _Al) {
         return _This;
     }
 
-    internal static unsafe void DestroyListNodeBody(std.dl._Node* _Ptr) {
+    internal static unsafe void DestroyListNodeBody(std.ListNodeHolder._Node* _Ptr) {
         return;
     }
 
@@ -352,7 +352,7 @@ internal partial class Module1 {
         }
     }
 
-    internal static unsafe std.ac* ReturnCompressedRef(std.ac* _This, std.NativeMovable* _Al) {
+    internal static unsafe std.SetNodeAllocator* ReturnCompressedRef(std.SetNodeAllocator* _This, std.NativeMovable* _Al) {
         return _This;
     }
 
@@ -366,11 +366,11 @@ internal partial class Module1 {
         }
     }
 
-    internal static unsafe std.dv* ReturnNodeAllocatorRef(std.dv* _This, std.NativeCopyable* _Al) {
+    internal static unsafe std.MapNodeAllocator* ReturnNodeAllocatorRef(std.MapNodeAllocator* _This, std.NativeCopyable* _Al) {
         return _This;
     }
 
-    internal static unsafe void DestroyTreeNodeBody(std.dm._Node* _Ptr) {
+    internal static unsafe void DestroyTreeNodeBody(std.MapNodeHolder._Node* _Ptr) {
         return;
     }
 
@@ -444,7 +444,7 @@ internal partial class Module1 {
         AdVisualElementBase** _Val, std.NativeCopyable* _Al,
         std._Scalar_ptr_iterator_tag _PtrTag,
         std._Range_checked_iterator_tag _CheckedTag) {
-        bdt(_First, _Count, _Val);
+        FillElementCount(_First, _Count, _Val);
     }
 
     internal static unsafe void FillRangeWithValue(AdVisualElementBase** _First,
@@ -473,7 +473,7 @@ internal partial class Module1 {
         AdVisualElementBase** _Last, AdVisualElementBase** _Dest,
         std.NativeCopyable* _Al, std._Undefined_move_tag _MoveTag,
         std._Range_checked_iterator_tag _CheckedTag) {
-        AdVisualElementBase** result = bdy(_First, _Last, _Dest, _Al);
+        AdVisualElementBase** result = CopyRangeWithAllocator(_First, _Last, _Dest, _Al);
         return result;
     }
 
@@ -538,7 +538,7 @@ internal partial class Module1 {
             if (*(AdImpApplicationFrame**)((byte*)_this + 40) != (AdImpApplicationFrame*)null) {
                 GetRibbonHeight(*(AdImpApplicationFrame**)((byte*)_this + 40));
             }
-            bum((AdVisualElementBase*)_this);
+            ClearFlagAndInvalidate((AdVisualElementBase*)_this);
         }
         cy = *(int*)((byte*)_this + 60) * *(int*)((byte*)_this + 56);
         SetElementBounds((AdVisualElementBase*)_this, x, y, cx, cy, uFlags);
@@ -707,7 +707,7 @@ internal partial class Module1 {
         }
     }
 
-    internal static unsafe uint GetListSize(std.cw* _This) {
+    internal static unsafe uint GetListSize(std.NodeList* _This) {
         uint result = (uint)*(int*)((byte*)_This + 24);
         return result;
     }
@@ -746,7 +746,7 @@ internal partial class Module1 {
 
     [return: MarshalAs(UnmanagedType.U1)]
     internal static unsafe bool AreIteratorsEqual(std.OrderedMap.const_iterator* _This, std.OrderedMap.const_iterator* _Right) {
-        if (!abr((std._Iterator_base_aux*)_This) || !abo((std._Iterator_base_aux*)_This, (std._Iterator_base_aux*)_Right))
+        if (!HasContainer((std._Iterator_base_aux*)_This) || !HasSameContainer((std._Iterator_base_aux*)_This, (std._Iterator_base_aux*)_Right))
             _invalid_parameter_noinfo();
         bool result = *(std.NodeBase._Node**)((byte*)_This + 4) == *(std.NodeBase._Node**)((byte*)_Right + 4);
         return result;
@@ -758,8 +758,8 @@ internal partial class Module1 {
         return result;
     }
 
-    internal static unsafe std.cw.da* ConstructReverseIterator(std.cw.da* _This) {
-        ResetContainer((std.cw.ContainerBase*)_This);
+    internal static unsafe std.NodeList.Iterator* ConstructReverseIterator(std.NodeList.Iterator* _This) {
+        ResetContainer((std.NodeList.ContainerBase*)_This);
         return _This;
     }
 

@@ -56,7 +56,7 @@ internal partial class Module1
         c->m_cxButton = cx / 3;
         c->m_cyButton = cy;
         SetElementBounds((AdVisualElementBase*)c, x, y, cx, cy, uFlags);
-        aov(c);
+        ClearHoverState(c);
     }
 
     unsafe internal static void UpdateHoverSegment(AdDocumentControl* c, int x, int y)
@@ -196,7 +196,7 @@ internal partial class Module1
     {
         c->m_hbmBackground = (HBITMAP__*)LoadImageW(
                 hInstRsrc,
-                (ushort)uRsrcId, //MAKEINTRESOURCEW(uRsrcId)
+                (char*)(ushort)uRsrcId, //MAKEINTRESOURCEW(uRsrcId)
                 0, //IMAGE_BITMAP
                 0, //0
                 0, //0
@@ -230,8 +230,10 @@ internal partial class Module1
             InvalidateRect(c->m_hSpeedModelButtons, &c->m_rect, 1);
         }
 
-        bum((AdVisualElementBase*)c);
+        ClearFlagAndInvalidate((AdVisualElementBase*)c);
     }
+
+    internal static bool qg;
 
     internal static bool GetGlobalFlag()
     {
@@ -373,7 +375,7 @@ internal partial class Module1
 
     unsafe internal static void DisposeGradientBrush(Gdiplus.LinearGradientBrush* c)
     {
-        acf((Gdiplus.Brush*)c);
+        DeleteBrush((Gdiplus.Brush*)c);
     }
 
     unsafe internal static Gdiplus.Pen* CreatePenHandle(Gdiplus.Pen* c, Gdiplus.Color* color, float width)
@@ -461,9 +463,33 @@ internal partial class Module1
         c->m_cxLogicalMaxWidth = maxWidth;
     }
 
+    //*******************************************************************
+    // The frame (one for the process).
+    //*******************************************************************
+    unsafe internal static AdImpApplicationFrame* qb;
+
     unsafe internal static int MDIClientWndProc(HWND__* hWnd, uint uMsg, uint wParam, int lParam)
     {
         return arq(qb, hWnd, uMsg, wParam, lParam);
+    }
+
+    unsafe internal static int arq(AdImpApplicationFrame* c, HWND__* hWnd, uint uMsg, uint wParam, int lParam)
+    {
+        int result = ((delegate* unmanaged[Stdcall]<HWND__*, uint, uint, int, int>)(void*)c->m_wpMDIClientProc)(hWnd, uMsg, wParam, lParam);
+
+        //*******************************************************************
+        // A document window was destroyed, activated, restored or maximized:
+        // the document window buttons show while the active one is maximized.
+        //*******************************************************************
+        if (uMsg == 0x0221/*WM_MDIDESTROY*/ || uMsg == 0x0222/*WM_MDIACTIVATE*/ ||
+            uMsg == 0x0223/*WM_MDIRESTORE*/ || uMsg == 0x0225/*WM_MDIMAXIMIZE*/)
+        {
+            int bMaximized = 0;
+            SendMessage(hWnd, 0x0229/*WM_MDIGETACTIVE*/, 0, (int)&bMaximized);
+            aqz(c, bMaximized != 0);
+        }
+
+        return result;
     }
 
     unsafe internal static void ForwardButtonContextMouse(AdImpApplicationFrame.ApplicationButtonContext* c, int x, int y)
@@ -498,7 +524,7 @@ internal partial class Module1
 
     unsafe internal static HINSTANCE__* GetInstanceHandle(AdImpApplicationFrame* c)
     {
-        return IsWindow(c->m_hWndMainFrame) != 0 ? GetWindowLongW(c->m_hWndMainFrame, -6/*GWLP_HINSTANCE*/) : null;
+        return IsWindow(c->m_hWndMainFrame) != 0 ? (HINSTANCE__*)GetWindowLongW(c->m_hWndMainFrame, -6/*GWLP_HINSTANCE*/) : null;
     }
 
     unsafe internal static void NotifyMdiClientState(bool bOpened)
@@ -509,6 +535,15 @@ internal partial class Module1
         }
 
         aqz(qb, bOpened);
+    }
+
+    unsafe internal static void aqz(AdImpApplicationFrame* c, bool bOpened)
+    {
+        AdDocumentControl* documentControl = GetDocumentControl(c);
+        if (documentControl != null)
+        {
+            SetVisible(documentControl, bOpened);
+        }
     }
 
     unsafe internal static bool SetMainMenu(AdImpApplicationFrame* c, HMENU__* hMainMenu)
@@ -621,12 +656,26 @@ internal partial class Module1
         return 0;
     }
 
+    //*****************************************************
+    // The handler is a C++ object: its first virtual function
+    // filters the message.
+    //*****************************************************
+    unsafe internal static int brx(void* pHandler, tagMSG* pMsg)
+    {
+        return ((delegate* unmanaged[Thiscall]<void*, tagMSG*, int>)(**(void***)pHandler))(pHandler, pMsg);
+    }
+
+    unsafe internal static AdImpMenuBar* ash(AdImpApplicationFrame* c)
+    {
+        return (AdImpMenuBar*)GetFrameElement(c, ElementMenuBar);
+    }
+
     unsafe internal static bool IsMenuBarTracking(AdImpApplicationFrame* c)
     {
         AdImpMenuBar* menubar = ash(c);
         if (menubar != null)
         {
-            return bfq(menubar);
+            return IsModalLoopActive(menubar);
         }
 
         return false;
@@ -637,7 +686,7 @@ internal partial class Module1
         AdImpMenuBar* menubar = ash(c);
         if (menubar != null)
         {
-            return bfr(menubar);
+            return HasSelectedItem(menubar);
         }
 
         return false;
@@ -659,7 +708,7 @@ internal partial class Module1
         AdImpMenuBar* menubar = ash(c);
         if (menubar != null)
         {
-            bfl(menubar, bShow);
+            SetImpMenuBarVisible(menubar, bShow);
         }
     }
 
@@ -723,6 +772,19 @@ internal partial class Module1
     unsafe internal static void ResetButtonContext(AdImpApplicationFrame* c)
     {
         aqr(&c->m_context);
+    }
+
+    unsafe internal static void aqr(AdImpApplicationFrame.ApplicationButtonContext* c)
+    {
+        if (c->m_NamedApplicationButton != null)
+        {
+            RefreshButton(c->m_NamedApplicationButton);
+        }
+
+        if (c->m_AnonymousApplicationButton != null)
+        {
+            RefreshButton(c->m_AnonymousApplicationButton);
+        }
     }
 
     unsafe internal static void ResetApplicationButtonFocus(AdImpApplicationFrame* c)
@@ -825,6 +887,24 @@ internal partial class Module1
 
             RestoreDC(hCompatibleDC, nSaveDC);
             DeleteDC(hCompatibleDC);
+        }
+    }
+
+    unsafe internal static void atd(AdImpApplicationFrame* c, HDC__* hdc, tagRECT rcPaint)
+    {
+        //*************************************************
+        // Each visible element that the paint rectangle
+        // touches draws itself into hdc.
+        //*************************************************
+        for (uint i = 0; i < GetVectorSize(&c->_visualElements); i++)
+        {
+            AdVisualElementBase* element = *GetVectorElementAt(&c->_visualElements, i);
+            if (element != null && IsVisible(element) &&
+                element->m_rcBounds.left < rcPaint.right && rcPaint.left < element->m_rcBounds.right &&
+                element->m_rcBounds.top < rcPaint.bottom && rcPaint.top < element->m_rcBounds.bottom)
+            {
+                OnParentDcChanged(element, hdc);
+            }
         }
     }
 

@@ -1,0 +1,50 @@
+using System;
+
+// AdImpToolTip: the tool tip object of the host's AdWindows library and its TimerMgr, the
+// process-wide delay and enable flag (see VC.cs for the rest of AdImpToolTip).
+internal unsafe partial class Module1
+{
+    // The default delay in milliseconds before a tip opens (GetDefaultDelay/SetDefaultDelay);
+    // Windows' own initial tool tip delay.
+    internal static uint sm = 500u;
+
+    // Whether tool tips are enabled (EnableToolTips); TimerMgr opens no tip while it is 0.
+    internal static int sn = 1;
+
+    // Creates the tool tip object that c->toolTip holds.
+    internal static void bjy(AdImpToolTip* c)
+    {
+        SetToolTipTarget(&c->toolTip, new Autodesk.Internal.Windows.ToolTip());
+    }
+
+    // Creates what StartTipTimer needs: the tool tip object and the TimerMgr that opens and closes it.
+    internal static void bjz(AdImpToolTip* c)
+    {
+        if (GetToolTipTarget(&c->toolTip) == null)
+        {
+            bjy(c);
+        }
+        if (GetTimerTarget(&c->timerMgr) == null)
+        {
+            SetTimerTarget(&c->timerMgr, new TimerMgr(c));
+        }
+    }
+
+    // Sets the tip's text; no text (null or empty) leaves it without content, as GetContentObject does.
+    internal static void bkn(AdImpToolTip* c, char* strContent)
+    {
+        if (GetToolTipTarget(&c->toolTip) != null)
+        {
+            object e;
+            if (strContent == null || *strContent == '\0')
+            {
+                e = null;
+            }
+            else
+            {
+                e = new string(strContent);
+            }
+            GetToolTip(&c->toolTip).Content = e;
+        }
+    }
+}
