@@ -99,6 +99,11 @@ internal partial class Module1
         {
             *(HWND__**)((byte*)c + 20) = CreateWindowExW(0x80u, className, null, 0x8000000Eu, 0, 0, *(int*)((byte*)lpCreateStruct + 12), *(int*)((byte*)lpCreateStruct + 16), *(HWND__**)((byte*)lpCreateStruct + 4), null, null, null);
         }
+        if (GetButtonWindow(c) != null)
+        {
+            InsertButtonWindow(GetButtonWindow(c), c);
+            staticWindowProc = SetWindowLongW(GetButtonWindow(c), -4, (int)Marshal.GetFunctionPointerForDelegate(buttonWindowProc ??= ButtonWndProc));
+        }
         return GetButtonWindow(c) != null ? 1 : 0;
     }
 
@@ -261,6 +266,10 @@ internal partial class Module1
         *(HBITMAP__**)((byte*)c + 44) = *hBitmap;
         *(HBITMAP__**)((byte*)c + 48) = *hHotBitmap;
         *(HBITMAP__**)((byte*)c + 52) = *hSelectedBitmap;
+        int* bitmap = stackalloc int[6]; // BITMAP: the button takes the size of its bitmap
+        GetObject(*hBitmap, 24, bitmap);
+        *(int*)((byte*)c + 64) = bitmap[1];
+        *(int*)((byte*)c + 68) = bitmap[2];
         *(int*)((byte*)c + 24) = *(int*)((byte*)c + 16) + *(int*)((byte*)c + 68);
         *(int*)((byte*)c + 20) = *(int*)((byte*)c + 12) + *(int*)((byte*)c + 64);
         SetWindowBitmap((AdApplicationButtonWnd*)((byte*)c + 96), *(HBITMAP__**)((byte*)c + 44));

@@ -408,10 +408,12 @@ internal partial class Module1
     [return: MarshalAs(UnmanagedType.U1)]
     public static extern unsafe bool IsBufferEmpty(TextBuffer* p0);
 
-    [MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig, MethodCodeType = MethodCodeType.Native)]
-    [SuppressUnmanagedCodeSecurity]
-    [return: MarshalAs(UnmanagedType.U1)]
-    public static extern unsafe bool IsBitmapValid(HBITMAP__* p0);
+    // Whether p0 is a bitmap: its BITMAP can be read.
+    public static unsafe bool IsBitmapValid(HBITMAP__* p0)
+    {
+        int* bitmap = stackalloc int[6];
+        return GetObjectW(p0, 24, bitmap) != 0;
+    }
 
     [DllImport("user32.dll", SetLastError = true, CallingConvention = CallingConvention.StdCall, EntryPoint = "LoadImageW")]
     [SuppressUnmanagedCodeSecurity]
@@ -753,9 +755,14 @@ internal partial class Module1
     [MethodImpl(MethodImplOptions.Unmanaged)]
     public static extern unsafe void* CopyImage(void* p0, uint p1, int p2, int p3, uint p4);
 
-    [MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig, MethodCodeType = MethodCodeType.Native)]
-    [SuppressUnmanagedCodeSecurity]
-    public static extern float GetScaleFactor();
+    // The screen's dots per inch over the 96 of a scale factor of 1.
+    public static unsafe float GetScaleFactor()
+    {
+        HDC__* hdc = GetDC(null);
+        int dpi = GetDeviceCaps(hdc, 88);
+        ReleaseDC(null, hdc);
+        return dpi / 96f;
+    }
 
     [DllImport("user32.dll", SetLastError = true, CallingConvention = CallingConvention.StdCall, EntryPoint = "SetWindowLongW")]
     [SuppressUnmanagedCodeSecurity]

@@ -486,11 +486,16 @@ internal unsafe partial class Module1
         }
     }
 
-    // Asks the main frame window (the host) for one of the frame's values: the host answers the
-    // registered message "AdApplicationFrameQuery" (wParam: nQuery, lParam: pValue) with the value
-    // and may fill *pValue.
+    // One of the frame's values. Its MDI client (13) and that client's active document window (14:
+    // WM_MDIGETACTIVE, *pValue: whether it is maximized) the frame knows; for the others (9 the status
+    // bar's height, 11 the ribbon's, 15 the redraw state) it asks the main frame window (the host),
+    // which answers the registered message "AdApplicationFrameQuery" (wParam: nQuery, lParam: pValue).
     internal static int QueryFrameValue(AdImpApplicationFrame* c, int nQuery, int* pValue)
     {
+        if (nQuery == 13 || nQuery == 14)
+        {
+            return nQuery == 13 ? (int)c->m_hWndMDIClient : SendMessage(c->m_hWndMDIClient, 0x0229, 0, (int)pValue);
+        }
         fixed (char* name = "AdApplicationFrameQuery")
         {
             return SendMessage(c->_hWndMainFrame, RegisterWindowMessageW(name), (uint)nQuery, (int)pValue);
@@ -552,6 +557,8 @@ internal unsafe partial class Module1
         {
             SetMenuBarBounds(menuBar, 0, cyCaption, right, GetMenuBarHeight(), 0);
         }
+        // +200: the frame's height, to the menu bar's bottom (GetFrameHeight).
+        *(int*)((byte*)c + 200) = menuBar != null && IsVisible((AdVisualElementBase*)menuBar) ? menuBar->m_rcBounds.bottom : cyCaption;
     }
 
     internal static void InvalidateFrameLayout(AdImpApplicationFrame* c)

@@ -487,6 +487,18 @@ internal partial class Module1
 	// The application menu (one for the process).
 	internal unsafe static AdApplicationMenu* ly;
 
+	// Creates the application menu unless it exists; returns it.
+	internal unsafe static AdApplicationMenu* CreateApplicationMenu()
+	{
+		if (ly == null)
+		{
+			AdApplicationMenu* menu = (AdApplicationMenu*)@new(4u);
+			*(AdApplicationMenuImp**)menu = InitApplicationMenuImpl((AdApplicationMenuImp*)@new(4u));
+			ly = menu;
+		}
+		return ly;
+	}
+
 	internal unsafe static void ReleaseApplicationMenu()
 	{
 		AdApplicationMenu* menu = ly;

@@ -196,6 +196,9 @@ void dc_free(HDC hdc)
 API HDC WINAPI GetDC(HWND h) { return h && !win_get(h) ? NULL : dc_new(0); }
 API HDC WINAPI GetWindowDC(HWND h) { return GetDC(h); } /* a window is all client area here */
 
+/* LOGPIXELSX and LOGPIXELSY: 96 dots per inch (a scale factor of 1); other capabilities 0. */
+API int WINAPI GetDeviceCaps(HDC hdc, int i) { return h_get(hdc, K_DC) && (i == 88 || i == 90) ? 96 : 0; }
+
 API int WINAPI ReleaseDC(HWND h, HDC hdc)
 {
     Dc *dc = h_get(hdc, K_DC);

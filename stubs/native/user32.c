@@ -121,9 +121,30 @@ static int wieq(const WCHAR *a, const WCHAR *b)
     }
 }
 
+API ATOM WINAPI RegisterClassExW(const WNDCLASSEXW *wc);
+API LRESULT WINAPI DefWindowProcW(HWND h, UINT msg, WPARAM wp, LPARAM lp);
+
+/* The system class STATIC: its window keeps (in its extra bytes) the image of STM_SETIMAGE, which
+   STM_GETIMAGE reads back. */
+static LRESULT WINAPI static_proc(HWND h, UINT msg, WPARAM wp, LPARAM lp)
+{
+    Win *w = win_get(h);
+    LONG old;
+    if (w && msg == 0x172) { old = *(LONG *)w->extra; *(LONG *)w->extra = (LONG)lp; return old; }
+    if (w && msg == 0x173) return *(LONG *)w->extra;
+    return DefWindowProcW(h, msg, wp, lp);
+}
+
 static Class *find_class(const WCHAR *name)
 {
     Class *c;
+    static int system_classes;
+    if (!system_classes) {
+        WNDCLASSEXW wc = {sizeof wc, 0, static_proc, 0, 4};
+        system_classes = 1;
+        wc.lpszClassName = u"STATIC";
+        RegisterClassExW(&wc);
+    }
     for (c = classes; c; c = c->next)
         if ((uintptr_t)name < 0x10000 ? c->atom == (uintptr_t)name : wieq(c->name, name)) return c;
     return NULL;
@@ -1051,7 +1072,9 @@ API BOOL WINAPI TrackMouseEvent(TRACKMOUSEEVENT *t)
 }
 
 API BOOL WINAPI SetCursorPos(int x, int y) { cursor_pos = (POINT){x, y}; check_leave(); return 1; }
-API UINT WINAPI GetDoubleClickTime(void) { return 500; }
+static UINT double_click_time = 500;
+API BOOL WINAPI SetDoubleClickTime(UINT ms) { double_click_time = ms ? ms : 500; return 1; }
+API UINT WINAPI GetDoubleClickTime(void) { return double_click_time; }
 
 /* Test hook: presses (down != 0) or releases a virtual key. */
 API void stub_set_key_state(int vk, int down) { keys[vk & 0xFF] = down != 0; }

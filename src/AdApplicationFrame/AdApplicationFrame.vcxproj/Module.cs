@@ -515,6 +515,45 @@ internal unsafe partial class Module1 {
 			FreeTrayHandle(((FrameRootHost*)hostImp));
 		}
 	}
+	// Creates the frame host unless it exists; returns it.
+	internal static unsafe AdApplicationFrameHost* CreateFrameHost() {
+		if ((frameHostInstance == null)) {
+			AdApplicationFrameHost* host = ((AdApplicationFrameHost*)(@new(((uint)(4)))));
+			(*(int*)host) = ((int)(ConstructFrameHostImp(((AdApplicationFrameHostImp*)(@new(((uint)(32))))))));
+			frameHostInstance = host;
+		}
+		return (frameHostInstance);
+	}
+	// The handles at +0..+20, no service, no tab offset; the host library's quick access toolbar
+	// source, whose items and whose properties the frame's layout follows.
+	internal static unsafe AdApplicationFrameHostImp* ConstructFrameHostImp(AdApplicationFrameHostImp* hostImp) {
+		AllocTrayHandle(((FrameRootHost*)hostImp));
+		AllocQatSourceHandle(((FrameWindowHost*)((nint)(hostImp) + 4)));
+		AllocToolBarSourceHandle(((MenuBarHost*)((nint)(hostImp) + 8)));
+		AllocTraySourceHandle(((TraySourceHandle*)((nint)(hostImp) + 12)));
+		AllocEventHandlerHandle(((EventHandlerHandle*)((nint)(hostImp) + 16)));
+		AllocOperationHandle(((OperationHandle*)((nint)(hostImp) + 20)));
+		(*(int*)((nint)(hostImp) + 24)) = 0;
+		(*(bool*)((nint)(hostImp) + 28)) = false;
+		QuickAccessToolBarSource quickAccessToolBar = ComponentManager.QuickAccessToolBar;
+		SetToolBarSourceTarget(((MenuBarHost*)((nint)(hostImp) + 8)), quickAccessToolBar);
+		if ((((object)(quickAccessToolBar)) != null)) {
+			quickAccessToolBar.Items.CollectionChanged += (new NotifyCollectionChangedEventHandler(HookRibbonItemsChanged));
+			quickAccessToolBar.Items.CollectionChanged += (new NotifyCollectionChangedEventHandler(OnRibbonItemsChanged));
+		}
+		ComponentManager.PropertyChanged += (new System.ComponentModel.PropertyChangedEventHandler(OnComponentPropertyChanged));
+		return (hostImp);
+	}
+	// WPF: the quick access toolbar's tray and the window that shows it (QATHwndSource), a hidden
+	// child of hWndParent; SetFrameHostShown puts the tray in it.
+	internal static unsafe void CreateFrameHostWindow(AdApplicationFrameHost* host, HWND__* hWndParent) {
+		AdApplicationFrameHostImp* hostImp = ((AdApplicationFrameHostImp*)(*(int*)host));
+		HwndSourceParameters parameters = new HwndSourceParameters("QuickAccessToolBar");
+		parameters.ParentWindow = ((System.IntPtr)(hWndParent));
+		parameters.WindowStyle = 0x40000000;
+		SetTrayTarget(((FrameRootHost*)hostImp), new Autodesk.Private.Windows.ToolBars.ToolBarTrayControl());
+		SetQatSourceTarget(((FrameWindowHost*)((nint)(hostImp) + 4)), new QATHwndSource(parameters));
+	}
 	internal static unsafe void SetFrameHostVisible(AdApplicationFrameHost* host, [MarshalAs(System.Runtime.InteropServices.UnmanagedType.U1)] bool bShow) {
 		SetFrameHostShown(((AdApplicationFrameHostImp*)(*(int*)host)), bShow);
 	}

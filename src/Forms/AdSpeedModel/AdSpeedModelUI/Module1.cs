@@ -543,6 +543,7 @@ internal partial class Module1
         if (documentControl != null)
         {
             SetVisible(documentControl, bOpened);
+            InvalidateFrameLayout(c); // the buttons take their place at the menu bar's right
         }
     }
 
