@@ -166,8 +166,7 @@ public unsafe class FrameTests
         SendMessageW(Module1.GetFrameWindowHandle(frame), 0x0024, 0, (int)&info);
         Assert.Equal(new[] { 150, 100 }, new[] { info.ptMinTrackSize.x, info.ptMinTrackSize.y });
         int erase;
-        Assert.Equal(new[] { 109, 111, 115 }, new[] { Module1.GetStatusBarHeight(c), Module1.GetRibbonHeight(c), Module1.GetRedrawState(c, &erase) });
-        Assert.True(Module1.GetClientWindowHandle(c) == null);
+        Assert.Equal(new[] { 109, 111, 113, 115 }, new[] { Module1.GetStatusBarHeight(c), Module1.GetRibbonHeight(c), (int)Module1.GetClientWindowHandle(c), Module1.GetRedrawState(c, &erase) });
         Assert.True(Module1.GetActiveWindowHandle(c) == main);
     }
 

@@ -1,4 +1,6 @@
 using System;
+using System.Collections.Generic;
+using System.Runtime.InteropServices;
 using Xunit;
 
 public unsafe class WindowButtonTests
@@ -71,6 +73,51 @@ public unsafe class WindowButtonTests
 
 public unsafe class DocumentButtonTests
 {
+    [DllImport("libadwin32.so")] private static extern uint RegisterWindowMessageW(char* name);
+
+    // Job 11: the host's MDI client goes through the frame; its maximized document shows the
+    // document buttons, whose clicks send SC_MINIMIZE, SC_RESTORE and SC_CLOSE to that document.
+    public void DocumentButtonsCommandTheMaximizedDocument()
+    {
+        var main = Win32.CreateWindow(100, 100, 800, 600);
+        var mdiClient = Win32.CreateWindow(0, 45, 800, 555, main);
+        var document = Win32.CreateWindow(0, 0, 400, 300, mdiClient);
+        var sent = new List<uint>();
+        uint query;
+        fixed (char* name = "AdApplicationFrameQuery")
+        {
+            query = RegisterWindowMessageW(name);
+        }
+        Win32.SetWindowProc(main, (h, msg, wParam, lParam) => msg == query && wParam == 13 ? (int)mdiClient : 0);
+        Win32.SetWindowProc(mdiClient, (h, msg, wParam, lParam) =>
+        {
+            if (msg != 0x0229) // WM_MDIGETACTIVE: the document, maximized
+            {
+                return 0;
+            }
+            if (lParam != 0)
+            {
+                *(int*)lParam = 1;
+            }
+            return (int)document;
+        });
+        Win32.SetWindowProc(document, (h, msg, wParam, lParam) =>
+        {
+            if (msg == 0x0112)
+            {
+                sent.Add(wParam);
+            }
+            return 0;
+        });
+        var frame = Module1.CreateApplicationFrame(main);
+        TestFrame.SendMessageW(mdiClient, 0x0225, (uint)document, 0); // WM_MDIMAXIMIZE
+        foreach (var x in new[] { 750, 770, 790 })
+        {
+            TestFrame.Click(frame, x, 30);
+        }
+        Assert.Equal(new[] { 0xF020u, 0xF120u, 0xF060u }, sent);
+    }
+
     // Hidden, the document buttons take no mouse; shown (a maximized document), they sit at the
     // menu bar's right (743-800, 19 each) and light and press under the mouse; a release outside
     // them, or with no document window to send to, sends nothing.

@@ -10,6 +10,9 @@ internal unsafe partial class Module1
     // The frame window class's procedure, kept alive as long as the class lives.
     internal static FrameWindowProcedure frameWindowProc;
 
+    // MDIClientWndProc as the MDI client's window procedure.
+    internal static FrameWindowProcedure mdiClientWndProc;
+
     // Creates the frame on the host's main frame window: the facade (+4 the frame, +8 the menu bar),
     // the frame's window, its elements and its reactor list; the frame becomes the static frame qb.
     internal static AdApplicationFrame* CreateApplicationFrame(HWND__* hWndMainFrame)
@@ -98,6 +101,15 @@ internal unsafe partial class Module1
         frame->m_pMenuBar->m_pImp = menuBar;
         c->_bInitialized = ok ? 1 : 0;
         qb = c;
+
+        // The host's MDI client (its answer to GetClientWindowHandle) goes through MDIClientWndProc
+        // until RestoreWndProc gives it its own procedure back.
+        c->m_hWndMDIClient = GetClientWindowHandle(c);
+        if (c->m_hWndMDIClient != null)
+        {
+            mdiClientWndProc = MDIClientWndProc;
+            c->m_wpMDIClientProc = SetWindowLongW(c->m_hWndMDIClient, -4, (int)Marshal.GetFunctionPointerForDelegate(mdiClientWndProc));
+        }
         SetMainFrameRect(c, rcMain);
         return frame;
     }

@@ -486,15 +486,15 @@ internal unsafe partial class Module1
         }
     }
 
-    // One of the frame's values. Its MDI client (13) and that client's active document window (14:
-    // WM_MDIGETACTIVE, *pValue: whether it is maximized) the frame knows; for the others (9 the status
-    // bar's height, 11 the ribbon's, 15 the redraw state) it asks the main frame window (the host),
+    // One of the frame's values. Its MDI client's active document window (14: WM_MDIGETACTIVE,
+    // *pValue: whether it is maximized) the frame knows; for the others (9 the status bar's height,
+    // 11 the ribbon's, 13 the MDI client, 15 the redraw state) it asks the main frame window (the host),
     // which answers the registered message "AdApplicationFrameQuery" (wParam: nQuery, lParam: pValue).
     internal static int QueryFrameValue(AdImpApplicationFrame* c, int nQuery, int* pValue)
     {
-        if (nQuery == 13 || nQuery == 14)
+        if (nQuery == 14)
         {
-            return nQuery == 13 ? (int)c->m_hWndMDIClient : SendMessage(c->m_hWndMDIClient, 0x0229, 0, (int)pValue);
+            return SendMessage(c->m_hWndMDIClient, 0x0229, 0, (int)pValue);
         }
         fixed (char* name = "AdApplicationFrameQuery")
         {
