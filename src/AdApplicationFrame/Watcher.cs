@@ -14,12 +14,19 @@ public unsafe class Watcher : DispatcherObject
     public delegate void EventFileChangedInternalDelegate(Object source, FileSystemEventArgs e);
     private EventFileChangedInternalDelegate mDelegateInst;
 
-    // Watches the settings file of pWrapper; a change of it is posted to fileChangedDelegate on this
+    // Watches the settings file of pWrapper; a change of it is posted to OnFileChanged on this
     // object's dispatcher (the creating thread's).
-    public Watcher(WebServicesWrapper* pWrapper, EventFileChangedInternalDelegate fileChangedDelegate)
+    public Watcher(WebServicesWrapper* pWrapper)
     {
         mpWrapper = pWrapper;
-        mDelegateInst = fileChangedDelegate;
+        mDelegateInst = new EventFileChangedInternalDelegate(OnFileChanged);
+    }
+
+    // On the dispatcher: takes the notification off the queue and keeps the file's time.
+    private void OnFileChanged(Object source, FileSystemEventArgs e)
+    {
+        mbNotificationInQueue = false;
+        mFileModifiedTime = File.GetLastWriteTime(e.FullPath);
     }
 
     public void StartWatching()
