@@ -398,9 +398,11 @@ internal partial class Module1
     [MethodImpl(MethodImplOptions.Unmanaged)]
     public static extern unsafe uint wcslen(char* p0);
 
-    [MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig, MethodCodeType = MethodCodeType.Native)]
-    [SuppressUnmanagedCodeSecurity]
-    public static extern unsafe void* AllocateMemory(uint p0);
+    // new[] of the project's own code: operator new.
+    public static unsafe void* AllocateMemory(uint p0)
+    {
+        return @new(p0);
+    }
 
     [DllImport("msvcp90.dll", SetLastError = true, CallingConvention = CallingConvention.ThisCall, EntryPoint = "?empty@?$basic_string@_WU?$char_traits@_W@std@@V?$allocator@_W@2@@std@@QBE_NXZ")]
     [SuppressUnmanagedCodeSecurity]

@@ -616,7 +616,7 @@ internal unsafe partial class Module1
 
     internal static std.MapContainer.const_iterator* InitMapConstIterator(std.MapContainer.const_iterator* iter, std.MapTreeNodes._Node* _Pnode, std.MapContainer* _Plist)
     {
-        FileStateCopy((std.MapIteratorBase*)iter);
+        ResetSetIterator((std.MapIteratorBase*)iter);
         *(std.MapTreeNodes._Node**)((byte*)iter + 4) = _Pnode;
         if (_Plist == null)
             _invalid_parameter_noinfo();

@@ -438,8 +438,7 @@ API GpStatus WINAPI GdipDeletePen(void *pen) { return gp_free(pen, K_GPPEN); }
 
 API GpStatus WINAPI GdipCreatePath(int fill, void **path)
 {
-    GpPath v = {fill, 0};
-    if (fill != 0 && fill != 1) return InvalidParameter; /* FillModeAlternate, FillModeWinding */
+    GpPath v = {fill, 0}; /* any fill mode is kept, as GDI+ keeps it */
     return gp_new(K_GPPATH, &v, sizeof v, path);
 }
 
