@@ -13,17 +13,24 @@ public unsafe class CaptionTests
         return new[] { product.left, product.right, document.left, document.right, productSize.cx, documentSize.cx };
     }
 
-    // Job 12: the product and the document name centred in their area, side by side.
-    public void NamesAreCentredInTheirArea()
+    // A frame whose caption names "Product" and "Drawing1.dwg".
+    private static AdApplicationFrame* Named(out AdDocumentName* caption)
     {
         var frame = TestFrame.Create(out var main);
-        var caption = Module1.GetCaptionBar(frame->m_pImp);
+        caption = Module1.GetCaptionBar(frame->m_pImp);
         fixed (char* product = "Product")
         fixed (char* document = "Drawing1.dwg")
         {
             Module1.SetProductName(caption, product);
             Module1.SetDocumentName(frame, document);
         }
+        return frame;
+    }
+
+    // Job 12: the product and the document name centred in their area, side by side.
+    public void NamesAreCentredInTheirArea()
+    {
+        var frame = Named(out var caption);
         Assert.Equal(new[] { 217, 288, 288, 384, 71, 96 }, Layout(caption, 100, 500));
         Assert.Equal(400, Module1.GetDocumentNameWidth(caption));
         var frameWindow = Module1.GetFrameWindowHandle(frame);
@@ -37,14 +44,7 @@ public unsafe class CaptionTests
     // Names wider than their area start at its left and the document name ends at its right.
     public void NameWiderThanItsArea()
     {
-        var frame = TestFrame.Create(out var main);
-        var caption = Module1.GetCaptionBar(frame->m_pImp);
-        fixed (char* product = "Product")
-        fixed (char* document = "Drawing1.dwg")
-        {
-            Module1.SetProductName(caption, product);
-            Module1.SetDocumentName(frame, document);
-        }
+        var frame = Named(out var caption);
         Assert.Equal(new[] { 100, 171, 171, 200, 71, 96 }, Layout(caption, 100, 200));
         Assert.Equal(100, Module1.GetDocumentNameWidth(caption));
     }
