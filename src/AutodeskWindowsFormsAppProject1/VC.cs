@@ -1,11 +1,12 @@
 using System;
 using System.Runtime.InteropServices;
+using std;
 
 internal unsafe partial class Module1
 {
-    internal static void RotateLeft(std.OrderedMap* c, std.NodeBase._Node* _Wherenode)
+    internal static void RotateLeft(OrderedMap* c, NodeBase._Node* _Wherenode)
     {
-        std.NodeBase._Node* e = *GetNodeRightSlot(_Wherenode);
+        NodeBase._Node* e = *GetNodeRightSlot(_Wherenode);
         *GetNodeRightSlot(_Wherenode) = *GetNodeLeftSlot(e);
         if (*GetNodeIsNil(*GetNodeLeftSlot(e)) == 0)
         {
@@ -27,9 +28,9 @@ internal unsafe partial class Module1
         *GetNodeLeftSlot(e) = _Wherenode;
         *GetNodeParentSlot(_Wherenode) = e;
     }
-    internal static std.NodeBase._Node* LeftmostNode(std.NodeBase._Node* _Pnode)
+    internal static NodeBase._Node* LeftmostNode(NodeBase._Node* _Pnode)
     {
-        std.NodeBase._Node* c;
+        NodeBase._Node* c;
         while (*GetNodeIsNil(*GetNodeRightSlot(_Pnode)) == 0)
         {
             _Pnode = *GetNodeRightSlot(_Pnode);
@@ -37,9 +38,9 @@ internal unsafe partial class Module1
         c = _Pnode;
         return c;
     }
-    internal static std.NodeBase._Node* RightmostNode(std.NodeBase._Node* _Pnode)
+    internal static NodeBase._Node* RightmostNode(NodeBase._Node* _Pnode)
     {
-        std.NodeBase._Node* c;
+        NodeBase._Node* c;
         while (*GetNodeIsNil(*GetNodeLeftSlot(_Pnode)) == 0)
         {
             _Pnode = *GetNodeLeftSlot(_Pnode);
@@ -47,21 +48,21 @@ internal unsafe partial class Module1
         c = _Pnode;
         return c;
     }
-    internal static std.NodeBase._Node** LeftmostLink(std.OrderedMap* c)
+    internal static NodeBase._Node** LeftmostLink(OrderedMap* c)
     {
-        std.NodeBase._Node** e;
+        NodeBase._Node** e;
         e = GetNodeRightSlot(c->_Myhead);
         return e;
     }
-    internal static std.NodeBase._Node** RootLink(std.OrderedMap* c)
+    internal static NodeBase._Node** RootLink(OrderedMap* c)
     {
-        std.NodeBase._Node** e;
+        NodeBase._Node** e;
         e = GetNodeParentSlot(c->_Myhead);
         return e;
     }
-    internal static void EraseNodeMirrored(std.OrderedMap* c, std.NodeBase._Node* _Wherenode)
+    internal static void EraseNodeMirrored(OrderedMap* c, NodeBase._Node* _Wherenode)
     {
-        std.NodeBase._Node* e = *GetNodeLeftSlot(_Wherenode);
+        NodeBase._Node* e = *GetNodeLeftSlot(_Wherenode);
         *GetNodeLeftSlot(_Wherenode) = *GetNodeRightSlot(e);
         if (*GetNodeIsNil(*GetNodeRightSlot(e)) == 0)
         {
@@ -83,17 +84,17 @@ internal unsafe partial class Module1
         *GetNodeRightSlot(e) = _Wherenode;
         *GetNodeParentSlot(_Wherenode) = e;
     }
-    internal static uint* ToUintPointer(std.MapValue* _Val)
+    internal static uint* ToUintPointer(MapValue* _Val)
     {
         uint* c;
         c = (uint*)_Val;
         return c;
     }
-    internal static std.NativeRefMovable* AllocatorSelf(std.NativeRefMovable* c)
+    internal static NativeRefMovable* AllocatorSelf(NativeRefMovable* c)
     {
         return c;
     }
-    internal static bool KeyLess(std.KeyComparer* c, uint* _Left, uint* _Right)
+    internal static bool KeyLess(KeyComparer* c, uint* _Left, uint* _Right)
     {
         int h;
         h = *_Left < *_Right ? 1 : 0;
@@ -101,52 +102,52 @@ internal unsafe partial class Module1
         e = h != 0;
         return e;
     }
-    internal static void DeallocateNode(std.NodeAllocator2* c, std.NodeBase._Node* _Ptr, uint __unnamed001)
+    internal static void DeallocateNode(NodeAllocator2* c, NodeBase._Node* _Ptr, uint __unnamed001)
     {
         @delete((void*)_Ptr);
     }
-    internal static void DestroyNode(std.NodeAllocator2* c, std.NodeBase._Node* _Ptr)
+    internal static void DestroyNode(NodeAllocator2* c, NodeBase._Node* _Ptr)
     {
         DestroyNodeStorage(_Ptr);
     }
-    internal static std.OrderedMap.iterator* MakeIterator(std.OrderedMap.iterator* c, std.NodeBase._Node* _Pnode, std.OrderedMap* _Plist)
+    internal static OrderedMap.iterator* MakeIterator(OrderedMap.iterator* c, NodeBase._Node* _Pnode, OrderedMap* _Plist)
     {
-        InitConstIterator((std.OrderedMap.const_iterator*)c, _Pnode, _Plist);
+        InitConstIterator((OrderedMap.const_iterator*)c, _Pnode, _Plist);
         return c;
     }
-    internal static std.MapValue* DerefIterator(std.OrderedMap.iterator* c)
+    internal static MapValue* DerefIterator(OrderedMap.iterator* c)
     {
-        std.MapValue* e;
-        e = ReadConstIterator((std.OrderedMap.const_iterator*)c);
+        MapValue* e;
+        e = ReadConstIterator((OrderedMap.const_iterator*)c);
         return e;
     }
-    internal static std.OrderedMap.iterator* IncrementIterator(std.OrderedMap.iterator* c)
+    internal static OrderedMap.iterator* IncrementIterator(OrderedMap.iterator* c)
     {
-        AdvanceConst((std.OrderedMap.const_iterator*)c);
-        std.OrderedMap.iterator* e = c;
+        AdvanceConst((OrderedMap.const_iterator*)c);
+        OrderedMap.iterator* e = c;
         return e;
     }
-    internal static std.OrderedMap.iterator* DecrementIterator(std.OrderedMap.iterator* c)
+    internal static OrderedMap.iterator* DecrementIterator(OrderedMap.iterator* c)
     {
-        var _ = StepConstIterator((std.OrderedMap.const_iterator*)c);
-        std.OrderedMap.iterator* e = c;
+        var _ = StepConstIterator((OrderedMap.const_iterator*)c);
+        OrderedMap.iterator* e = c;
         return e;
     }
-    internal static std.OrderedMap.const_iterator* AdvanceConst(std.OrderedMap.const_iterator* c)
+    internal static OrderedMap.const_iterator* AdvanceConst(OrderedMap.const_iterator* c)
     {
         DecrementConst(c);
-        std.OrderedMap.const_iterator* e = c;
+        OrderedMap.const_iterator* e = c;
         return e;
     }
-    internal static std.NodeBase._Node* CurrentNode(std.OrderedMap.const_iterator* c)
+    internal static NodeBase._Node* CurrentNode(OrderedMap.const_iterator* c)
     {
-        std.NodeBase._Node* e;
+        NodeBase._Node* e;
         e = c->_Ptr;
         return e;
     }
     internal static std.NodeList.ContainerBase* ResetContainer(std.NodeList.ContainerBase* c)
     {
-        InitializeIteratorBase((std.IteratorBase*)c);
+        InitializeIteratorBase((IteratorBase*)c);
         *(int*)((IntPtr)c + 4).ToPointer() = 0;
         std.NodeList.ContainerBase* e = c;
         return e;
@@ -157,9 +158,9 @@ internal unsafe partial class Module1
     }
     internal static void ReleaseAux(std.em* c)
     {
-        ReleaseCore((std.NodeBase*)c);
+        ReleaseCore((NodeBase*)c);
     }
-    internal static void ReleaseCore(std.NodeBase* c)
+    internal static void ReleaseCore(NodeBase* c)
     {
         ReleaseFull((std.ej*)c);
     }
@@ -167,18 +168,18 @@ internal unsafe partial class Module1
     {
         DestroyTreeAllocator((std.TreeAllocatorBase*)c);
     }
-    internal static std.MapValue* NodeValue(std.NodeBase._Node* _Pnode)
+    internal static MapValue* NodeValue(NodeBase._Node* _Pnode)
     {
-        std.MapValue* c = (std.MapValue*)((IntPtr)_Pnode + 12).ToPointer();
+        MapValue* c = (MapValue*)((IntPtr)_Pnode + 12).ToPointer();
         return c;
     }
-    internal static uint MaxSize(std.OrderedMap* c)
+    internal static uint MaxSize(OrderedMap* c)
     {
         uint e;
-        e = MaxNodeCount((std.NativeRefMovable*)((IntPtr)c + 20).ToPointer());
+        e = MaxNodeCount((NativeRefMovable*)((IntPtr)c + 20).ToPointer());
         return e;
     }
-    internal static void InitMapHead(std.OrderedMap* c)
+    internal static void InitMapHead(OrderedMap* c)
     {
         c->_Myhead = BuyHeadNode(c);
         *GetNodeIsNil(c->_Myhead) = 1;
@@ -187,15 +188,15 @@ internal unsafe partial class Module1
         *LeftmostLink(c) = c->_Myhead;
         c->_Mysize = 0;
     }
-    internal static std.NodeBase._Node* FindLowerBound(std.OrderedMap* c, uint* _Keyval)
+    internal static NodeBase._Node* FindLowerBound(OrderedMap* c, uint* _Keyval)
     {
-        std.NodeBase._Node* e;
-        std.NodeBase._Node* h;
+        NodeBase._Node* e;
+        NodeBase._Node* h;
         e = *RootLink(c);
         h = c->_Myhead;
         while (*GetNodeIsNil(e) == 0)
         {
-            if (KeyLess((std.KeyComparer*)((IntPtr)c + 8).ToPointer(), GetNodeValuePointer(e), _Keyval))
+            if (KeyLess((KeyComparer*)((IntPtr)c + 8).ToPointer(), GetNodeValuePointer(e), _Keyval))
             {
                 e = *GetNodeRightSlot(e);
             }
@@ -205,17 +206,17 @@ internal unsafe partial class Module1
                 e = *GetNodeLeftSlot(e);
             }
         }
-        std.NodeBase._Node* m;
+        NodeBase._Node* m;
         m = h;
         return m;
     }
-    internal static std.NativeRefMovable* AssignAllocator(std.NativeRefMovable* c, std.NativeRefMovable* e)
+    internal static NativeRefMovable* AssignAllocator(NativeRefMovable* c, NativeRefMovable* e)
     {
         return c;
     }
-    internal static std.OrderedMap.const_iterator* InitConstIterator(std.OrderedMap.const_iterator* c, std.NodeBase._Node* _Pnode, std.OrderedMap* _Plist)
+    internal static OrderedMap.const_iterator* InitConstIterator(OrderedMap.const_iterator* c, NodeBase._Node* _Pnode, OrderedMap* _Plist)
     {
-        BaseInit((std.IteratorAux*)c);
+        BaseInit((IteratorAux*)c);
         c->_Ptr = _Pnode;
         if (_Plist == null)
         {
@@ -224,7 +225,7 @@ internal unsafe partial class Module1
         AdoptContainer((std._Iterator_base_aux*)c, (std._Container_base_aux*)_Plist);
         return c;
     }
-    internal static std.MapValue* ReadConstIterator(std.OrderedMap.const_iterator* c)
+    internal static MapValue* ReadConstIterator(OrderedMap.const_iterator* c)
     {
         if (!HasContainer((std._Iterator_base_aux*)c))
         {
@@ -234,17 +235,17 @@ internal unsafe partial class Module1
         {
             _invalid_parameter_noinfo();
         }
-        std.MapValue* e;
+        MapValue* e;
         e = NodeValue(c->_Ptr);
         return e;
     }
-    internal static std.OrderedMap.const_iterator* StepConstIterator(std.OrderedMap.const_iterator* c)
+    internal static OrderedMap.const_iterator* StepConstIterator(OrderedMap.const_iterator* c)
     {
         PrevConstIterator(c);
-        std.OrderedMap.const_iterator* e = c;
+        OrderedMap.const_iterator* e = c;
         return e;
     }
-    internal static void DecrementConst(std.OrderedMap.const_iterator* c)
+    internal static void DecrementConst(OrderedMap.const_iterator* c)
     {
         if (!HasContainer((std._Iterator_base_aux*)c))
         {
@@ -260,7 +261,7 @@ internal unsafe partial class Module1
         }
         else
         {
-            std.NodeBase._Node* e;
+            NodeBase._Node* e;
             while (true)
             {
                 e = *GetNodeParentSlot(c->_Ptr);
@@ -273,17 +274,17 @@ internal unsafe partial class Module1
             c->_Ptr = e;
         }
     }
-    internal static std.IteratorAux* BaseInit(std.IteratorAux* c)
+    internal static IteratorAux* BaseInit(IteratorAux* c)
     {
-        BaseInitAux((std.IteratorAuxBase*)c);
+        BaseInitAux((IteratorAuxBase*)c);
         return c;
     }
-    internal static std.IteratorAuxBase* BaseInitAux(std.IteratorAuxBase* c)
+    internal static IteratorAuxBase* BaseInitAux(IteratorAuxBase* c)
     {
         ResetIteratorBase((std._Iterator_base_aux*)c);
         return c;
     }
-    internal static uint MaxNodeCount(std.NativeRefMovable* c)
+    internal static uint MaxNodeCount(NativeRefMovable* c)
     {
         uint e;
         uint m;
@@ -293,9 +294,9 @@ internal unsafe partial class Module1
         h = m;
         return h;
     }
-    internal static std.NodeBase._Node* AllocateNodes(std.NodeAllocator2* c, uint _Count)
+    internal static NodeBase._Node* AllocateNodes(NodeAllocator2* c, uint _Count)
     {
-        std.NodeBase._Node* e;
+        NodeBase._Node* e;
         e = AllocateOrderedMapNodes(_Count, (void*)0);
         return e;
     }
@@ -303,7 +304,7 @@ internal unsafe partial class Module1
     {
         DestroyPointer(_Ptr);
     }
-    internal static void PrevConstIterator(std.OrderedMap.const_iterator* c)
+    internal static void PrevConstIterator(OrderedMap.const_iterator* c)
     {
         // decrement ordered list iterator to previous node
         if (!HasContainer((std._Iterator_base_aux*)c))
@@ -324,7 +325,7 @@ internal unsafe partial class Module1
         }
         else
         {
-            std.NodeBase._Node* e;
+            NodeBase._Node* e;
             while (true)
             {
                 e = *GetNodeParentSlot(c->_Ptr);
@@ -348,27 +349,27 @@ internal unsafe partial class Module1
     {
         AllocateCopy(_Ptr, _Val);
     }
-    internal static void DestroyNodeStorage(std.NodeBase._Node* _Ptr)
+    internal static void DestroyNodeStorage(NodeBase._Node* _Ptr)
     {
     }
     internal static std.eq* Identity(std.eq* c, std.NativeRefMovable* e)
     {
         return c;
     }
-    internal static void DestroyPointer(std.NodeBase._Node** _Ptr)
+    internal static void DestroyPointer(NodeBase._Node** _Ptr)
     {
 
     }
-    internal static std.NodeAllocator2* AllocatorIdentity(std.NodeAllocator2* c, std.NativeRefMovable* e)
+    internal static NodeAllocator2* AllocatorIdentity(NodeAllocator2* c, NativeRefMovable* e)
     {
         return c;
     }
-    internal static void AllocateCopy(std.NodeBase._Node** _Ptr, std.NodeBase._Node** _Val)
+    internal static void AllocateCopy(NodeBase._Node** _Ptr, NodeBase._Node** _Val)
     {
 
         void* h = (void*)_Ptr;
-        std.NodeBase._Node** c = (std.NodeBase._Node**)@new(4u, h);
-        std.NodeBase._Node** e;
+        NodeBase._Node** c = (NodeBase._Node**)@new(4u, h);
+        NodeBase._Node** e;
         if (c != null)
         {
             *c = *_Val;
@@ -379,7 +380,7 @@ internal unsafe partial class Module1
             e = default;
         }
     }
-    internal static std.Allocator* AllocatorPassThrough(std.Allocator* c, std.NativeRefMovable* e)
+    internal static Allocator* AllocatorPassThrough(Allocator* c, NativeRefMovable* e)
     {
         return c;
     }
@@ -471,7 +472,7 @@ internal unsafe partial class Module1
         }
         return e;
     }
-    internal static void ClearTipMapValue(std.NativeLargeValue* c)
+    internal static void ClearTipMapValue(NativeLargeValue* c)
     {
         ClearTipMapEntry((TIP_MAP_VALUE*)&c->second);
     }
@@ -517,7 +518,7 @@ internal unsafe partial class Module1
     internal static int GetTipCount(AdImpToolTip* c)
     {
         int e;
-        e = (int)GetSize((std.StringList*)&c->tooltipTimeCache);
+        e = (int)GetSize((StringList*)&c->tooltipTimeCache);
         return e;
     }
     internal static void ReplaceToolTipText(AdImpToolTip* c, char* strContent)
@@ -746,7 +747,7 @@ internal unsafe partial class Module1
         e = *(AdToolTipContentProvider**)((IntPtr)c + 68).ToPointer();
         return e;
     }
-    internal static object GetContentObject(AdImpToolTip* c, std.TextBuffer* strContent, HWND__* hwnd)
+    internal static object GetContentObject(AdImpToolTip* c, TextBuffer* strContent, HWND__* hwnd)
     {
         object e;
         if (IsBufferEmpty(strContent))
@@ -782,41 +783,41 @@ internal unsafe partial class Module1
     {
         sm = nDelay;
     }
-    internal static std.StringList.iterator* BeginIterator(std.StringList* c, std.StringList.iterator* e)
+    internal static StringList.iterator* BeginIterator(StringList* c, StringList.iterator* e)
     {
         MakeIterator(e, *GetRightmostLink(c), c);
-        std.StringList.iterator* h;
+        StringList.iterator* h;
         h = e;
         return h;
     }
-    internal static std.StringList.const_iterator* BeginConstIterator(std.StringList* c, std.StringList.const_iterator* e)
+    internal static StringList.const_iterator* BeginConstIterator(StringList* c, StringList.const_iterator* e)
     {
         ConstructConstIterator(e, *GetRightmostLink(c), c);
-        std.StringList.const_iterator* h;
+        StringList.const_iterator* h;
         h = e;
         return h;
     }
-    internal static std.StringList.iterator* EndIterator(std.StringList* c, std.StringList.iterator* e)
+    internal static StringList.iterator* EndIterator(StringList* c, StringList.iterator* e)
     {
         MakeIterator(e, c->_Myhead, c);
-        std.StringList.iterator* h;
+        StringList.iterator* h;
         h = e;
         return h;
     }
-    internal static std.StringList.const_iterator* EndConstIterator(std.StringList* c, std.StringList.const_iterator* e)
+    internal static StringList.const_iterator* EndConstIterator(StringList* c, StringList.const_iterator* e)
     {
         ConstructConstIterator(e, c->_Myhead, c);
-        std.StringList.const_iterator* h;
+        StringList.const_iterator* h;
         h = e;
         return h;
     }
-    internal static uint GetSize(std.StringList* c)
+    internal static uint GetSize(StringList* c)
     {
         uint e;
         e = (uint)(*(int*)((IntPtr)c + 28).ToPointer());
         return e;
     }
-    internal static void ClearContainer(std.StringList* c)
+    internal static void ClearContainer(StringList* c)
     {
         EraseSubtree(c, *GetRootLink(c));
         *GetRootLink(c) = c->_Myhead;
@@ -882,19 +883,19 @@ internal unsafe partial class Module1
     {
         return (TimerMgr)((GCHandle)new IntPtr(*(void**)c)).Target;
     }
-    internal static std.NodeValue2* IteratorNode(std.StringList.iterator* c)
+    internal static NodeValue2* IteratorNode(StringList.iterator* c)
     {
-        std.NodeValue2* e;
+        NodeValue2* e;
         e = DerefIterator2(c);
         return e;
     }
-    internal static std.NodeValue2* ConstIteratorNode(std.StringList.const_iterator* c)
+    internal static NodeValue2* ConstIteratorNode(StringList.const_iterator* c)
     {
-        std.NodeValue2* e;
+        NodeValue2* e;
         e = GetIteratorValue(c);
         return e;
     }
-    internal static bool IterEquals(std.StringList.const_iterator* c, std.StringList.const_iterator* _Right)
+    internal static bool IterEquals(StringList.const_iterator* c, StringList.const_iterator* _Right)
     {
         if (!HasContainer((std._Iterator_base_aux*)c) || !HasSameContainer((std._Iterator_base_aux*)c, (std._Iterator_base_aux*)_Right))
         {
@@ -906,7 +907,7 @@ internal unsafe partial class Module1
         e = h != 0;
         return e;
     }
-    internal static bool IterNotEquals(std.StringList.const_iterator* c, std.StringList.const_iterator* _Right)
+    internal static bool IterNotEquals(StringList.const_iterator* c, StringList.const_iterator* _Right)
     {
         int h;
         if (!IterEquals(c, _Right))
@@ -937,7 +938,7 @@ internal unsafe partial class Module1
         ResetBuffer(&c->tooltipContent);
         return c;
     }
-    internal static void ClearStringNode(std.NodeValue2* c)
+    internal static void ClearStringNode(NodeValue2* c)
     {
         ClearTipMapEntry((TIP_MAP_VALUE*)&c->second);
     }
@@ -985,17 +986,17 @@ internal unsafe partial class Module1
         std.StringTreeNodes._Node** c = (std.StringTreeNodes._Node**)((IntPtr)_Pnode + 8).ToPointer();
         return c;
     }
-    internal static std.StringList.iterator* FindIterator(std.StringList* c, std.StringList.iterator* e, TIP_MAP_KEY* _Keyval)
+    internal static StringList.iterator* FindIterator(StringList* c, StringList.iterator* e, TIP_MAP_KEY* _Keyval)
     {
         MakeIterator(e, FindLowerBound(c, _Keyval), c);
-        std.StringList.iterator* h;
+        StringList.iterator* h;
         h = e;
         return h;
     }
-    internal static std.StringList.const_iterator* FindConstIterator(std.StringList* c, std.StringList.const_iterator* e, TIP_MAP_KEY* _Keyval)
+    internal static StringList.const_iterator* FindConstIterator(StringList* c, StringList.const_iterator* e, TIP_MAP_KEY* _Keyval)
     {
         ConstructConstIterator(e, FindLowerBound(c, _Keyval), c);
-        std.StringList.const_iterator* h;
+        StringList.const_iterator* h;
         h = e;
         return h;
     }
