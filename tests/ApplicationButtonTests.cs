@@ -7,13 +7,12 @@ using Xunit;
 
 public unsafe class ApplicationButtonTests
 {
-    [DllImport("libadwin32.so", CallingConvention = CallingConvention.Cdecl)] private static extern uint stub_timer_elapse(HWND__* hWnd, uint id);
     [DllImport("libadwin32.so")] private static extern int SetDoubleClickTime(uint ms);
 
     [UnmanagedFunctionPointer(CallingConvention.StdCall)]
     private delegate int WindowProc(HWND__* hWnd, uint message, uint wParam, int lParam);
-    private static readonly List<(uint message, uint wParam, int lParam)> received = new List<(uint, uint, int)>();
-    private static readonly WindowProc recorder = (hWnd, message, wParam, lParam) => { received.Add((message, wParam, lParam)); return 0; };
+    private static readonly List<(IntPtr hWnd, uint message, int lParam)> received = new List<(IntPtr, uint, int)>();
+    private static readonly WindowProc recorder = (hWnd, message, wParam, lParam) => { received.Add(((IntPtr)hWnd, message, lParam)); return 0; };
 
     private static HWND__* ButtonWindow(AdApplicationButton* button) => Module1.GetButtonWindow((AdApplicationButtonWnd*)((byte*)button + 96));
 
@@ -158,35 +157,27 @@ public unsafe class ApplicationButtonTests
         }
     }
 
-    // Job 4: the tool tip timer, one for the process: the first application button starts it on its
-    // frame's window (1 s); when it elapses it shows the tool tip (WM_USER + 2, lParam 1), stopped it
-    // hides it (lParam 0), and it stops either way; the button's refresh stops it while the
-    // application menu is closed; a created timer is kept until ResetTooltipTimer deletes it.
+    // Job 4: the tool tip timer, one for the process: the frame's creation starts it on the frame's
+    // window (1 s), and in the host's message loop it elapses once and shows the tool tip (WM_USER + 2,
+    // lParam 1); the button's refresh while the application menu is closed stops it first: the tool
+    // tip is hidden (lParam 0) and never shown. A second frame or window starts no other timer.
     public void TooltipTimer()
     {
-        var window = Win32.CreateWindow(0, 0, 100, 100);
-        Module1.SetWindowLongW(window, -4, (int)Marshal.GetFunctionPointerForDelegate(recorder));
-        Module1.ResetTooltipTimer();
-        Assert.True(Module1.GetTooltipTimer() == null);
-        var c = Module1.CreateApplicationFrame(Win32.CreateWindow(100, 100, 800, 600))->m_pImp;
-        var timer = Module1.GetTooltipTimer();
-        Assert.Equal(1000u, stub_timer_elapse(c->_hWindow, 1u));
-        Assert.True(timer == Module1.CreateTooltipTimer(window, 300u));
-        Assert.Equal(0u, stub_timer_elapse(window, 1u));
-        Module1.RefreshButton((AdApplicationButton*)Module1.GetFrameElement(c, 0));
-        Assert.Equal(0u, stub_timer_elapse(c->_hWindow, 1u));
-
-        Module1.ResetTooltipTimer();
-        received.Clear();
-        timer = Module1.CreateTooltipTimer(window, 300u);
-        Assert.Equal(300u, stub_timer_elapse(window, 1u));
-        Module1.StopTooltipTimer(timer);
-        Assert.Equal(0u, stub_timer_elapse(window, 1u));
-        Module1.ResetTooltipTimer();
-        timer = Module1.CreateTooltipTimer(window, 300u);
-        Module1.OnTooltipTimerElapsed(window, 0x0113u, 1u, 0u); // as Windows calls the TIMERPROC
-        Assert.Equal(0u, stub_timer_elapse(window, 1u));
-        Module1.StopTooltipTimer(timer);
-        Assert.Equal(new[] { (0x0402u, 0u, 0), (0x0402u, 0u, 1), (0x0402u, 0u, 0) }, received.ToArray());
+        foreach (var refresh in new[] { false, true })
+        {
+            Module1.ResetTooltipTimer();
+            var c = Module1.CreateApplicationFrame(Win32.CreateWindow(100, 100, 800, 600))->m_pImp;
+            Module1.SetWindowLongW(c->_hWindow, -4, (int)Marshal.GetFunctionPointerForDelegate(recorder));
+            var other = Module1.CreateApplicationFrame(Win32.CreateWindow(100, 100, 800, 600))->m_pImp;
+            Module1.SetWindowLongW(other->_hWindow, -4, (int)Marshal.GetFunctionPointerForDelegate(recorder));
+            Assert.True(Module1.GetTooltipTimer() == Module1.CreateTooltipTimer(other->_hWindow, 300u));
+            received.Clear();
+            if (refresh)
+            {
+                Module1.RefreshButton((AdApplicationButton*)Module1.GetFrameElement(c, 0));
+            }
+            Win32.RunMessageLoop(2500);
+            Assert.Equal(new[] { ((IntPtr)c->_hWindow, 0x0402u, refresh ? 0 : 1) }, received.Where(m => m.message == 0x0402u).ToArray());
+        }
     }
 }

@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Linq;
 using System.Runtime.InteropServices;
 using Xunit;
 
@@ -137,13 +138,36 @@ public unsafe class FrameTests
         Assert.False(Module1.RegisterFrameReactor(frame, null));
         Assert.True(Module1.UnregisterFrameReactor(frame, reactors[1]));
         Assert.False(Module1.UnregisterFrameReactor(frame, reactors[1]));
+
+        // The frame's CBT hook hears the main window change; the host's loop brings it to the frame.
+        Win32.RunMessageLoop(0);
         heard.Clear();
         ShowWindow(main, 3);
-        Module1.HandleSystemCommand(frame->m_pImp, 1); // HCBT_MINMAX
+        Win32.RunMessageLoop(0);
+        Assert.Equal(new[] { "0:1", "2:1" }, heard.Distinct());
+        Assert.True(Module1.UnregisterFrameReactor(frame, reactors[2]));
+        heard.Clear();
         ShowWindow(main, 9);
-        Assert.True(Module1.RegisterFrameReactor(frame, reactors[1]));
-        Module1.HandleSystemCommand(frame->m_pImp, 1);
-        Assert.Equal(new[] { "0:1", "2:1", "0:0", "2:0", "1:0" }, heard);
+        Win32.RunMessageLoop(0);
+        Assert.Equal(new[] { "0:0" }, heard.Distinct());
+    }
+
+    // The host moves and sizes its main window: the frame window takes its top-left and width at the
+    // frame's height, and the application button's window follows.
+    public void FrameFollowsTheMainWindowRect()
+    {
+        var frame = CreateFrame(out var main);
+        var bitmap = Module1.CreateCompatibleBitmap(Module1.GetDC(null), 40, 24);
+        var button = Module1.GetApplicationButton(&frame->m_pImp->m_context);
+        Assert.True(Module1.SetButtonBitmaps(button, &bitmap, &bitmap, &bitmap));
+        Module1.SetWindowPos(main, null, 300, 200, 700, 500, 20u); // SWP_NOZORDER | SWP_NOACTIVATE
+        tagRECT r;
+        Module1.GetWindowRect(main, &r);
+        Assert.True(Module1.SetMainFrameRect(frame, r));
+        Win32.GetWindowRect((IntPtr)Module1.GetFrameWindowHandle(frame), &r);
+        Assert.Equal(new[] { 300, 200, 1000, 245 }, new[] { r.left, r.top, r.right, r.bottom });
+        Win32.GetWindowRect((IntPtr)Module1.GetButtonWindow((AdApplicationButtonWnd*)((byte*)button + 96)), &r);
+        Assert.Equal(new[] { 300, 200, 340, 224 }, new[] { r.left, r.top, r.right, r.bottom });
     }
 
     public void CreationLaysTheFrameOutOverTheMainWindow()
@@ -189,7 +213,7 @@ public unsafe class FrameTests
         SetCursorPos(1090, 60);
         Send(frame, 0x0200, 990, 10);
         SetCursorPos(0, 0);
-        Assert.Equal(0x02A3u, Win32.TakePosted(Module1.GetFrameWindowHandle(frame))[0].message);
+        Assert.Contains(Win32.TakePosted(Module1.GetFrameWindowHandle(frame)), m => m.message == 0x02A3u);
         tagNMHDR header = default;
         Assert.Equal(0, SendMessageW(Module1.GetFrameWindowHandle(frame), 0x004E, 1, (int)&header));
     }
@@ -203,10 +227,6 @@ public unsafe class FrameTests
         Assert.True(Module1.SetButtonBitmaps(button, &bitmap, &bitmap, &bitmap));
         Module1.RecalculateLayout(frame->m_pImp);
         Assert.Equal("0,0,40,24", Bounds(frame, Module1.ElementApplicationButton));
-        Module1.HandleContextMenuAt(frame->m_pImp, 300, 200); // the frame at (300, 200): the button's window follows
-        tagRECT r;
-        Win32.GetWindowRect((IntPtr)Module1.GetButtonWindow((AdApplicationButtonWnd*)((byte*)button + 96)), &r);
-        Assert.Equal(new[] { 300, 200, 340, 224 }, new[] { r.left, r.top, r.right, r.bottom });
         Autodesk.Windows.ComponentManager.ApplicationMenu.IsOpen = true;
         Send(frame, 0x0201, 10, 10);
         Send(frame, 0x0202, 10, 10);

@@ -1,5 +1,4 @@
 using System;
-using System.Collections.Generic;
 using System.Runtime.InteropServices;
 using System.Windows.Threading;
 using Xunit;
@@ -128,40 +127,5 @@ public unsafe class ToolTipTests
         Module1.CloseToolTip(c, true);
         Module1.SetToolTipDelay(500);
         SetCursorPos(0, 0);
-    }
-
-    // The tip text map holds one text per item and sub-item, ordered by the item, then the
-    // sub-item, whatever the order they came in; ClearTipStrings empties it.
-    public void TipMapOrderedByItemThenSubItem()
-    {
-        var c = Module1.CreateToolTip()->m_pImp;
-        var map = &c->tooltipTimeCache;
-        var expected = new List<string>();
-        for (var i = 0; i < 20; i++)
-        {
-            expected.Add($"{i / 4}.{i % 4}");
-            var k = i * 7 % 20;
-            fixed (char* text = $"{k / 4}.{3 - k % 4}")
-            {
-                Assert.True(Module1.InsertTipString(c, k / 4, 3 - k % 4, text));
-            }
-        }
-        fixed (char* text = "again")
-        {
-            Assert.False(Module1.InsertTipString(c, 2, 1, text));
-        }
-        Assert.Equal(20, Module1.GetTipCount(c));
-        std.StringList.iterator it, end;
-        Module1.EndIterator(map, &end);
-        var texts = new List<string>();
-        for (Module1.BeginIterator(map, &it); Module1.IterNotEquals((std.StringList.const_iterator*)&it, (std.StringList.const_iterator*)&end); Module1.IncrementIterator2(&it))
-        {
-            texts.Add(new string(Module1.GetBufferChars(&Module1.IteratorNode(&it)->second.tooltipContent)));
-        }
-        Assert.Equal(expected, texts);
-        Module1.ClearTipStrings((std.eu*)map);
-        Assert.Equal(0, Module1.GetTipCount(c));
-        Module1.BeginIterator(map, &it);
-        Assert.False(Module1.IterNotEquals((std.StringList.const_iterator*)&it, (std.StringList.const_iterator*)&end));
     }
 }

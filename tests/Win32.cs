@@ -10,6 +10,7 @@ internal static unsafe class Win32
     public struct MSG { public IntPtr hwnd; public uint message; public uint wParam; public int lParam; public uint time; public int x, y; }
 
     [DllImport(Lib)] public static extern int PeekMessageW(MSG* msg, IntPtr hWnd, uint min, uint max, uint remove);
+    [DllImport(Lib)] public static extern int DispatchMessageW(MSG* msg);
     [DllImport(Lib)] public static extern int GetWindowRect(IntPtr hWnd, tagRECT* rect);
     [DllImport(Lib)] public static extern int IsWindowVisible(IntPtr hWnd);
     [DllImport(Lib)] public static extern int GetUpdateRect(IntPtr hWnd, tagRECT* rect, int erase);
@@ -34,6 +35,29 @@ internal static unsafe class Win32
     {
         procs.Add(proc);
         Module1.SetWindowLongW(hWnd, -4, (int)Marshal.GetFunctionPointerForDelegate(proc));
+    }
+
+    // The host's message loop: dispatches each message (a due timer's too) until the queue is empty
+    // and at least ms milliseconds have passed.
+    public static void RunMessageLoop(int ms)
+    {
+        var clock = System.Diagnostics.Stopwatch.StartNew();
+        MSG msg;
+        while (true)
+        {
+            if (PeekMessageW(&msg, IntPtr.Zero, 0, 0, 1) != 0)
+            {
+                DispatchMessageW(&msg);
+            }
+            else if (clock.ElapsedMilliseconds >= ms)
+            {
+                return;
+            }
+            else
+            {
+                System.Threading.Thread.Sleep(5);
+            }
+        }
     }
 
     // The messages posted to hWnd, taken off the queue.

@@ -13,6 +13,15 @@ internal unsafe partial class Module1
     // MDIClientWndProc as the MDI client's window procedure.
     internal static FrameWindowProcedure mdiClientWndProc;
 
+    // The WH_CBT hook of the frames' thread (set by the first frame) and its procedure.
+    [UnmanagedFunctionPointer(CallingConvention.StdCall)]
+    internal delegate int FrameHookProcedure(int nCode, uint wParam, int lParam);
+    internal static FrameHookProcedure frameCbtHookProc;
+    internal static HHOOK__* frameCbtHook;
+
+    [DllImport("user32.dll", CallingConvention = CallingConvention.StdCall, EntryPoint = "SetWindowsHookExW")]
+    internal static extern HHOOK__* SetWindowsHookExW(int idHook, FrameHookProcedure lpfn, HINSTANCE__* hmod, uint dwThreadId);
+
     // Creates the frame on the host's main frame window: the facade (+4 the frame, +8 the menu bar),
     // the frame's window, its elements and its reactor list; the frame becomes the static frame qb.
     internal static AdApplicationFrame* CreateApplicationFrame(HWND__* hWndMainFrame)
@@ -111,7 +120,23 @@ internal unsafe partial class Module1
             c->m_wpMDIClientProc = SetWindowLongW(c->m_hWndMDIClient, -4, (int)Marshal.GetFunctionPointerForDelegate(mdiClientWndProc));
         }
         SetMainFrameRect(c, rcMain);
+        if (frameCbtHook == null)
+        {
+            frameCbtHook = SetWindowsHookExW(5, frameCbtHookProc = FrameCbtHookProc, null, GetCurrentThreadId()); // WH_CBT
+        }
         return frame;
+    }
+
+    // A CBT hook runs before the change it announces: its code goes to the frame's window (as
+    // MDIClientWndProc finds the frame), whose procedure hands it to HandleSystemCommand once the
+    // main window has changed.
+    internal static int FrameCbtHookProc(int nCode, uint wParam, int lParam)
+    {
+        if (nCode >= 0 && qb != null)
+        {
+            PostMessageW(qb->_hWindow, 0x0401u, (uint)nCode, 0); // WM_USER + 1
+        }
+        return CallNextHookEx(frameCbtHook, nCode, wParam, lParam);
     }
 
     // A container's _Myownedaux: the _Aux_cont (from its _Alaux at +4) that its checked iterators name.
@@ -178,6 +203,9 @@ internal unsafe partial class Module1
                     return 0;
                 case 0x02A3: // WM_MOUSELEAVE
                     OnMouseLeave(c);
+                    return 0;
+                case 0x0401: // WM_USER + 1: a code of the frame's CBT hook (FrameCbtHookProc)
+                    HandleSystemCommand(c, wParam);
                     return 0;
             }
         }

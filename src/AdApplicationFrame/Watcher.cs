@@ -14,16 +14,16 @@ public unsafe class Watcher : DispatcherObject
     public delegate void EventFileChangedInternalDelegate(Object source, FileSystemEventArgs e);
     private EventFileChangedInternalDelegate mDelegateInst;
 
-    // Watches the settings file of pWrapper; a change of it is posted to OnFileChanged on this
-    // object's dispatcher (the creating thread's).
+    // Watches the settings file of pWrapper; a change of it is posted to EventFileChangedInternal
+    // on this object's dispatcher (the creating thread's).
     public Watcher(WebServicesWrapper* pWrapper)
     {
         mpWrapper = pWrapper;
-        mDelegateInst = new EventFileChangedInternalDelegate(OnFileChanged);
+        mDelegateInst = new EventFileChangedInternalDelegate(EventFileChangedInternal);
     }
 
     // On the dispatcher: takes the notification off the queue and keeps the file's time.
-    private void OnFileChanged(Object source, FileSystemEventArgs e)
+    private void EventFileChangedInternal(Object source, FileSystemEventArgs e)
     {
         mbNotificationInQueue = false;
         mFileModifiedTime = File.GetLastWriteTime(e.FullPath);

@@ -1,10 +1,13 @@
-/* user32.c: stands in for user32.dll (windows, messages, timers, menus, cursors, keyboard, screen
-   metrics, painting and images) and the kernel32.dll entries GetTickCount, LoadLibraryW and
-   FreeLibrary, for AdApplicationFrame under a 32-bit Mono. Nothing is shown: it keeps the state
-   that a Windows program reads back and answers as Windows answers. Also the handle table.
+/* user32.c: stands in for user32.dll (windows, messages, timers, hooks, menus, cursors, keyboard,
+   screen metrics, painting and images) and the kernel32.dll entries GetTickCount,
+   GetCurrentThreadId, LoadLibraryW and FreeLibrary, for AdApplicationFrame under a 32-bit Mono.
+   Nothing is shown: it keeps the state that a Windows program reads back and answers as Windows
+   answers. Also the handle table.
    Single-threaded, as the UI thread of a Windows program. */
 #include <time.h>
 #include <uchar.h>
+#include <unistd.h>
+#include <sys/syscall.h>
 #include "win32.h"
 
 /* ---- handle table ---- */
@@ -31,6 +34,44 @@ int h_kind(const void *h) { Slot *s = slot(h); return s ? s->kind : K_FREE; }
 void *h_get(const void *h, int kind) { Slot *s = slot(h); return s && s->kind == kind ? s->obj : NULL; }
 void h_free(const void *h) { Slot *s = slot(h); if (s) { free(s->obj); s->kind = K_FREE; s->obj = NULL; } }
 
+/* ---- hooks of the one UI thread: each id's chain runs newest first; WH_CBT is called here ---- */
+
+typedef LRESULT (WINAPI *HOOKPROC)(int, WPARAM, LPARAM);
+typedef struct { int id; HOOKPROC proc; } Hook;
+static HANDLE *hooks; /* in the order they were set */
+static int nhooks, caphooks;
+
+/* Calls the newest hook of id among hooks[0..from]; 0 when there is none. */
+static LRESULT call_hook(int from, int id, int code, WPARAM wp, LPARAM lp)
+{
+    for (; from >= 0; from--) {
+        Hook *k = h_get(hooks[from], K_HOOK);
+        if (k->id == id) return k->proc(code, wp, lp);
+    }
+    return 0;
+}
+
+static LRESULT cbt(int code, WPARAM wp, LPARAM lp) { return call_hook(nhooks - 1, 5 /* WH_CBT */, code, wp, lp); }
+
+API HANDLE WINAPI SetWindowsHookExW(int id, HOOKPROC proc, HINSTANCE mod, DWORD thread)
+{
+    Hook *k;
+    (void)mod; (void)thread;
+    if (!proc) return NULL;
+    k = malloc(sizeof *k);
+    *k = (Hook){id, proc};
+    hooks = grow(hooks, nhooks, &caphooks, sizeof *hooks);
+    return hooks[nhooks++] = h_new(K_HOOK, k);
+}
+
+API LRESULT WINAPI CallNextHookEx(HANDLE h, int code, WPARAM wp, LPARAM lp)
+{
+    Hook *k = h_get(h, K_HOOK);
+    int i;
+    for (i = 0; i < nhooks && hooks[i] != h; i++);
+    return k ? call_hook(i - 1, k->id, code, wp, lp) : 0;
+}
+
 /* ---- windows ---- */
 
 #define WS_POPUP 0x80000000u
@@ -54,6 +95,7 @@ void h_free(const void *h) { Slot *s = slot(h); if (s) { free(s->obj); s->kind =
 #define WM_NCDESTROY 0x0082
 #define WM_COMMAND 0x0111
 #define WM_SYSCOMMAND 0x0112
+#define WM_TIMER 0x0113
 
 typedef struct Class {
     struct Class *next;
@@ -108,6 +150,14 @@ static ATOM next_atom = 0xC000;
 static HWND *zorder; /* every window, topmost first; siblings keep their relative order */
 static int nz, capz;
 static HWND focus, foreground, capture;
+
+/* Makes h the active (foreground) window; the CBT hook hears it first (HCBT_ACTIVATE). */
+static void activate(HWND h)
+{
+    struct { BOOL fMouse; HWND hWndActive; } a = {0, foreground};
+    if (h != foreground) cbt(5, (WPARAM)h, (LPARAM)&a);
+    foreground = h;
+}
 
 Win *win_get(HWND h) { return h_get(h, K_WINDOW); }
 RECT win_client(Win *w) { RECT r = {0, 0, w->r.right - w->r.left, w->r.bottom - w->r.top}; return r; }
@@ -288,6 +338,10 @@ API HWND WINAPI CreateWindowExW(DWORD exstyle, const WCHAR *cls, const WCHAR *na
     w->extra = calloc(1, c->extra + 1);
     h = w->h = h_new(K_WINDOW, w);
     z_place(w, HWND_TOP);
+    {
+        struct { CREATESTRUCTW *lpcs; HWND hwndInsertAfter; } cc = {&cs, HWND_TOP};
+        cbt(3, (WPARAM)h, (LPARAM)&cc);                                    /* HCBT_CREATEWND */
+    }
     if (!SendMessageW(h, WM_NCCREATE, 0, (LPARAM)&cs)) { destroy(h); return NULL; }
     if (!win_get(h)) return NULL;
     w->created = 1;
@@ -362,12 +416,14 @@ API BOOL WINAPI EnableWindow(HWND h, BOOL enable)
 }
 
 /* Minimizing and maximizing keep the restored rectangle; a maximized top-level window fills the
-   work area, a child its parent's client area; a minimized one sits at (-32000, -32000). */
-static void set_state(Win *w, DWORD state)
+   work area, a child its parent's client area; a minimized one sits at (-32000, -32000). The CBT
+   hook hears the change first (HCBT_MINMAX, lParam the show command). */
+static void set_state(Win *w, DWORD state, int cmd)
 {
     DWORD cur = w->style & (WS_MINIMIZE | WS_MAXIMIZE);
     Win *p = win_get(w->parent);
     if (cur == state) return;
+    cbt(1, (WPARAM)w->h, cmd);
     if (!cur) w->normal = w->r;
     w->style = (w->style & ~(WS_MINIMIZE | WS_MAXIMIZE)) | state;
     if (state == WS_MAXIMIZE) w->r = p ? win_client(p) : (RECT){0, 0, SCREEN_CX, WORKAREA_CY};
@@ -386,13 +442,13 @@ API BOOL WINAPI ShowWindow(HWND h, int cmd)
         w->style &= ~WS_VISIBLE;
         if (foreground == h) foreground = NULL;
         return was;
-    case 2: case 6: case 7: case 11: set_state(w, WS_MINIMIZE); break;
-    case 3: set_state(w, WS_MAXIMIZE); break;
-    case 1: case 4: case 9: case 10: set_state(w, 0); break;       /* SW_SHOWNORMAL, SW_RESTORE... */
+    case 2: case 6: case 7: case 11: set_state(w, WS_MINIMIZE, cmd); break;
+    case 3: set_state(w, WS_MAXIMIZE, cmd); break;
+    case 1: case 4: case 9: case 10: set_state(w, 0, cmd); break;  /* SW_SHOWNORMAL, SW_RESTORE... */
     }                                                              /* SW_SHOW, SW_SHOWNA: as it is */
     w->style |= WS_VISIBLE;
     if (!w->parent && (cmd == 1 || cmd == 2 || cmd == 3 || cmd == 5 || cmd == 9 || cmd == 10))
-        foreground = h;
+        activate(h);
     if ((cmd == 6 || cmd == 7 || cmd == 11) && foreground == h) foreground = NULL;
     return was;
 }
@@ -412,7 +468,7 @@ API BOOL WINAPI SetWindowPos(HWND h, HWND after, int x, int y, int cx, int cy, U
     if (!(flags & 0x4) && after != h) z_place(w, after);                   /* SWP_NOZORDER */
     if (flags & 0x40) w->style |= WS_VISIBLE;                              /* SWP_SHOWWINDOW */
     if (flags & 0x80) w->style &= ~WS_VISIBLE;                             /* SWP_HIDEWINDOW */
-    if (!w->parent && !(flags & 0x10) && (w->style & WS_VISIBLE)) foreground = h; /* !SWP_NOACTIVATE */
+    if (!w->parent && !(flags & 0x10) && (w->style & WS_VISIBLE)) activate(h); /* !SWP_NOACTIVATE */
     return 1;
 }
 
@@ -585,7 +641,7 @@ API HWND WINAPI SetFocus(HWND h)
     if (h == focus) return old;
     focus = h;
     if (old) SendMessageW(old, WM_KILLFOCUS, (WPARAM)h, 0);
-    if (h) { foreground = root(h); SendMessageW(h, WM_SETFOCUS, (WPARAM)old, 0); }
+    if (h) { activate(root(h)); SendMessageW(h, WM_SETFOCUS, (WPARAM)old, 0); }
     return old;
 }
 
@@ -595,7 +651,7 @@ API HWND WINAPI GetForegroundWindow(void) { return foreground; }
 API BOOL WINAPI SetForegroundWindow(HWND h)
 {
     if (!IsWindow(h)) return 0;
-    foreground = root(h);
+    activate(root(h));
     return 1;
 }
 
@@ -698,6 +754,8 @@ API DWORD WINAPI GetTickCount(void)
     return (DWORD)((uint64_t)t.tv_sec * 1000 + t.tv_nsec / 1000000);
 }
 
+API DWORD WINAPI GetCurrentThreadId(void) { return (DWORD)syscall(SYS_gettid); }
+
 API BOOL WINAPI PostMessageW(HWND h, UINT msg, WPARAM wp, LPARAM lp)
 {
     if (h && !IsWindow(h)) return 0;
@@ -706,8 +764,11 @@ API BOOL WINAPI PostMessageW(HWND h, UINT msg, WPARAM wp, LPARAM lp)
     return 1;
 }
 
+static BOOL timer_message(MSG *m, HWND h, UINT flags);
+
 /* hWnd NULL: any message; (HWND)-1: thread messages only; else the window's and its children's.
-   min = max = 0: any message. PM_REMOVE (1) takes the message out of the queue. */
+   min = max = 0: any message. PM_REMOVE (1) takes the message out of the queue. With no posted
+   message left, a timer whose time has come gives WM_TIMER. */
 API BOOL WINAPI PeekMessageW(MSG *m, HWND h, UINT min, UINT max, UINT flags)
 {
     int i;
@@ -719,7 +780,17 @@ API BOOL WINAPI PeekMessageW(MSG *m, HWND h, UINT min, UINT max, UINT flags)
         if (flags & 1) memmove(queue + i, queue + i + 1, (--nq - i) * sizeof *queue);
         return 1;
     }
-    return 0;
+    return (!min && !max) || (WM_TIMER >= min && WM_TIMER <= max) ? timer_message(m, h, flags) : 0;
+}
+
+/* A WM_TIMER with a TIMERPROC goes to it, any other message to its window's procedure. */
+API LRESULT WINAPI DispatchMessageW(const MSG *m)
+{
+    if (m->message == WM_TIMER && m->lParam) {
+        ((void (WINAPI *)(HWND, UINT, UINT_PTR, DWORD))m->lParam)(m->hwnd, WM_TIMER, m->wParam, GetTickCount());
+        return 0;
+    }
+    return SendMessageW(m->hwnd, m->message, m->wParam, m->lParam);
 }
 
 static void purge_messages(HWND h)
@@ -729,9 +800,9 @@ static void purge_messages(HWND h)
     nq = n;
 }
 
-/* ---- timers: kept, never fired ---- */
+/* ---- timers: PeekMessageW delivers them ---- */
 
-typedef struct { HWND h; UINT_PTR id; UINT elapse; void *proc; } Timer;
+typedef struct { HWND h; UINT_PTR id; UINT elapse; void *proc; DWORD due; } Timer;
 static Timer *timers;
 static int ntimers, captimers;
 static UINT_PTR next_timer_id = 0x7FF0;
@@ -754,7 +825,7 @@ API UINT_PTR WINAPI SetTimer(HWND h, UINT_PTR id, UINT elapse, void *proc)
         timers = grow(timers, ntimers, &captimers, sizeof *timers);
         t = &timers[ntimers++];
     }
-    *t = (Timer){h, id, elapse, proc};
+    *t = (Timer){h, id, elapse, proc, GetTickCount() + elapse};
     return id;
 }
 
@@ -764,6 +835,23 @@ API BOOL WINAPI KillTimer(HWND h, UINT_PTR id)
     if (!t) return 0;
     *t = timers[--ntimers];
     return 1;
+}
+
+/* The first of h's timers (as PeekMessageW filters windows) whose time has come, as WM_TIMER
+   (wParam its id, lParam its TIMERPROC); PM_REMOVE starts its time again. */
+static BOOL timer_message(MSG *m, HWND h, UINT flags)
+{
+    DWORD now = GetTickCount();
+    int i;
+    for (i = 0; i < ntimers; i++) {
+        Timer *t = &timers[i];
+        if (h == (HWND)-1 ? t->h != NULL : h && !is_descendant(h, t->h)) continue;
+        if ((int32_t)(now - t->due) < 0) continue;
+        if (m) *m = (MSG){t->h, WM_TIMER, t->id, (LPARAM)t->proc, now, cursor_pos};
+        if (flags & 1) t->due = now + t->elapse;
+        return 1;
+    }
+    return 0;
 }
 
 static void purge_timers(HWND h)

@@ -31,7 +31,7 @@ typedef struct { LONG cx, cy; } SIZE;
 
 /* Handles: one table for every kind of object; a handle is 0x10000 + 4 * slot, never reused. */
 enum { K_FREE, K_WINDOW, K_MENU, K_CURSOR, K_MODULE, K_DC, K_BITMAP, K_FONT, K_BRUSH,
-       K_PEN, K_THEME, K_GPGRAPHICS, K_GPBRUSH, K_GPPEN, K_GPPATH, K_GPIMAGE, K_GPATTR };
+       K_PEN, K_THEME, K_GPGRAPHICS, K_GPBRUSH, K_GPPEN, K_GPPATH, K_GPIMAGE, K_GPATTR, K_HOOK };
 HANDLE h_new(int kind, void *obj);
 void *h_get(const void *h, int kind); /* the object, or NULL when h is not a live handle of kind */
 int h_kind(const void *h);

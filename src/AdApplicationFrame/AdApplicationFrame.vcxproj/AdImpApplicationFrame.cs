@@ -34,11 +34,14 @@ internal unsafe partial class Module1
         return true;
     }
 
-    // The main frame window's rectangle: the frame spans its width.
+    // The main frame window's rectangle: the frame window spans its width at its top-left, as high
+    // as the layout makes the frame (+200), and the elements' own windows follow (HandleContextMenuAt).
     internal static bool SetMainFrameRect(AdImpApplicationFrame* c, tagRECT rectMainFrame)
     {
         c->_nApplicationFrameWidth = rectMainFrame.right - rectMainFrame.left;
         InvalidateFrameLayout(c);
+        SetWindowPos(c->_hWindow, null, rectMainFrame.left, rectMainFrame.top, c->_nApplicationFrameWidth, *(int*)((byte*)c + 200), 20u); // SWP_NOZORDER | SWP_NOACTIVATE
+        HandleContextMenuAt(c, rectMainFrame.left, rectMainFrame.top);
         return true;
     }
 
