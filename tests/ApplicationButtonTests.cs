@@ -9,10 +9,8 @@ public unsafe class ApplicationButtonTests
 {
     [DllImport("libadwin32.so")] private static extern int SetDoubleClickTime(uint ms);
 
-    [UnmanagedFunctionPointer(CallingConvention.StdCall)]
-    private delegate int WindowProc(HWND__* hWnd, uint message, uint wParam, int lParam);
     private static readonly List<(IntPtr hWnd, uint message, int lParam)> received = new List<(IntPtr, uint, int)>();
-    private static readonly WindowProc recorder = (hWnd, message, wParam, lParam) => { received.Add(((IntPtr)hWnd, message, lParam)); return 0; };
+    private static readonly Win32.WndProc recorder = (hWnd, message, wParam, lParam) => { received.Add((hWnd, message, lParam)); return 0; };
 
     private static HWND__* ButtonWindow(AdApplicationButton* button) => Module1.GetButtonWindow((AdApplicationButtonWnd*)((byte*)button + 96));
 
@@ -167,9 +165,9 @@ public unsafe class ApplicationButtonTests
         {
             Module1.ResetTooltipTimer();
             var c = Module1.CreateApplicationFrame(Win32.CreateWindow(100, 100, 800, 600))->m_pImp;
-            Module1.SetWindowLongW(c->_hWindow, -4, (int)Marshal.GetFunctionPointerForDelegate(recorder));
+            Win32.SetWindowProc(c->_hWindow, recorder);
             var other = Module1.CreateApplicationFrame(Win32.CreateWindow(100, 100, 800, 600))->m_pImp;
-            Module1.SetWindowLongW(other->_hWindow, -4, (int)Marshal.GetFunctionPointerForDelegate(recorder));
+            Win32.SetWindowProc(other->_hWindow, recorder);
             Assert.True(Module1.GetTooltipTimer() == Module1.CreateTooltipTimer(other->_hWindow, 300u));
             received.Clear();
             if (refresh)
