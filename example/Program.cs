@@ -55,7 +55,9 @@ internal static unsafe class Program
             Module1.SetDocumentName(frame, document);
         }
         Module1.SetMainMenu(frame, menu);
-        var bitmap = Module1.CreateCompatibleBitmap(Module1.GetDC(null), 40, 24);
+        var screen = Module1.GetDC(null);
+        var bitmap = Module1.CreateCompatibleBitmap(screen, 40, 24);
+        Module1.ReleaseDC(null, screen);
         Module1.SetButtonBitmaps(Module1.GetApplicationButton(&frame->m_pImp->m_context), &bitmap, &bitmap, &bitmap);
         tagRECT rcMain;
         Module1.GetWindowRect(main, &rcMain);

@@ -253,10 +253,10 @@ internal partial class Module1
     [MethodImpl(MethodImplOptions.Unmanaged)]
     public static extern unsafe av* AssignAnsiText(av* p0, sbyte* p1);
 
-    [DllImport("msvcr90.dll", SetLastError = true, CallingConvention = CallingConvention.ThisCall, EntryPoint = "??0exception@std@@QAE@XZ")]
+    [DllImport("msvcr90.dll", SetLastError = true, CallingConvention = CallingConvention.ThisCall, EntryPoint = "?what@exception@std@@UBEPBDXZ")]
     [SuppressUnmanagedCodeSecurity]
     [MethodImpl(MethodImplOptions.Unmanaged)]
-    public static extern unsafe exception* GetExceptionMessage(exception* p0);
+    public static extern unsafe sbyte* GetExceptionMessage(exception* p0);
 
     [DllImport("msvcr90.dll", SetLastError = true, CallingConvention = CallingConvention.ThisCall, EntryPoint = "??0exception@std@@QAE@ABQBD@Z")]
     [SuppressUnmanagedCodeSecurity]
@@ -450,7 +450,7 @@ internal partial class Module1
     [MethodImpl(MethodImplOptions.Unmanaged)]
     public static extern unsafe int CallNextHookEx(HHOOK__* p0, int p1, uint p2, int p3);
 
-    [DllImport("msvcp90.dll", SetLastError = true, CallingConvention = CallingConvention.ThisCall, EntryPoint = "?_Eos@?$basic_string@_WU?$char_traits@_W@std@@V?$allocator@_W@2@@std@@AAEXI@Z")]
+    [DllImport("msvcp90.dll", SetLastError = true, CallingConvention = CallingConvention.ThisCall, EntryPoint = "??1?$basic_string@_WU?$char_traits@_W@std@@V?$allocator@_W@2@@std@@QAE@XZ")]
     [SuppressUnmanagedCodeSecurity]
     [MethodImpl(MethodImplOptions.Unmanaged)]
     public static extern unsafe void DisposeBuffer(TextBuffer* p0);
@@ -458,12 +458,12 @@ internal partial class Module1
     [DllImport("msvcp90.dll", SetLastError = true, CallingConvention = CallingConvention.ThisCall, EntryPoint = "?assign@?$basic_string@_WU?$char_traits@_W@std@@V?$allocator@_W@2@@std@@QAEAAV12@PB_W@Z")]
     [SuppressUnmanagedCodeSecurity]
     [MethodImpl(MethodImplOptions.Unmanaged)]
-    public static extern unsafe TextBuffer* AppendChars(TextBuffer* p0, char* p1);
+    public static extern unsafe TextBuffer* AssignChars(TextBuffer* p0, char* p1);
 
     [DllImport("msvcp90.dll", SetLastError = true, CallingConvention = CallingConvention.ThisCall, EntryPoint = "?append@?$basic_string@_WU?$char_traits@_W@std@@V?$allocator@_W@2@@std@@QAEAAV12@PB_W@Z")]
     [SuppressUnmanagedCodeSecurity]
     [MethodImpl(MethodImplOptions.Unmanaged)]
-    public static extern unsafe TextBuffer* AssignChars(TextBuffer* p0, char* p1);
+    public static extern unsafe TextBuffer* AppendChars(TextBuffer* p0, char* p1);
 
     [DllImport("msvcp90.dll", SetLastError = true, CallingConvention = CallingConvention.ThisCall, EntryPoint = "?length@?$basic_string@_WU?$char_traits@_W@std@@V?$allocator@_W@2@@std@@QBEIXZ")]
     [SuppressUnmanagedCodeSecurity]
@@ -480,12 +480,12 @@ internal partial class Module1
     [MethodImpl(MethodImplOptions.Unmanaged)]
     public static extern unsafe int _wsplitpath_s(char* p0, char* p1, uint p2, char* p3, uint p4, char* p5, uint p6, char* p7, uint p8);
 
-    [DllImport("msvcr90.dll", SetLastError = true, CallingConvention = CallingConvention.Cdecl, EntryPoint = "wcschr")]
+    [DllImport("msvcr90.dll", SetLastError = true, CallingConvention = CallingConvention.Cdecl, EntryPoint = "wcsrchr")]
     [SuppressUnmanagedCodeSecurity]
     [MethodImpl(MethodImplOptions.Unmanaged)]
     public static extern unsafe char* FindLastCharacter(char* p0, [MarshalAs(UnmanagedType.U2)] char p1);
 
-    [DllImport("msvcp90.dll", SetLastError = true, CallingConvention = CallingConvention.ThisCall, EntryPoint = "?assign@?$basic_string@_WU?$char_traits@_W@std@@V?$allocator@_W@2@@std@@QAEAAV12@I_W@Z")]
+    [DllImport("msvcp90.dll", SetLastError = true, CallingConvention = CallingConvention.ThisCall, EntryPoint = "?append@?$basic_string@_WU?$char_traits@_W@std@@V?$allocator@_W@2@@std@@QAEAAV12@ABV12@@Z")]
     [SuppressUnmanagedCodeSecurity]
     [MethodImpl(MethodImplOptions.Unmanaged)]
     public static extern unsafe TextBuffer* ConcatBuffers(TextBuffer* p0, TextBuffer* p1);
@@ -500,10 +500,10 @@ internal partial class Module1
     [MethodImpl(MethodImplOptions.Unmanaged)]
     public static extern unsafe int IsBadReadPtr(void* p0, uint p1);
 
-    [DllImport("msvcp90.dll", SetLastError = true, CallingConvention = CallingConvention.ThisCall, EntryPoint = "?assign@?$basic_string@_WU?$char_traits@_W@std@@V?$allocator@_W@2@@std@@QAEAAV12@AB_W@Z")]
+    [DllImport("msvcp90.dll", SetLastError = true, CallingConvention = CallingConvention.ThisCall, EntryPoint = "?find@?$basic_string@_WU?$char_traits@_W@std@@V?$allocator@_W@2@@std@@QBEIPB_WI@Z")]
     [SuppressUnmanagedCodeSecurity]
     [MethodImpl(MethodImplOptions.Unmanaged)]
-    public static extern unsafe TextBuffer* FindChars(TextBuffer* p0, char* p1);
+    public static extern unsafe uint FindChars(TextBuffer* p0, char* p1, uint p2);
 
     [DllImport("gdi32.dll", SetLastError = true, CallingConvention = CallingConvention.StdCall, EntryPoint = "SetBkMode")]
     [SuppressUnmanagedCodeSecurity]
@@ -550,10 +550,10 @@ internal partial class Module1
     [MethodImpl(MethodImplOptions.Unmanaged)]
     public static extern unsafe void* SelectObject(HDC__* p0, void* p1);
 
-    [DllImport("msvcp90.dll", SetLastError = true, CallingConvention = CallingConvention.ThisCall, EntryPoint = "?assign@?$basic_string@_WU?$char_traits@_W@std@@V?$allocator@_W@2@@std@@QAEAAV12@ABV12@@Z")]
+    [DllImport("msvcp90.dll", SetLastError = true, CallingConvention = CallingConvention.ThisCall, EntryPoint = "?compare@?$basic_string@_WU?$char_traits@_W@std@@V?$allocator@_W@2@@std@@QBEHABV12@@Z")]
     [SuppressUnmanagedCodeSecurity]
     [MethodImpl(MethodImplOptions.Unmanaged)]
-    public static extern unsafe TextBuffer* CompareBuffers(TextBuffer* p0, TextBuffer* p1);
+    public static extern unsafe int CompareBuffers(TextBuffer* p0, TextBuffer* p1);
 
     [DllImport("user32.dll", SetLastError = true, CallingConvention = CallingConvention.StdCall, EntryPoint = "IsZoomed")]
     [SuppressUnmanagedCodeSecurity]
@@ -575,12 +575,12 @@ internal partial class Module1
     [MethodImpl(MethodImplOptions.Unmanaged)]
     public static extern unsafe HFONT__* CreateFontIndirectW(tagLOGFONTW* p0);
 
-    [DllImport("msvcp90.dll", SetLastError = true, CallingConvention = CallingConvention.ThisCall, EntryPoint = "?assign@?$basic_string@_WU?$char_traits@_W@std@@V?$allocator@_W@2@@std@@QAEAAV12@ABV12@@Z")]
+    [DllImport("msvcp90.dll", SetLastError = true, CallingConvention = CallingConvention.ThisCall, EntryPoint = "??0?$basic_string@_WU?$char_traits@_W@std@@V?$allocator@_W@2@@std@@QAE@XZ")]
     [SuppressUnmanagedCodeSecurity]
     [MethodImpl(MethodImplOptions.Unmanaged)]
     public static extern unsafe TextBuffer* ResetBuffer(TextBuffer* p0);
 
-    [DllImport("msvcp90.dll", SetLastError = true, CallingConvention = CallingConvention.ThisCall, EntryPoint = "?insert@?$basic_string@_WU?$char_traits@_W@std@@V?$allocator@_W@2@@std@@QAEAAV12@I_W@Z")]
+    [DllImport("msvcp90.dll", SetLastError = true, CallingConvention = CallingConvention.ThisCall, EntryPoint = "?append@?$basic_string@_WU?$char_traits@_W@std@@V?$allocator@_W@2@@std@@QAEAAV12@ABV12@@Z")]
     [SuppressUnmanagedCodeSecurity]
     [MethodImpl(MethodImplOptions.Unmanaged)]
     public static extern unsafe TextBuffer* AppendBuffer(TextBuffer* p0, TextBuffer* p1);
@@ -1044,30 +1044,30 @@ internal partial class Module1
     [MethodImpl(MethodImplOptions.Unmanaged)]
     public static extern void Sleep(uint p0);
 
-    [DllImport("msvcp90.dll", SetLastError = true, CallingConvention = CallingConvention.Cdecl, EntryPoint = "?_Throw_Cpp_error@std@@YAXH@Z")]
-    [SuppressUnmanagedCodeSecurity]
-    [MethodImpl(MethodImplOptions.Unmanaged)]
-    public static extern void LogErrorWithException(string p0, Exception p1);
+    public static void LogErrorWithException(string p0, Exception p1)
+    {
+        System.Diagnostics.Trace.TraceError("{0}: {1}", p0, p1);
+    }
 
-    [DllImport("msvcr90.dll", SetLastError = true, CallingConvention = CallingConvention.Cdecl)]
-    [SuppressUnmanagedCodeSecurity]
-    [MethodImpl(MethodImplOptions.Unmanaged)]
-    public static extern void LogError(string p0);
+    public static void LogError(string p0)
+    {
+        System.Diagnostics.Trace.TraceError(p0);
+    }
 
-    [DllImport("msvcr90.dll", SetLastError = true, CallingConvention = CallingConvention.Cdecl, EntryPoint = "_clockfp")]
-    [SuppressUnmanagedCodeSecurity]
-    [MethodImpl(MethodImplOptions.Unmanaged)]
-    public static extern void CloseLog();
+    public static void CloseLog()
+    {
+        System.Diagnostics.Trace.Close();
+    }
 
     [DllImport("msvcr90.dll", SetLastError = true, CallingConvention = CallingConvention.Cdecl, EntryPoint = "_CallSETranslator")]
     [SuppressUnmanagedCodeSecurity]
     [MethodImpl(MethodImplOptions.Unmanaged)]
     public static extern void ChainExceptions(Exception p0, Exception p1);
 
-    [DllImport("msvcr90.dll", SetLastError = true, CallingConvention = CallingConvention.Cdecl, EntryPoint = "_set_se_translator")]
-    [SuppressUnmanagedCodeSecurity]
-    [MethodImpl(MethodImplOptions.Unmanaged)]
-    public static extern void RegisterShutdownHandler(EventHandler p0);
+    public static void RegisterShutdownHandler(EventHandler p0)
+    {
+        CrtImplementationDetails.ModuleUninitializer._ModuleUninitializer.AddHandler(p0);
+    }
 
     [DllImport("msvcr90.dll", SetLastError = true, CallingConvention = CallingConvention.Cdecl, EntryPoint = "_cexit")]
     [SuppressUnmanagedCodeSecurity]

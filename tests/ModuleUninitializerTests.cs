@@ -12,9 +12,11 @@ public class ModuleUninitializerTests
     {
         ModuleUninitializer._ModuleUninitializer.AddHandler((s, e) => Ran("first"));
         ModuleUninitializer._ModuleUninitializer.AddHandler((s, e) => Ran("second"));
+        Module1.RegisterShutdownHandler((s, e) => Ran("registered"));
     }
 
-    // Job 22: the handlers added in a domain run when it unloads, the last added first.
+    // Job 22: the handlers added in a domain, also through RegisterShutdownHandler, run when it
+    // unloads, the last added first.
     public void HandlersRunWhenTheDomainUnloads()
     {
         Environment.SetEnvironmentVariable("UNINITIALIZED", null);
@@ -22,6 +24,6 @@ public class ModuleUninitializerTests
         domain.DoCallBack(AddHandlers);
         Assert.Null(Environment.GetEnvironmentVariable("UNINITIALIZED"));
         AppDomain.Unload(domain);
-        Assert.Equal("second;first;", Environment.GetEnvironmentVariable("UNINITIALIZED"));
+        Assert.Equal("registered;second;first;", Environment.GetEnvironmentVariable("UNINITIALIZED"));
     }
 }

@@ -13,7 +13,7 @@ public unsafe class WatcherTests
         var wrapper = (WebServicesWrapper*)Marshal.AllocHGlobal(sizeof(WebServicesWrapper));
         var text = (std.TextBuffer*)((byte*)wrapper + 4);
         Module1.ResetBuffer(text);
-        fixed (char* chars = path) Module1.AppendChars(text, chars);
+        fixed (char* chars = path) Module1.AssignChars(text, chars);
         return wrapper;
     }
 

@@ -10,7 +10,7 @@ internal unsafe partial class Module1
     // The frame window class's procedure, kept alive as long as the class lives.
     internal static FrameWindowProcedure frameWindowProc;
 
-    // MDIClientWndProc as the MDI client's window procedure.
+    // MDIClientWndProc as the MDI clients' window procedure: one delegate for them all, kept alive.
     internal static FrameWindowProcedure mdiClientWndProc;
 
     // The WH_CBT hook of the frames' thread (set by the first frame) and its procedure.
@@ -116,7 +116,7 @@ internal unsafe partial class Module1
         c->m_hWndMDIClient = GetClientWindowHandle(c);
         if (c->m_hWndMDIClient != null)
         {
-            mdiClientWndProc = MDIClientWndProc;
+            mdiClientWndProc = mdiClientWndProc ?? MDIClientWndProc;
             c->m_wpMDIClientProc = SetWindowLongW(c->m_hWndMDIClient, -4, (int)Marshal.GetFunctionPointerForDelegate(mdiClientWndProc));
         }
         SetMainFrameRect(c, rcMain);

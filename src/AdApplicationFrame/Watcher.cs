@@ -80,10 +80,13 @@ public unsafe class Watcher : DispatcherObject
 
     private void PostNotification(Object source, FileSystemEventArgs e)
     {
-        if (!mbNotificationInQueue)
+        lock (mDelegateInst)
         {
-            mbNotificationInQueue = true;
-            Dispatcher.BeginInvoke(DispatcherPriority.Normal, mDelegateInst, source, e);
+            if (!mbNotificationInQueue)
+            {
+                mbNotificationInQueue = true;
+                Dispatcher.BeginInvoke(DispatcherPriority.Normal, mDelegateInst, source, e);
+            }
         }
     }
 

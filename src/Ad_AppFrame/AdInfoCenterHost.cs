@@ -815,7 +815,7 @@ internal unsafe partial class Module1
                     else
                         PostMessageW(*(HWND__**)((byte*)group + 8), 274u, 61488u, 0);
 
-                    InvalidateRect(*(HWND__**)((byte*)group + 8), (tagRECT*)((byte*)group + 12), 1);
+                    InvalidateRect(*(HWND__**)((byte*)group + 4), (tagRECT*)((byte*)group + 12), 1);
                 }
             }
             else if (3 == *((int*)((byte*)group + 48)))

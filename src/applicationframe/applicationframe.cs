@@ -145,7 +145,7 @@ internal partial class Module1
 		ToolBarSource toolBarSource = null;
 		toolBarSource = GetInfoCenterToolBarSource(c);
 		bool result;
-		if (toolBarSource == null)
+		if (toolBarSource == null || toolBarSource.Items.Count == 0)
 		{
 			result = false;
 		}
@@ -602,6 +602,9 @@ internal partial class Module1
 
 	internal unsafe static void ResetApplicationMenuImpl(AdApplicationMenuImp* c)
 	{
+		Autodesk.Windows.ComponentManager.ApplicationMenu.Opening -= anc;
+		Autodesk.Windows.ComponentManager.ApplicationMenu.Closing -= ane;
+		Autodesk.Windows.ComponentManager.Settings.ApplicationButtonKeyTipPopup.Opened -= anf;
 	}
 
 	internal unsafe static bool IsApplicationMenuOpenImpl(AdApplicationMenuImp* c)

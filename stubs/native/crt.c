@@ -128,8 +128,8 @@ API size_t THISCALL wstring_find_last_of(wstring *s, WCHAR c, size_t off)
     }
 }
 
-/* ?_Eos@...AAEXI@Z, called with the string only (DisposeBuffer): releases the buffer and leaves
-   the string empty, as the destructor's _Tidy(true) does. */
+/* ??1...QAE@XZ, the destructor (DisposeBuffer): releases the buffer and leaves the string empty,
+   as its _Tidy(true) does. */
 API void THISCALL wstring_release(wstring *s)
 {
     if (s->res >= 8) free(s->bx.ptr);
@@ -138,8 +138,8 @@ API void THISCALL wstring_release(wstring *s)
     s->bx.buf[0] = 0;
 }
 
-/* ?assign@...QAEAAV12@ABV12@@Z, called with the string only (ResetBuffer, in the constructor of
-   the tool tip map's value): makes raw memory an empty string, as the constructor's _Tidy(false). */
+/* ??0...QAE@XZ, the default constructor (ResetBuffer, in the constructor of the tool tip map's
+   value): makes raw memory an empty string, as its _Tidy(false). */
 API wstring *THISCALL wstring_construct(wstring *s)
 {
     s->alloc = NULL;

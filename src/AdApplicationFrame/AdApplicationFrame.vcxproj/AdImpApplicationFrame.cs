@@ -1,7 +1,7 @@
 // The AdImpApplicationFrame members that the AdApplicationFrame facade (Module.cs) forwards to.
 internal unsafe partial class Module1
 {
-    // The caption bar's document name. AppendChars is the C++ library's wstring::assign(const wchar_t*).
+    // The caption bar's document name. AssignChars is the C++ library's wstring::assign(const wchar_t*).
     internal static void SetDocumentName(AdImpApplicationFrame* c, char* wszDocumentName)
     {
         AdDocumentName* caption = GetCaptionBar(c);
@@ -9,7 +9,7 @@ internal unsafe partial class Module1
         {
             fixed (char* empty = "")
             {
-                AppendChars(&caption->m_strDocumentName, wszDocumentName != null ? wszDocumentName : empty);
+                AssignChars(&caption->m_strDocumentName, wszDocumentName != null ? wszDocumentName : empty);
             }
             RefreshCaption(caption);
         }

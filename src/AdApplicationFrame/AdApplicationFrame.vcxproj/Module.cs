@@ -505,7 +505,13 @@ internal unsafe partial class Module1 {
 		if (((*(int*)((nint)(hostImp) + 12)) != 0)) {
 			FreeTraySourceHandle(((TraySourceHandle*)((nint)(hostImp) + 12)));
 		}
+		ComponentManager.PropertyChanged -= (new System.ComponentModel.PropertyChangedEventHandler(OnComponentPropertyChanged));
 		if (((*(int*)((nint)(hostImp) + 8)) != 0)) {
+			QuickAccessToolBarSource quickAccessToolBar = GetToolBarSourceTarget(((MenuBarHost*)((nint)(hostImp) + 8)));
+			if ((((object)(quickAccessToolBar)) != null)) {
+				quickAccessToolBar.Items.CollectionChanged -= (new NotifyCollectionChangedEventHandler(HookRibbonItemsChanged));
+				quickAccessToolBar.Items.CollectionChanged -= (new NotifyCollectionChangedEventHandler(OnRibbonItemsChanged));
+			}
 			FreeToolBarSourceHandle(((MenuBarHost*)((nint)(hostImp) + 8)));
 		}
 		if (((*(int*)((nint)(hostImp) + 4)) != 0)) {

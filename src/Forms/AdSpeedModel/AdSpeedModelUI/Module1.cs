@@ -242,7 +242,7 @@ internal partial class Module1
 
     unsafe internal static void SetProductName(AdDocumentName* c, char* productName)
     {
-        AppendChars(&c->m_strProductName, productName);
+        AssignChars(&c->m_strProductName, productName);
     }
 
     unsafe internal static void ReleaseResources(AdDocumentName* c)
@@ -857,8 +857,8 @@ internal partial class Module1
             int nSaveDC = SaveDC(hCompatibleDC);
 
             HBITMAP__* hBitmap = CreateCompatibleBitmap(ps->hdc,
-                c->m_rcArea_content.right - c->m_rcArea_content.left,
-                c->m_rcArea_content.bottom - c->m_rcArea_content.top);
+                c->m_rcArea_content.right,
+                c->m_rcArea_content.bottom);
             HBITMAP__* hOldBitmap = (HBITMAP__*)SelectObject(hCompatibleDC, hBitmap);
 
             BitBlt(hCompatibleDC,
