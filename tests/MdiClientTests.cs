@@ -46,7 +46,7 @@ public unsafe class MdiClientTests
     {
         var c = Create(out var main, out var mdiClient, out var document);
         Module1.SetMainWindowHandle(c, main);
-        var menuBar = Module1.ash(c); // the document buttons, shown, take the menu bar's right end
+        var menuBar = Module1.GetImpMenuBar(c); // the document buttons, shown, take the menu bar's right end
         foreach (var (msg, max, shown) in new[] { (0x0225u, 1, true), (0x0222u, 0, false), (0x0223u, 1, true), (0x0005u, 0, true), (0x0221u, 0, false) })
         {
             maximized = max;

@@ -47,7 +47,7 @@ public unsafe class MenuBarTests
         Assert.True(Module1.GetSubMenu(menu, 1) == TestFrame.stub_last_track_popup(&at));
         Assert.Equal(new[] { 147, 145 }, new[] { at.x, at.y });
         Assert.Equal(new[] { 0x10000u + 200 }, TestFrame.Posted(main));
-        Assert.False(Module1.IsMenuBarActive(frame->m_pMenuBar) || Module1.IsModalLoopActive(Module1.ash(c)));
+        Assert.False(Module1.IsMenuBarActive(frame->m_pMenuBar) || Module1.IsModalLoopActive(Module1.GetImpMenuBar(c)));
         Assert.True(main == Module1.GetFocus());
 
         char* help;
@@ -62,7 +62,7 @@ public unsafe class MenuBarTests
     public void MenuBarRowsAndVisibility()
     {
         var frame = TestFrame.Create(out var main);
-        var menuBar = Module1.ash(frame->m_pImp);
+        var menuBar = Module1.GetImpMenuBar(frame->m_pImp);
         Module1.SetMainMenu(frame, MainMenu());
         Module1.SetMenuBarBounds(menuBar, 0, 24, 100, 21, 0);
         Assert.Equal(new[] { 0, 24, 100, 66 }, new[] { menuBar->m_rcBounds.left, menuBar->m_rcBounds.top, menuBar->m_rcBounds.right, menuBar->m_rcBounds.bottom });
@@ -87,7 +87,7 @@ public unsafe class MenuBarTests
     {
         var frame = TestFrame.Create(out var main);
         var c = frame->m_pImp;
-        var menuBar = Module1.ash(c);
+        var menuBar = Module1.GetImpMenuBar(c);
         Module1.SetMainMenu(frame, MainMenu());
         Module1.SetFocus(c->_hWindow);
         Module1.SetFocusState(menuBar, true);

@@ -126,7 +126,7 @@ public unsafe class SystemMenuTests
     {
         var frame = TestFrame.Create(out var main);
         var c = frame->m_pImp;
-        var menuBar = Module1.ash(c);
+        var menuBar = Module1.GetImpMenuBar(c);
         var at = new tagPOINT();
         Module1.SetFocus(c->_hWindow);
         foreach (var alt in new[] { false, true })

@@ -131,7 +131,7 @@ public unsafe class DocumentButtonTests
         Module1.NotifyMdiClientState(true);
         var r = control->m_rcBounds;
         Assert.Equal(new[] { 743, 24, 800, 45 }, new[] { r.left, r.top, r.right, r.bottom });
-        Assert.Equal(743, Module1.ash(frame->m_pImp)->m_rcBounds.right);
+        Assert.Equal(743, Module1.GetImpMenuBar(frame->m_pImp)->m_rcBounds.right);
         TestFrame.Mouse(frame, 0x0200, 770, 30);
         TestFrame.Mouse(frame, 0x0201, 790, 30);
         Assert.Equal(new[] { 2, 3 }, new[] { control->m_nButtonHighlight, control->m_nButtonPressed });
@@ -143,7 +143,7 @@ public unsafe class DocumentButtonTests
         TestFrame.Mouse(frame, 0x0200, 300, 30);
         Assert.Equal(0, control->m_nButtonHighlight);
         Module1.NotifyMdiClientState(false);
-        Assert.Equal(800, Module1.ash(frame->m_pImp)->m_rcBounds.right);
+        Assert.Equal(800, Module1.GetImpMenuBar(frame->m_pImp)->m_rcBounds.right);
         Assert.Empty(TestFrame.Posted(main));
     }
 

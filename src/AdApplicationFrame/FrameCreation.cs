@@ -23,7 +23,7 @@ internal unsafe partial class Module1
     internal static extern HHOOK__* SetWindowsHookExW(int idHook, FrameHookProcedure lpfn, HINSTANCE__* hmod, uint dwThreadId);
 
     // Creates the frame on the host's main frame window: the facade (+4 the frame, +8 the menu bar),
-    // the frame's window, its elements and its reactor list; the frame becomes the static frame qb.
+    // the frame's window, its elements and its reactor list; the frame becomes frameInstance.
     internal static AdApplicationFrame* CreateApplicationFrame(HWND__* hWndMainFrame)
     {
         var c = (AdImpApplicationFrame*)memset(@new(268u), 0, 268u);
@@ -109,7 +109,7 @@ internal unsafe partial class Module1
         frame->m_pMenuBar = (AdMenuBar*)memset(@new(8u), 0, 8u);
         frame->m_pMenuBar->m_pImp = menuBar;
         c->_bInitialized = ok ? 1 : 0;
-        qb = c;
+        frameInstance = c;
 
         // The host's MDI client (its answer to GetClientWindowHandle) goes through MDIClientWndProc
         // until RestoreWndProc gives it its own procedure back.
@@ -132,9 +132,9 @@ internal unsafe partial class Module1
     // main window has changed.
     internal static int FrameCbtHookProc(int nCode, uint wParam, int lParam)
     {
-        if (nCode >= 0 && qb != null)
+        if (nCode >= 0 && frameInstance != null)
         {
-            PostMessageW(qb->_hWindow, 0x0401u, (uint)nCode, 0); // WM_USER + 1
+            PostMessageW(frameInstance->_hWindow, 0x0401u, (uint)nCode, 0); // WM_USER + 1
         }
         return CallNextHookEx(frameCbtHook, nCode, wParam, lParam);
     }

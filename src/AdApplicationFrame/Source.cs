@@ -552,7 +552,7 @@ internal unsafe partial class Module1
             right -= width;
             ResizeDocumentControl(documentControl, right, cyCaption, width, GetMenuBarHeight(), 0);
         }
-        var menuBar = ash(c);
+        var menuBar = GetImpMenuBar(c);
         if (menuBar != null && IsVisible((AdVisualElementBase*)menuBar))
         {
             SetMenuBarBounds(menuBar, 0, cyCaption, right, GetMenuBarHeight(), 0);
@@ -788,7 +788,7 @@ internal unsafe partial class Module1
         GetWindowRect(c->_hWindow, &rcWindow);
         OffsetRect(&rcWindow, -rcWindow.left, -rcWindow.top);
         var hdc = GetWindowDC(c->_hWindow);
-        atd(c, hdc, rcWindow);
+        PaintVisualElements(c, hdc, rcWindow);
         ReleaseDC(c->_hWindow, hdc);
     }
 
@@ -807,7 +807,7 @@ internal unsafe partial class Module1
 
     internal static void ClearMenuBarHighlight(AdImpApplicationFrame* c)
     {
-        var menuBar = ash(c);
+        var menuBar = GetImpMenuBar(c);
         if (menuBar != null)
         {
             SetFocusState(menuBar, false);

@@ -35,7 +35,7 @@ public unsafe class Watcher : DispatcherObject
         {
             try
             {
-                string filepath = Module1.bxp(mpWrapper);
+                string filepath = Module1.GetSettingsFilePath(mpWrapper);
 
                 string directory = Path.GetDirectoryName(filepath);
                 if (!String.IsNullOrEmpty(directory))

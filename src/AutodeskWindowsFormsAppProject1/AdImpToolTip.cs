@@ -6,23 +6,23 @@ internal unsafe partial class Module1
 {
     // The default delay in milliseconds before a tip opens (GetDefaultDelay/SetDefaultDelay);
     // Windows' own initial tool tip delay.
-    internal static uint sm = 500u;
+    internal static uint defaultToolTipDelay = 500u;
 
     // Whether tool tips are enabled (EnableToolTips); TimerMgr opens no tip while it is 0.
-    internal static int sn = 1;
+    internal static int toolTipsEnabled = 1;
 
     // Creates the tool tip object that c->toolTip holds.
-    internal static void bjy(AdImpToolTip* c)
+    internal static void CreateToolTipObject(AdImpToolTip* c)
     {
         SetToolTipTarget(&c->toolTip, new Autodesk.Internal.Windows.ToolTip());
     }
 
     // Creates what StartTipTimer needs: the tool tip object and the TimerMgr that opens and closes it.
-    internal static void bjz(AdImpToolTip* c)
+    internal static void EnsureToolTipAndTimer(AdImpToolTip* c)
     {
         if (GetToolTipTarget(&c->toolTip) == null)
         {
-            bjy(c);
+            CreateToolTipObject(c);
         }
         if (GetTimerTarget(&c->timerMgr) == null)
         {
@@ -31,7 +31,7 @@ internal unsafe partial class Module1
     }
 
     // Sets the tip's text; no text (null or empty) leaves it without content, as GetContentObject does.
-    internal static void bkn(AdImpToolTip* c, char* strContent)
+    internal static void SetToolTipContent(AdImpToolTip* c, char* strContent)
     {
         if (GetToolTipTarget(&c->toolTip) != null)
         {
@@ -49,7 +49,8 @@ internal unsafe partial class Module1
     }
 
     // The host's tool tip (AdToolTip, +4 its AdImpToolTip): the handles of the tool tip object and
-    // its TimerMgr (made on first use by bjy and bjz) and the empty tip text map.
+    // its TimerMgr (made on first use by CreateToolTipObject and EnsureToolTipAndTimer) and the
+    // empty tip text map.
     internal static AdToolTip* CreateToolTip()
     {
         var c = (AdImpToolTip*)memset(@new(72u), 0, 72u);

@@ -501,7 +501,7 @@ internal unsafe partial class Module1
     {
         if (GetToolTipTarget(&c->toolTip) == null)
         {
-            bjy(c);
+            CreateToolTipObject(c);
         }
         int e;
         e = 1;
@@ -509,7 +509,7 @@ internal unsafe partial class Module1
     }
     internal static void StartTipTimer(AdImpToolTip* c, object e, tagRECT* h)
     {
-        bjz(c);
+        EnsureToolTipAndTimer(c);
         if (GetTimerTarget(&c->timerMgr) != null)
         {
             GetTimerMgr(&c->timerMgr).Start(e, h);
@@ -526,7 +526,7 @@ internal unsafe partial class Module1
         if (GetToolTipTarget(&c->toolTip) != null)
         {
             GetToolTip(&c->toolTip).Close(true);
-            bkn(c, strContent);
+            SetToolTipContent(c, strContent);
             GetToolTip(&c->toolTip).Show();
         }
     }
@@ -568,7 +568,7 @@ internal unsafe partial class Module1
 
         if (GetToolTipTarget(&c->toolTip) == null)
         {
-            bjy(c);
+            CreateToolTipObject(c);
         }
         if (GetToolTipTarget(&c->toolTip) != null)
         {
@@ -579,9 +579,9 @@ internal unsafe partial class Module1
     {
         if (GetToolTipTarget(&c->toolTip) == null)
         {
-            bjy(c);
+            CreateToolTipObject(c);
         }
-        bkn(c, strContent);
+        SetToolTipContent(c, strContent);
         if (GetToolTipTarget(&c->toolTip) != null)
         {
             GetToolTip(&c->toolTip).Show();
@@ -591,9 +591,9 @@ internal unsafe partial class Module1
     {
         if (GetToolTipTarget(&c->toolTip) == null)
         {
-            bjy(c);
+            CreateToolTipObject(c);
         }
-        bkn(c, strContent);
+        SetToolTipContent(c, strContent);
         if (GetToolTipTarget(&c->toolTip) != null)
         {
             GetToolTip(&c->toolTip).Show(x, y);
@@ -636,7 +636,7 @@ internal unsafe partial class Module1
     }
     internal static void SetToolTipsFlag(int bToolTipsFlag)
     {
-        sn = bToolTipsFlag;
+        toolTipsEnabled = bToolTipsFlag;
     }
     internal static void SetBackgroundColors(AdImpToolTip* c, uint clrStart, uint clrEnd)
     {
@@ -718,7 +718,7 @@ internal unsafe partial class Module1
         {
             tmp = (int)c->uOverwriteShowDelay;
         }
-        else { tmp = (int)sm; }
+        else { tmp = (int)defaultToolTipDelay; }
         e = (uint)tmp;
         return e;
     }
@@ -764,7 +764,7 @@ internal unsafe partial class Module1
     {
         if (GetToolTipTarget(&c->toolTip) == null)
         {
-            bjy(c);
+            CreateToolTipObject(c);
         }
         if (GetToolTipTarget(&c->toolTip) != null)
         {
@@ -776,12 +776,12 @@ internal unsafe partial class Module1
     internal static uint GetDefaultDelay()
     {
         uint c;
-        c = sm;
+        c = defaultToolTipDelay;
         return c;
     }
     internal static void SetDefaultDelay(uint nDelay)
     {
-        sm = nDelay;
+        defaultToolTipDelay = nDelay;
     }
     internal static StringList.iterator* BeginIterator(StringList* c, StringList.iterator* e)
     {

@@ -23,7 +23,7 @@ internal unsafe partial class TimerMgr
     {
         m_pInitialTimer.Stop();
 
-        if (0 == Module1.sn)
+        if (0 == Module1.toolTipsEnabled)
             return;
 
         Module1.ShowToolTip(m_pTip, m_content);

@@ -485,28 +485,28 @@ internal partial class Module1
 	}
 
 	// The application menu (one for the process).
-	internal unsafe static AdApplicationMenu* ly;
+	internal unsafe static AdApplicationMenu* applicationMenuInstance;
 
 	// Creates the application menu unless it exists; returns it.
 	internal unsafe static AdApplicationMenu* CreateApplicationMenu()
 	{
-		if (ly == null)
+		if (applicationMenuInstance == null)
 		{
 			AdApplicationMenu* menu = (AdApplicationMenu*)@new(4u);
 			*(AdApplicationMenuImp**)menu = InitApplicationMenuImpl((AdApplicationMenuImp*)@new(4u));
-			ly = menu;
+			applicationMenuInstance = menu;
 		}
-		return ly;
+		return applicationMenuInstance;
 	}
 
 	internal unsafe static void ReleaseApplicationMenu()
 	{
-		AdApplicationMenu* menu = ly;
+		AdApplicationMenu* menu = applicationMenuInstance;
 		if (menu != null)
 		{
 			DisposeApplicationMenu(menu, 1u);
 		}
-		ly = null;
+		applicationMenuInstance = null;
 	}
 
 	internal unsafe static void* DisposeApplicationMenu(AdApplicationMenu* c, uint flags)
@@ -551,24 +551,24 @@ internal partial class Module1
 
 	internal unsafe static void ShowApplicationMenuAt(AdApplicationMenu* c, tagPOINT* pos, tagSIZE* size)
 	{
-		ank(*(AdApplicationMenuImp**)c, pos, size);
+		ShowApplicationMenuAtImpl(*(AdApplicationMenuImp**)c, pos, size);
 	}
 
 	internal unsafe static AdApplicationMenuImp* InitApplicationMenuImpl(AdApplicationMenuImp* c)
 	{
 		*(int*)c = 0;
-		Autodesk.Windows.ComponentManager.ApplicationMenu.Opening += anc;
-		Autodesk.Windows.ComponentManager.ApplicationMenu.Closing += ane;
-		Autodesk.Windows.ComponentManager.Settings.ApplicationButtonKeyTipPopup.Opened += anf;
+		Autodesk.Windows.ComponentManager.ApplicationMenu.Opening += OnApplicationMenuOpening;
+		Autodesk.Windows.ComponentManager.ApplicationMenu.Closing += OnApplicationMenuClosing;
+		Autodesk.Windows.ComponentManager.Settings.ApplicationButtonKeyTipPopup.Opened += OnKeyTipPopupOpened;
 		return c;
 	}
 
 	// ApplicationMenu.Opening: the frame's application button shows its popup state while the menu is open.
-	internal unsafe static void anc(object sender, EventArgs e)
+	internal unsafe static void OnApplicationMenuOpening(object sender, EventArgs e)
 	{
-		if (qb != null)
+		if (frameInstance != null)
 		{
-			AdApplicationButton* button = GetApplicationButton(&qb->m_context);
+			AdApplicationButton* button = GetApplicationButton(&frameInstance->m_context);
 			if (button != null)
 			{
 				UpdatePopupState(button, true);
@@ -577,11 +577,11 @@ internal partial class Module1
 	}
 
 	// ApplicationMenu.Closing: the application button leaves its popup state.
-	internal unsafe static void ane(object sender, EventArgs e)
+	internal unsafe static void OnApplicationMenuClosing(object sender, EventArgs e)
 	{
-		if (qb != null)
+		if (frameInstance != null)
 		{
-			AdApplicationButton* button = GetApplicationButton(&qb->m_context);
+			AdApplicationButton* button = GetApplicationButton(&frameInstance->m_context);
 			if (button != null)
 			{
 				UpdatePopupState(button, false);
@@ -591,7 +591,7 @@ internal partial class Module1
 
 	// ApplicationButtonKeyTipPopup.Opened: the key tip covers the application button, so its tool tip
 	// timer stops and the tool tip closes.
-	internal unsafe static void anf(object sender, EventArgs e)
+	internal unsafe static void OnKeyTipPopupOpened(object sender, EventArgs e)
 	{
 		AdApplicationButtonTooltipTimer* timer = GetTooltipTimer();
 		if (timer != null)
@@ -602,9 +602,9 @@ internal partial class Module1
 
 	internal unsafe static void ResetApplicationMenuImpl(AdApplicationMenuImp* c)
 	{
-		Autodesk.Windows.ComponentManager.ApplicationMenu.Opening -= anc;
-		Autodesk.Windows.ComponentManager.ApplicationMenu.Closing -= ane;
-		Autodesk.Windows.ComponentManager.Settings.ApplicationButtonKeyTipPopup.Opened -= anf;
+		Autodesk.Windows.ComponentManager.ApplicationMenu.Opening -= OnApplicationMenuOpening;
+		Autodesk.Windows.ComponentManager.ApplicationMenu.Closing -= OnApplicationMenuClosing;
+		Autodesk.Windows.ComponentManager.Settings.ApplicationButtonKeyTipPopup.Opened -= OnKeyTipPopupOpened;
 	}
 
 	internal unsafe static bool IsApplicationMenuOpenImpl(AdApplicationMenuImp* c)
@@ -618,7 +618,7 @@ internal partial class Module1
 	}
 
 	// Opens the application menu below the application button at pos (screen) of the given size.
-	internal unsafe static void ank(AdApplicationMenuImp* c, tagPOINT* pos, tagSIZE* size)
+	internal unsafe static void ShowApplicationMenuAtImpl(AdApplicationMenuImp* c, tagPOINT* pos, tagSIZE* size)
 	{
 		Autodesk.Windows.ComponentManager.ApplicationMenu.Show(pos->x, pos->y + size->cy);
 	}

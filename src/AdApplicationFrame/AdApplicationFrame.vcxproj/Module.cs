@@ -671,8 +671,8 @@ internal unsafe partial class Module1 {
 		return (result);
 	}
 	internal static unsafe void UpdateFrameHostLayout() {
-		if ((qb != null)) {
-			InvalidateFrameLayout(qb);
+		if ((frameInstance != null)) {
+			InvalidateFrameLayout(frameInstance);
 		}
 	}
 	internal static void OnRibbonItemsChanged(System.Object sender, NotifyCollectionChangedEventArgs e) {

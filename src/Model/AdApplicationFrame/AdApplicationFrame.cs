@@ -532,7 +532,7 @@ internal partial class Module1 {
     }
 
     internal static unsafe void SetMenuBarBounds(AdImpMenuBar* _this, int x, int y, int cx, int cy, uint uFlags) {
-        int nOldMenuBarPixelHeight = bfd(_this, cx);
+        int nOldMenuBarPixelHeight = CountMenuBarRows(_this, cx);
         if (*(int*)((byte*)_this + 60) != nOldMenuBarPixelHeight) {
             *(int*)((byte*)_this + 60) = nOldMenuBarPixelHeight;
             if (*(AdImpApplicationFrame**)((byte*)_this + 40) != (AdImpApplicationFrame*)null) {
@@ -549,10 +549,10 @@ internal partial class Module1 {
         *(int*)pPreferredSize = *(int*)((byte*)_this + 20) - *(int*)((byte*)_this + 12);
         int newNumMenuBarRows = 0;
         if (pGivenSize != (tagSIZE*)null) {
-            newNumMenuBarRows = bfd(_this, *(int*)pGivenSize);
+            newNumMenuBarRows = CountMenuBarRows(_this, *(int*)pGivenSize);
         }
         else {
-            newNumMenuBarRows = bfd(_this, *(int*)((byte*)_this + 20) - *(int*)((byte*)_this + 12));
+            newNumMenuBarRows = CountMenuBarRows(_this, *(int*)((byte*)_this + 20) - *(int*)((byte*)_this + 12));
         }
         *(int*)((byte*)pPreferredSize + 4) = newNumMenuBarRows * *(int*)((byte*)_this + 56);
         return true;
@@ -596,7 +596,7 @@ internal partial class Module1 {
         }
         else {
             *(int*)((byte*)_this + 136) = *(int*)((byte*)_this + 136) | 128;
-            bew(_this, nIndex);
+            TrackItemPopup(_this, nIndex);
         }
     }
 

@@ -32,13 +32,13 @@ internal partial class Module1 {
         return nRow + 1;
     }
 
-    internal static unsafe int bfd(AdImpMenuBar* _this, int cx) {
+    internal static unsafe int CountMenuBarRows(AdImpMenuBar* _this, int cx) {
         return LayoutMenuBarItems(_this, cx, -1, (tagRECT*)null);
     }
 
     // Tracks the popup of item nIndex below the item, selected meanwhile; the chosen command goes
     // to the main frame window (+8) as WM_COMMAND.
-    internal static unsafe void bew(AdImpMenuBar* _this, int nIndex) {
+    internal static unsafe void TrackItemPopup(AdImpMenuBar* _this, int nIndex) {
         HMENU__* hPopup = GetSubMenu(*(HMENU__**)((byte*)_this + 96), nIndex);
         if (hPopup == (HMENU__*)null) {
             return;

@@ -233,11 +233,11 @@ internal partial class Module1
         ClearFlagAndInvalidate((AdVisualElementBase*)c);
     }
 
-    internal static bool qg;
+    internal static bool globalFlag;
 
     internal static bool GetGlobalFlag()
     {
-        return qg;
+        return globalFlag;
     }
 
     unsafe internal static void SetProductName(AdDocumentName* c, char* productName)
@@ -466,14 +466,14 @@ internal partial class Module1
     //*******************************************************************
     // The frame (one for the process).
     //*******************************************************************
-    unsafe internal static AdImpApplicationFrame* qb;
+    unsafe internal static AdImpApplicationFrame* frameInstance;
 
     unsafe internal static int MDIClientWndProc(HWND__* hWnd, uint uMsg, uint wParam, int lParam)
     {
-        return arq(qb, hWnd, uMsg, wParam, lParam);
+        return OnMdiClientMessage(frameInstance, hWnd, uMsg, wParam, lParam);
     }
 
-    unsafe internal static int arq(AdImpApplicationFrame* c, HWND__* hWnd, uint uMsg, uint wParam, int lParam)
+    unsafe internal static int OnMdiClientMessage(AdImpApplicationFrame* c, HWND__* hWnd, uint uMsg, uint wParam, int lParam)
     {
         int result = ((delegate* unmanaged[Stdcall]<HWND__*, uint, uint, int, int>)(void*)c->m_wpMDIClientProc)(hWnd, uMsg, wParam, lParam);
 
@@ -486,7 +486,7 @@ internal partial class Module1
         {
             int bMaximized = 0;
             SendMessage(hWnd, 0x0229/*WM_MDIGETACTIVE*/, 0, (int)&bMaximized);
-            aqz(c, bMaximized != 0);
+            SetDocumentControlVisible(c, bMaximized != 0);
         }
 
         return result;
@@ -529,15 +529,15 @@ internal partial class Module1
 
     unsafe internal static void NotifyMdiClientState(bool bOpened)
     {
-        if (null == qb)
+        if (null == frameInstance)
         {
             return;
         }
 
-        aqz(qb, bOpened);
+        SetDocumentControlVisible(frameInstance, bOpened);
     }
 
-    unsafe internal static void aqz(AdImpApplicationFrame* c, bool bOpened)
+    unsafe internal static void SetDocumentControlVisible(AdImpApplicationFrame* c, bool bOpened)
     {
         AdDocumentControl* documentControl = GetDocumentControl(c);
         if (documentControl != null)
@@ -651,7 +651,7 @@ internal partial class Module1
     {
         if (null != c->m_pExceptionHandler)
         {
-            brx(c->m_pExceptionHandler, pMsg);
+            InvokeMessageFilter(c->m_pExceptionHandler, pMsg);
         }
 
         return 0;
@@ -661,19 +661,19 @@ internal partial class Module1
     // The handler is a C++ object: its first virtual function
     // filters the message.
     //*****************************************************
-    unsafe internal static int brx(void* pHandler, tagMSG* pMsg)
+    unsafe internal static int InvokeMessageFilter(void* pHandler, tagMSG* pMsg)
     {
         return ((delegate* unmanaged[Thiscall]<void*, tagMSG*, int>)(**(void***)pHandler))(pHandler, pMsg);
     }
 
-    unsafe internal static AdImpMenuBar* ash(AdImpApplicationFrame* c)
+    unsafe internal static AdImpMenuBar* GetImpMenuBar(AdImpApplicationFrame* c)
     {
         return (AdImpMenuBar*)GetFrameElement(c, ElementMenuBar);
     }
 
     unsafe internal static bool IsMenuBarTracking(AdImpApplicationFrame* c)
     {
-        AdImpMenuBar* menubar = ash(c);
+        AdImpMenuBar* menubar = GetImpMenuBar(c);
         if (menubar != null)
         {
             return IsModalLoopActive(menubar);
@@ -684,7 +684,7 @@ internal partial class Module1
 
     unsafe internal static bool IsMenuBarActive(AdImpApplicationFrame* c)
     {
-        AdImpMenuBar* menubar = ash(c);
+        AdImpMenuBar* menubar = GetImpMenuBar(c);
         if (menubar != null)
         {
             return HasSelectedItem(menubar);
@@ -695,7 +695,7 @@ internal partial class Module1
 
     unsafe internal static bool SetMenuBarFocusState(AdImpApplicationFrame* c, bool onFocus)
     {
-        AdImpMenuBar* menubar = ash(c);
+        AdImpMenuBar* menubar = GetImpMenuBar(c);
         if (menubar != null)
         {
             return SetFocusState(menubar, onFocus);
@@ -706,7 +706,7 @@ internal partial class Module1
 
     unsafe internal static void SetMenuBarVisible(AdImpApplicationFrame* c, bool bShow)
     {
-        AdImpMenuBar* menubar = ash(c);
+        AdImpMenuBar* menubar = GetImpMenuBar(c);
         if (menubar != null)
         {
             SetImpMenuBarVisible(menubar, bShow);
@@ -715,7 +715,7 @@ internal partial class Module1
 
     unsafe internal static bool IsMenuBarFocusable(AdImpApplicationFrame* c)
     {
-        AdImpMenuBar* menubar = ash(c);
+        AdImpMenuBar* menubar = GetImpMenuBar(c);
         if (menubar != null)
         {
             return IsPopupSuppressed(menubar);
@@ -736,7 +736,7 @@ internal partial class Module1
             return false;
         }
 
-        AdImpMenuBar* menubar = ash(c);
+        AdImpMenuBar* menubar = GetImpMenuBar(c);
         if (null == menubar)
         {
             return false;
@@ -748,7 +748,7 @@ internal partial class Module1
 
     unsafe internal static void CloseMenuBarMode(AdImpApplicationFrame* c)
     {
-        AdImpMenuBar* menubar = ash(c);
+        AdImpMenuBar* menubar = GetImpMenuBar(c);
         if (null == menubar)
         {
             return;
@@ -772,10 +772,10 @@ internal partial class Module1
 
     unsafe internal static void ResetButtonContext(AdImpApplicationFrame* c)
     {
-        aqr(&c->m_context);
+        RefreshApplicationButtons(&c->m_context);
     }
 
-    unsafe internal static void aqr(AdImpApplicationFrame.ApplicationButtonContext* c)
+    unsafe internal static void RefreshApplicationButtons(AdImpApplicationFrame.ApplicationButtonContext* c)
     {
         if (c->m_NamedApplicationButton != null)
         {
@@ -800,9 +800,9 @@ internal partial class Module1
 
         //***********************************
         // Set focus to the frame's main window
-        if (qb != null)
+        if (frameInstance != null)
         {
-            SetFocus(GetFrameMainWindow(qb));
+            SetFocus(GetFrameMainWindow(frameInstance));
         }
     }
 
@@ -871,7 +871,7 @@ internal partial class Module1
                 c->m_rcArea_content.top,
                 0xCC0020/*SRCCOPY*/);
 
-            atd(c, hCompatibleDC, ps->rcPaint);
+            PaintVisualElements(c, hCompatibleDC, ps->rcPaint);
 
             BitBlt(ps->hdc,
                 c->m_rcArea_content.left,
@@ -891,7 +891,7 @@ internal partial class Module1
         }
     }
 
-    unsafe internal static void atd(AdImpApplicationFrame* c, HDC__* hdc, tagRECT rcPaint)
+    unsafe internal static void PaintVisualElements(AdImpApplicationFrame* c, HDC__* hdc, tagRECT rcPaint)
     {
         //*************************************************
         // Each visible element that the paint rectangle
