@@ -3,14 +3,14 @@ using System.Runtime.CompilerServices;
 using System.Runtime.InteropServices;
 using System.Security;
 using Gdiplus;
-using Runtime2;
+using CrtImplementationDetails;
 using std;
 
 #nullable disable
 internal partial class Module1
 {
     [FixedAddressValueType]
-    internal static a.fl StateHandle;
+    internal static TriBool.State StateHandle;
 
     [FixedAddressValueType]
     internal static int ErrorCode;
@@ -56,7 +56,7 @@ internal partial class Module1
     [DllImport("msvcp90.dll", SetLastError = true, CallingConvention = CallingConvention.ThisCall, EntryPoint = "??0?$basic_string@_WU?$char_traits@_W@std@@V?$allocator@_W@2@@std@@QAE@ABV01@@Z")]
     [SuppressUnmanagedCodeSecurity]
     [MethodImpl(MethodImplOptions.Unmanaged)]
-    public static extern unsafe av* AssignBuffer(av* p0, av* p1);
+    public static extern unsafe TextBuffer* AssignBuffer(TextBuffer* p0, TextBuffer* p1);
 
     [DllImport("msvcr90.dll", SetLastError = true, CallingConvention = CallingConvention.ThisCall, EntryPoint = "?_Tidy@exception@std@@AAEXXZ")]
     [SuppressUnmanagedCodeSecurity]
@@ -66,12 +66,12 @@ internal partial class Module1
     [DllImport("msvcp90.dll", SetLastError = true, CallingConvention = CallingConvention.ThisCall, EntryPoint = "?_Tidy@?$basic_string@_WU?$char_traits@_W@std@@V?$allocator@_W@2@@std@@AAEXI@Z")]
     [SuppressUnmanagedCodeSecurity]
     [MethodImpl(MethodImplOptions.Unmanaged)]
-    public static extern unsafe void ReleaseBuffer(av* p0);
+    public static extern unsafe void ReleaseBuffer(TextBuffer* p0);
 
     [DllImport("msvcp90.dll", SetLastError = true, CallingConvention = CallingConvention.ThisCall, EntryPoint = "?_C@?$basic_string@_WU?$char_traits@_W@std@@V?$allocator@_W@2@@std@@QBEPB_WXZ")]
     [SuppressUnmanagedCodeSecurity]
     [MethodImpl(MethodImplOptions.Unmanaged)]
-    public static extern unsafe sbyte* GetBufferData(av* p0);
+    public static extern unsafe sbyte* GetBufferData(TextBuffer* p0);
 
     [DllImport("msvcr90.dll", SetLastError = true, CallingConvention = CallingConvention.Cdecl, EntryPoint = "?_invalid_parameter_noinfo@@YAXXZ")]
     [SuppressUnmanagedCodeSecurity]
@@ -251,7 +251,7 @@ internal partial class Module1
     [DllImport("msvcp90.dll", SetLastError = true, CallingConvention = CallingConvention.ThisCall, EntryPoint = "??0?$basic_string@_WU?$char_traits@_W@std@@V?$allocator@_W@2@@std@@QAE@PB_WABV?$allocator@_W@1@@Z")]
     [SuppressUnmanagedCodeSecurity]
     [MethodImpl(MethodImplOptions.Unmanaged)]
-    public static extern unsafe av* AssignAnsiText(av* p0, sbyte* p1);
+    public static extern unsafe TextBuffer* AssignAnsiText(TextBuffer* p0, sbyte* p1);
 
     [DllImport("msvcr90.dll", SetLastError = true, CallingConvention = CallingConvention.ThisCall, EntryPoint = "?what@exception@std@@UBEPBDXZ")]
     [SuppressUnmanagedCodeSecurity]

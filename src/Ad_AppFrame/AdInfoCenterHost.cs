@@ -9,8 +9,8 @@ internal unsafe partial class Module1
         {
             EraseSubtree(tree, *RightLinkSlot(_Pnode));
             _Pnode = *LeftLinkSlot(_Pnode);
-            DestroyNode((std.NodeAllocator3*)((byte*)tree + 12), _Rootnode);
-            DeallocateNode((std.NodeAllocator3*)((byte*)tree + 12), _Rootnode, 1u);
+            DestroyNode((std.StringListNodeAllocator*)((byte*)tree + 12), _Rootnode);
+            DeallocateNode((std.StringListNodeAllocator*)((byte*)tree + 12), _Rootnode, 1u);
         }
     }
 
@@ -88,12 +88,12 @@ internal unsafe partial class Module1
         return slot;
     }
 
-    internal static void DeallocateNode(std.NodeAllocator3* allocator, std.StringTreeNodes._Node* _Ptr, uint count)
+    internal static void DeallocateNode(std.StringListNodeAllocator* allocator, std.StringTreeNodes._Node* _Ptr, uint count)
     {
         delete(_Ptr);
     }
 
-    internal static void DestroyNode(std.NodeAllocator3* allocator, std.StringTreeNodes._Node* _Ptr)
+    internal static void DestroyNode(std.StringListNodeAllocator* allocator, std.StringTreeNodes._Node* _Ptr)
     {
         DeallocateNodeStorage(_Ptr);
     }
@@ -104,14 +104,14 @@ internal unsafe partial class Module1
         return iter;
     }
 
-    internal static std.NodeValue2* DerefIterator2(std.StringList.iterator* iter)
+    internal static std.TipMapPair* DerefIterator2(std.StringList.iterator* iter)
     {
         return GetIteratorValue((std.StringList.const_iterator*)iter);
     }
 
     internal static std.StringList.const_iterator* ConstructConstIterator(std.StringList.const_iterator* iter, std.StringTreeNodes._Node* _Pnode, std.StringList* _Plist)
     {
-        ConstructIteratorBase((std.IteratorBase2*)iter);
+        ConstructIteratorBase((std.StringListIteratorBase*)iter);
         *(std.StringTreeNodes._Node**)((byte*)iter + 4) = _Pnode;
         if (_Plist == null)
             _invalid_parameter_noinfo();
@@ -120,7 +120,7 @@ internal unsafe partial class Module1
         return iter;
     }
 
-    internal static std.NodeValue2* GetIteratorValue(std.StringList.const_iterator* iter)
+    internal static std.TipMapPair* GetIteratorValue(std.StringList.const_iterator* iter)
     {
         if (!HasContainer((std._Iterator_base_aux*)iter))
             _invalid_parameter_noinfo();
@@ -142,7 +142,7 @@ internal unsafe partial class Module1
         return *(std.StringTreeNodes._Node**)((byte*)iter + 4);
     }
 
-    internal static std.IteratorBase2* ConstructIteratorBase(std.IteratorBase2* iterBase)
+    internal static std.StringListIteratorBase* ConstructIteratorBase(std.StringListIteratorBase* iterBase)
     {
         ResetIteratorBase((std.IteratorBaseHolder*)iterBase);
         return iterBase;
@@ -154,9 +154,9 @@ internal unsafe partial class Module1
         return holder;
     }
 
-    internal static std.NodeValue2* NodeToValue(std.StringTreeNodes._Node* _Pnode)
+    internal static std.TipMapPair* NodeToValue(std.StringTreeNodes._Node* _Pnode)
     {
-        return (std.NodeValue2*)((byte*)_Pnode + 12);
+        return (std.TipMapPair*)((byte*)_Pnode + 12);
     }
 
     internal static void InitTreeContainer(std.StringList* tree)
@@ -187,7 +187,7 @@ internal unsafe partial class Module1
         return _Wherenode;
     }
 
-    internal static TIP_MAP_KEY* ValueToKey(std.NodeValue2* _Val)
+    internal static TIP_MAP_KEY* ValueToKey(std.TipMapPair* _Val)
     {
         return (TIP_MAP_KEY*)_Val;
     }
@@ -204,7 +204,7 @@ internal unsafe partial class Module1
 
     internal static std.StringList.const_iterator* ConstructConstIterator(std.StringList.const_iterator* iter)
     {
-        ConstructIteratorBase((std.IteratorBase2*)iter);
+        ConstructIteratorBase((std.StringListIteratorBase*)iter);
         *(std.StringTreeNodes._Node**)((byte*)iter + 4) = null;
         return iter;
     }
@@ -295,7 +295,7 @@ internal unsafe partial class Module1
         return _Size_test;
     }
 
-    internal static std.StringTreeNodes._Node* AllocateNodes(std.NodeAllocator3* allocator, uint _Count)
+    internal static std.StringTreeNodes._Node* AllocateNodes(std.StringListNodeAllocator* allocator, uint _Count)
     {
         return AllocateNodeBuffer(_Count, 0);
     }
@@ -319,7 +319,7 @@ internal unsafe partial class Module1
         return allocator;
     }
 
-    internal static std.NodeAllocator3* CastAllocatorRef(std.NodeAllocator3* allocator, std.NativeSlotValue* other)
+    internal static std.StringListNodeAllocator* CastAllocatorRef(std.StringListNodeAllocator* allocator, std.NativeSlotValue* other)
     {
         return allocator;
     }
@@ -351,7 +351,7 @@ internal unsafe partial class Module1
 
     internal static void DestroyNodeValue(std.StringTreeNodes._Node* node)
     {
-        ClearStringNode((std.NodeValue2*)((byte*)node + 12));
+        ClearStringNode((std.TipMapPair*)((byte*)node + 12));
     }
 
     internal static std.StringList.iterator* MakeUncheckedIterator(std.StringList.iterator* iter, std.StringList.iterator* _It)
@@ -542,7 +542,7 @@ internal unsafe partial class Module1
         return bResult != 0;
     }
 
-    internal static std.MapValue2* DerefMapIterator(std.MapContainer.iterator* iter)
+    internal static std.MapContainerValue* DerefMapIterator(std.MapContainer.iterator* iter)
     {
         return DerefMapConstIterator(iter);
     }
@@ -584,7 +584,7 @@ internal unsafe partial class Module1
         return iter;
     }
 
-    internal static std.MapValue2* DerefMapConstIterator(std.MapContainer.iterator* iter)
+    internal static std.MapContainerValue* DerefMapConstIterator(std.MapContainer.iterator* iter)
     {
         return GetMapConstValue((std.MapContainer.const_iterator*)iter);
     }
@@ -609,9 +609,9 @@ internal unsafe partial class Module1
         return (std.MapTreeNodes._Node**)((byte*)_Pnode + 4);
     }
 
-    internal static std.MapValue2* GetNodeValue2(std.MapTreeNodes._Node* _Pnode)
+    internal static std.MapContainerValue* GetNodeValue2(std.MapTreeNodes._Node* _Pnode)
     {
-        return (std.MapValue2*)((byte*)_Pnode + 12);
+        return (std.MapContainerValue*)((byte*)_Pnode + 12);
     }
 
     internal static std.MapContainer.const_iterator* InitMapConstIterator(std.MapContainer.const_iterator* iter, std.MapTreeNodes._Node* _Pnode, std.MapContainer* _Plist)
@@ -625,7 +625,7 @@ internal unsafe partial class Module1
         return iter;
     }
 
-    internal static std.MapValue2* GetMapConstValue(std.MapContainer.const_iterator* iter)
+    internal static std.MapContainerValue* GetMapConstValue(std.MapContainer.const_iterator* iter)
     {
         if (!HasContainer((std._Iterator_base_aux*)iter))
             _invalid_parameter_noinfo();

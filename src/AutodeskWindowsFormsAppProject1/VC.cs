@@ -102,11 +102,11 @@ internal unsafe partial class Module1
         e = h != 0;
         return e;
     }
-    internal static void DeallocateNode(NodeAllocator2* c, NodeBase._Node* _Ptr, uint __unnamed001)
+    internal static void DeallocateNode(OrderedMapNodeAllocator* c, NodeBase._Node* _Ptr, uint __unnamed001)
     {
         @delete((void*)_Ptr);
     }
-    internal static void DestroyNode(NodeAllocator2* c, NodeBase._Node* _Ptr)
+    internal static void DestroyNode(OrderedMapNodeAllocator* c, NodeBase._Node* _Ptr)
     {
         DestroyNodeStorage(_Ptr);
     }
@@ -152,19 +152,19 @@ internal unsafe partial class Module1
         std.NodeList.ContainerBase* e = c;
         return e;
     }
-    internal static void ReleaseBase(std.el* c)
+    internal static void ReleaseBase(std.OrderedMapTreeVal* c)
     {
-        ReleaseAux((std.em*)c);
+        ReleaseAux((std.OrderedMapTreePtr*)c);
     }
-    internal static void ReleaseAux(std.em* c)
+    internal static void ReleaseAux(std.OrderedMapTreePtr* c)
     {
         ReleaseCore((NodeBase*)c);
     }
     internal static void ReleaseCore(NodeBase* c)
     {
-        ReleaseFull((std.ej*)c);
+        ReleaseFull((std.OrderedMapTraits*)c);
     }
-    internal static void ReleaseFull(std.ej* c)
+    internal static void ReleaseFull(std.OrderedMapTraits* c)
     {
         DestroyTreeAllocator((std.TreeAllocatorBase*)c);
     }
@@ -294,13 +294,13 @@ internal unsafe partial class Module1
         h = m;
         return h;
     }
-    internal static NodeBase._Node* AllocateNodes(NodeAllocator2* c, uint _Count)
+    internal static NodeBase._Node* AllocateNodes(OrderedMapNodeAllocator* c, uint _Count)
     {
         NodeBase._Node* e;
         e = AllocateOrderedMapNodes(_Count, (void*)0);
         return e;
     }
-    internal static void DeallocatePointer(std.eq* c, std.NodeBase._Node** _Ptr)
+    internal static void DeallocatePointer(std.OrderedMapNodePointerAllocator* c, std.NodeBase._Node** _Ptr)
     {
         DestroyPointer(_Ptr);
     }
@@ -345,14 +345,14 @@ internal unsafe partial class Module1
             }
         }
     }
-    internal static void ConstructPointer(std.eq* c, std.NodeBase._Node** _Ptr, std.NodeBase._Node** _Val)
+    internal static void ConstructPointer(std.OrderedMapNodePointerAllocator* c, std.NodeBase._Node** _Ptr, std.NodeBase._Node** _Val)
     {
         AllocateCopy(_Ptr, _Val);
     }
     internal static void DestroyNodeStorage(NodeBase._Node* _Ptr)
     {
     }
-    internal static std.eq* Identity(std.eq* c, std.NativeRefMovable* e)
+    internal static std.OrderedMapNodePointerAllocator* Identity(std.OrderedMapNodePointerAllocator* c, std.NativeRefMovable* e)
     {
         return c;
     }
@@ -360,7 +360,7 @@ internal unsafe partial class Module1
     {
 
     }
-    internal static NodeAllocator2* AllocatorIdentity(NodeAllocator2* c, NativeRefMovable* e)
+    internal static OrderedMapNodeAllocator* AllocatorIdentity(OrderedMapNodeAllocator* c, NativeRefMovable* e)
     {
         return c;
     }
@@ -486,7 +486,7 @@ internal unsafe partial class Module1
         h = (AdToolTipContentProvider*)c;
         return h;
     }
-    internal static void ClearTipStrings(std.eu* c)
+    internal static void ClearTipStrings(std.TipTextMap* c)
     {
         ClearContainer((std.StringList*)c);
     }
@@ -883,15 +883,15 @@ internal unsafe partial class Module1
     {
         return (TimerMgr)((GCHandle)new IntPtr(*(void**)c)).Target;
     }
-    internal static NodeValue2* IteratorNode(StringList.iterator* c)
+    internal static TipMapPair* IteratorNode(StringList.iterator* c)
     {
-        NodeValue2* e;
+        TipMapPair* e;
         e = DerefIterator2(c);
         return e;
     }
-    internal static NodeValue2* ConstIteratorNode(StringList.const_iterator* c)
+    internal static TipMapPair* ConstIteratorNode(StringList.const_iterator* c)
     {
-        NodeValue2* e;
+        TipMapPair* e;
         e = GetIteratorValue(c);
         return e;
     }
@@ -938,23 +938,23 @@ internal unsafe partial class Module1
         ResetBuffer(&c->tooltipContent);
         return c;
     }
-    internal static void ClearStringNode(NodeValue2* c)
+    internal static void ClearStringNode(TipMapPair* c)
     {
         ClearTipMapEntry((TIP_MAP_VALUE*)&c->second);
     }
-    internal static void DisposeList(std.ez* c)
+    internal static void DisposeList(std.StringListTreeVal* c)
     {
-        DisposeListBase((std.fa*)c);
+        DisposeListBase((std.StringListTreePtr*)c);
     }
-    internal static void DisposeListBase(std.fa* c)
+    internal static void DisposeListBase(std.StringListTreePtr* c)
     {
         DisposeListAux((std.StringTreeNodes*)c);
     }
     internal static void DisposeListAux(std.StringTreeNodes* c)
     {
-        DisposeListCore((std.fc*)c);
+        DisposeListCore((std.StringListTraits*)c);
     }
-    internal static void DisposeListCore(std.fc* c)
+    internal static void DisposeListCore(std.StringListTraits* c)
     {
         DestroyTreeAllocator((std.TreeAllocatorBase*)c);
     }

@@ -21,20 +21,20 @@ unsafe struct _s__ThrowInfo
     [FieldOffset(12)] public void* pCatchableTypeArray;
 }
 
-// The C++/CLI startup's TriBool::State (DefaultDomain::hasNative).
-namespace a
+// The C++/CLI startup's <CrtImplementationDetails>: TriBool::State (DefaultDomain::hasNative) and
+// the module's initialization progress.
+namespace CrtImplementationDetails
 {
-    enum fl
+    static class TriBool
     {
-        True = -1,
-        False = 0,
-        Unknown = 2
+        internal enum State
+        {
+            True = -1,
+            False = 0,
+            Unknown = 2
+        }
     }
-}
 
-// The C++/CLI startup's <CrtImplementationDetails>: the module's initialization progress.
-namespace Runtime2
-{
     static class Progress
     {
         internal enum State

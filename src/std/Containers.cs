@@ -81,11 +81,11 @@ internal unsafe partial class Module1
 
     internal static std.NodeBase._Node* BuyHeadNode(std.OrderedMap* c)
     {
-        std.NodeBase._Node* node = AllocateNodes((std.NodeAllocator2*)((byte*)c + 12), 1);
+        std.NodeBase._Node* node = AllocateNodes((std.OrderedMapNodeAllocator*)((byte*)c + 12), 1);
         std.NodeBase._Node* link = null;
-        ConstructPointer((std.eq*)((byte*)c + 16), GetNodeLeftSlot(node), &link);
-        ConstructPointer((std.eq*)((byte*)c + 16), GetNodeParentSlot(node), &link);
-        ConstructPointer((std.eq*)((byte*)c + 16), GetNodeRightSlot(node), &link);
+        ConstructPointer((std.OrderedMapNodePointerAllocator*)((byte*)c + 16), GetNodeLeftSlot(node), &link);
+        ConstructPointer((std.OrderedMapNodePointerAllocator*)((byte*)c + 16), GetNodeParentSlot(node), &link);
+        ConstructPointer((std.OrderedMapNodePointerAllocator*)((byte*)c + 16), GetNodeRightSlot(node), &link);
         *GetNodeColor(node) = 1;
         *GetNodeIsNil(node) = 0;
         return node;
@@ -93,7 +93,7 @@ internal unsafe partial class Module1
 
     internal static std.StringTreeNodes._Node* BuildHeadNode(std.StringList* tree)
     {
-        std.StringTreeNodes._Node* node = AllocateNodes((std.NodeAllocator3*)((byte*)tree + 12), 1);
+        std.StringTreeNodes._Node* node = AllocateNodes((std.StringListNodeAllocator*)((byte*)tree + 12), 1);
         std.StringTreeNodes._Node* link = null;
         ConstructNodePointer((std.AllocatorPointerSlot*)((byte*)tree + 16), LeftLinkSlot(node), &link);
         ConstructNodePointer((std.AllocatorPointerSlot*)((byte*)tree + 16), ParentLinkSlot(node), &link);

@@ -208,7 +208,7 @@ namespace std
     }
 
     [StructLayout(LayoutKind.Explicit, Size = 4)]
-    struct dy
+    struct IteratorBaseCore
     {
     }
 }

@@ -119,25 +119,25 @@ namespace std
 
     // The std::map over StringList.
     [StructLayout(LayoutKind.Explicit, Size = 32)]
-    struct eu
+    struct TipTextMap
     {
     }
 
     // _Tree_val, _Tree_ptr, _Tree_nod and _Tmap_traits of StringList.
     [StructLayout(LayoutKind.Explicit, Size = 24)]
-    struct ez
+    struct StringListTreeVal
     {
     }
 
     [StructLayout(LayoutKind.Explicit, Size = 20)]
-    struct fa
+    struct StringListTreePtr
     {
     }
 
     [StructLayout(LayoutKind.Explicit, Size = 16)]
     struct StringTreeNodes
     {
-        // +12 _Myval (NodeValue2), +65 _Color, +66 _Isnil.
+        // +12 _Myval (TipMapPair), +65 _Color, +66 _Isnil.
         [StructLayout(LayoutKind.Explicit, Size = 68)]
         internal struct _Node
         {
@@ -145,13 +145,13 @@ namespace std
     }
 
     [StructLayout(LayoutKind.Explicit, Size = 12)]
-    struct fc
+    struct StringListTraits
     {
     }
 
     // pair<const TIP_MAP_KEY, TIP_MAP_VALUE>, the value of a StringList node.
     [StructLayout(LayoutKind.Explicit, Size = 53)]
-    struct NodeValue2
+    struct TipMapPair
     {
         [FieldOffset(8)] public TIP_MAP_VALUE second;
     }
@@ -162,9 +162,9 @@ namespace std
         [FieldOffset(8)] public TIP_MAP_VALUE second;
     }
 
-    // allocator<_Node>, allocator<_Node*> and allocator<NodeValue2> of StringList.
+    // allocator<_Node>, allocator<_Node*> and allocator<TipMapPair> of StringList.
     [StructLayout(LayoutKind.Explicit, Size = 1)]
-    struct NodeAllocator3
+    struct StringListNodeAllocator
     {
     }
 
@@ -180,7 +180,7 @@ namespace std
 
     // The iterator bases of StringList's iterators: +0 _Myaux.
     [StructLayout(LayoutKind.Explicit, Size = 4)]
-    struct IteratorBase2
+    struct StringListIteratorBase
     {
     }
 
@@ -210,12 +210,12 @@ namespace std
 
     // _Tree_val, _Tree_ptr, _Tree_nod and _Tmap_traits of OrderedMap.
     [StructLayout(LayoutKind.Explicit, Size = 24)]
-    struct el
+    struct OrderedMapTreeVal
     {
     }
 
     [StructLayout(LayoutKind.Explicit, Size = 20)]
-    struct em
+    struct OrderedMapTreePtr
     {
     }
 
@@ -230,7 +230,7 @@ namespace std
     }
 
     [StructLayout(LayoutKind.Explicit, Size = 12)]
-    struct ej
+    struct OrderedMapTraits
     {
     }
 
@@ -248,12 +248,12 @@ namespace std
 
     // allocator<_Node>, allocator<_Node*> and allocator<MapValue> of OrderedMap.
     [StructLayout(LayoutKind.Explicit, Size = 1)]
-    struct NodeAllocator2
+    struct OrderedMapNodeAllocator
     {
     }
 
     [StructLayout(LayoutKind.Explicit, Size = 1)]
-    struct eq
+    struct OrderedMapNodePointerAllocator
     {
     }
 
@@ -292,7 +292,7 @@ namespace std
     [StructLayout(LayoutKind.Explicit, Size = 16)]
     struct MapTreeNodes
     {
-        // +12 _Myval (MapValue2), +20 _Color, +21 _Isnil.
+        // +12 _Myval (MapContainerValue), +20 _Color, +21 _Isnil.
         [StructLayout(LayoutKind.Explicit, Size = 24)]
         internal struct _Node
         {
@@ -301,7 +301,7 @@ namespace std
 
     // The value of a MapContainer node.
     [StructLayout(LayoutKind.Explicit, Size = 8)]
-    struct MapValue2
+    struct MapContainerValue
     {
     }
 }

@@ -160,11 +160,11 @@ internal partial class Module1 {
     }
 
     internal static unsafe std.IteratorBase* InitializeIteratorBase(std.IteratorBase* _This) {
-        InitializeIteratorBaseCore((std.dy*)_This);
+        InitializeIteratorBaseCore((std.IteratorBaseCore*)_This);
         return _This;
     }
 
-    internal static unsafe std.dy* InitializeIteratorBaseCore(std.dy* _This) {
+    internal static unsafe std.IteratorBaseCore* InitializeIteratorBaseCore(std.IteratorBaseCore* _This) {
         ResetIteratorBase((std._Iterator_base_aux*)_This);
         return _This;
     }
@@ -807,8 +807,8 @@ internal partial class Module1 {
         for (std.NodeBase._Node* _Pnode = _Rootnode; *GetNodeIsNil(_Pnode) == 0;) {
             EraseSubtree(_This, *(std.NodeBase._Node**)GetNodeRightSlot(_Pnode));
             _Rootnode = *(std.NodeBase._Node**)GetNodeLeftSlot(_Pnode);
-            DestroyNode((std.NodeAllocator2*)((byte*)_This + 12L), _Pnode);
-            DeallocateNode((std.NodeAllocator2*)((byte*)_This + 12L), _Pnode, 1);
+            DestroyNode((std.OrderedMapNodeAllocator*)((byte*)_This + 12L), _Pnode);
+            DeallocateNode((std.OrderedMapNodeAllocator*)((byte*)_This + 12L), _Pnode, 1);
             _Pnode = _Rootnode;
         }
     }
