@@ -8,7 +8,7 @@ internal partial class Module1
         GdipFree(in_pVoid);
     }
 
-    internal static unsafe void* AllocateMemory2(uint in_size)
+    internal static unsafe void* AllocateGdiplusMemory(uint in_size)
     {
         return GdipAlloc(in_size);
     }

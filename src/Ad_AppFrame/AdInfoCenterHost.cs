@@ -104,7 +104,7 @@ internal unsafe partial class Module1
         return iter;
     }
 
-    internal static std.TipMapPair* DerefIterator2(std.StringList.iterator* iter)
+    internal static std.TipMapPair* DerefIterator(std.StringList.iterator* iter)
     {
         return GetIteratorValue((std.StringList.const_iterator*)iter);
     }
@@ -131,13 +131,13 @@ internal unsafe partial class Module1
         return NodeToValue(*(std.StringTreeNodes._Node**)((byte*)iter + 4));
     }
 
-    internal static std.StringList.const_iterator* IncrementConstIterator2(std.StringList.const_iterator* iter)
+    internal static std.StringList.const_iterator* IncrementConstIterator(std.StringList.const_iterator* iter)
     {
         AdvanceIterator(iter);
         return iter;
     }
 
-    internal static std.StringTreeNodes._Node* GetIteratorNode2(std.StringList.const_iterator* iter)
+    internal static std.StringTreeNodes._Node* GetIteratorNode(std.StringList.const_iterator* iter)
     {
         return *(std.StringTreeNodes._Node**)((byte*)iter + 4);
     }
@@ -209,7 +209,7 @@ internal unsafe partial class Module1
         return iter;
     }
 
-    internal static std.StringList.const_iterator* DecrementConstIterator2(std.StringList.const_iterator* iter)
+    internal static std.StringList.const_iterator* DecrementConstIterator(std.StringList.const_iterator* iter)
     {
         DecrementNode(iter);
         return iter;
@@ -245,9 +245,9 @@ internal unsafe partial class Module1
         return ComputeMaxAllocSize((std.NativeSlotValue*)((byte*)tree + 20));
     }
 
-    internal static std.StringList.iterator* DecrementIterator2(std.StringList.iterator* iter)
+    internal static std.StringList.iterator* DecrementIterator(std.StringList.iterator* iter)
     {
-        DecrementConstIterator2((std.StringList.const_iterator*)iter);
+        DecrementConstIterator((std.StringList.const_iterator*)iter);
         return iter;
     }
 
@@ -372,9 +372,9 @@ internal unsafe partial class Module1
         return _Unchecked_result;
     }
 
-    internal static std.StringList.iterator* IncrementIterator2(std.StringList.iterator* iter)
+    internal static std.StringList.iterator* IncrementIterator(std.StringList.iterator* iter)
     {
-        IncrementConstIterator2((std.StringList.const_iterator*)iter);
+        IncrementConstIterator((std.StringList.const_iterator*)iter);
         return iter;
     }
 
@@ -558,7 +558,7 @@ internal unsafe partial class Module1
         return (sbyte*)((byte*)_Pnode + 21);
     }
 
-    internal static std.MapTreeNodes._Node** GetNodeLeftLink2(std.MapTreeNodes._Node* _Pnode)
+    internal static std.MapTreeNodes._Node** GetNodeLeftLink(std.MapTreeNodes._Node* _Pnode)
     {
         return (std.MapTreeNodes._Node**)_Pnode;
     }
@@ -575,7 +575,7 @@ internal unsafe partial class Module1
 
     internal static std.MapTreeNodes._Node** GetMapRootLink(std.MapContainer* map)
     {
-        return GetNodeLeftLink2(*(std.MapTreeNodes._Node**)((byte*)map + 24));
+        return GetNodeLeftLink(*(std.MapTreeNodes._Node**)((byte*)map + 24));
     }
 
     internal static std.MapContainer.iterator* InitMapIterator(std.MapContainer.iterator* iter, std.MapTreeNodes._Node* _Pnode, std.MapContainer* _Plist)
@@ -609,7 +609,7 @@ internal unsafe partial class Module1
         return (std.MapTreeNodes._Node**)((byte*)_Pnode + 4);
     }
 
-    internal static std.MapContainerValue* GetNodeValue2(std.MapTreeNodes._Node* _Pnode)
+    internal static std.MapContainerValue* GetNodeValue(std.MapTreeNodes._Node* _Pnode)
     {
         return (std.MapContainerValue*)((byte*)_Pnode + 12);
     }
@@ -633,7 +633,7 @@ internal unsafe partial class Module1
         if (*((int*)((byte*)iter + 4)) == *((int*)((byte*)GetIteratorContainer((std._Iterator_base_aux*)iter) + 24)))
             _invalid_parameter_noinfo();
 
-        return GetNodeValue2(*(std.MapTreeNodes._Node**)((byte*)iter + 4));
+        return GetNodeValue(*(std.MapTreeNodes._Node**)((byte*)iter + 4));
     }
 
     internal static std.MapContainer.const_iterator* IncrementMapConstIterator(std.MapContainer.const_iterator* iter)
@@ -669,8 +669,8 @@ internal unsafe partial class Module1
 
     internal static std.MapTreeNodes._Node* FindMapLeftmost(std.MapTreeNodes._Node* _Pnode)
     {
-        while (*GetNodeNilFlag(*GetNodeLeftLink2(_Pnode)) == 0)
-            _Pnode = *GetNodeLeftLink2(_Pnode);
+        while (*GetNodeNilFlag(*GetNodeLeftLink(_Pnode)) == 0)
+            _Pnode = *GetNodeLeftLink(_Pnode);
 
         return _Pnode;
     }
@@ -871,7 +871,7 @@ internal unsafe partial class Module1
         return color;
     }
 
-    internal static void SetColorArgb2(Gdiplus.Color* color, uint argb)
+    internal static void SetColorValue(Gdiplus.Color* color, uint argb)
     {
         *((int*)color) = (int)argb;
     }

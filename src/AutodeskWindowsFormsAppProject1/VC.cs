@@ -886,7 +886,7 @@ internal unsafe partial class Module1
     internal static TipMapPair* IteratorNode(StringList.iterator* c)
     {
         TipMapPair* e;
-        e = DerefIterator2(c);
+        e = DerefIterator(c);
         return e;
     }
     internal static TipMapPair* ConstIteratorNode(StringList.const_iterator* c)
