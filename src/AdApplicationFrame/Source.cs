@@ -321,7 +321,7 @@ internal unsafe partial class Module1
     internal static HWND__* GetHostWindowHandle(AdImpApplicationFrame* c)
     {
         HWND__* result;
-        if (GetVectorSize(&c->_visualElements) <= 3)
+        if (GetVectorSize(&c->_visualElements) <= ElementInfoCenterHost)
         {
             result = null;
         }
@@ -342,7 +342,7 @@ internal unsafe partial class Module1
 
     internal static void SetHostEnabled(AdImpApplicationFrame* c, int bEnable)
     {
-        var tooFew = GetVectorSize(&c->_visualElements) <= 3;
+        var tooFew = GetVectorSize(&c->_visualElements) <= ElementInfoCenterHost;
 
         if (!tooFew)
         {
@@ -993,7 +993,7 @@ internal unsafe partial class Module1
     internal static HWND__* GetQuickAccessWindowHandle(AdImpApplicationFrame* c)
     {
         HWND__* result;
-        if (GetVectorSize(&c->_visualElements) <= 1)
+        if (GetVectorSize(&c->_visualElements) <= ElementQuickAccessToolbar)
         {
             result = null;
         }

@@ -386,22 +386,11 @@ internal unsafe partial class Module1
     }
     internal static char* FindWideChar(char* _Str, char _Ch)
     {
-        char* c;
-        c = FindLastCharacter(_Str, _Ch);
-        return c;
+        return FindLastCharacter(_Str, _Ch);
     }
     internal static bool OnCreateToolbar(AdImpQuickAccessToolbar* c, _ADVE_CREATESTRUCT* lpCreateStruct, AdImpApplicationFrame* pAppFrame)
     {
-        bool e;
-        if (CreateVisualElement((AdVisualElementBase*)c, lpCreateStruct, pAppFrame) == false)
-        {
-            e = false;
-        }
-        else
-        {
-            e = true;
-        }
-        return e;
+        return CreateVisualElement((AdVisualElementBase*)c, lpCreateStruct, pAppFrame);
     }
     internal static void OnDestroyToolbar(AdImpQuickAccessToolbar* c)
     {
@@ -409,18 +398,7 @@ internal unsafe partial class Module1
     }
     internal static bool IsToolbarVisible(AdImpQuickAccessToolbar* c)
     {
-        int e;
-        if (IsVisible((AdVisualElementBase*)c) && IsFrameHostReady(*(AdApplicationFrameHost**)((IntPtr)c + 44).ToPointer()))
-        {
-            e = 1;
-        }
-        else
-        {
-            e = 0;
-        }
-        bool h;
-        h = e != 0;
-        return h;
+        return IsVisible((AdVisualElementBase*)c) && IsFrameHostReady(*(AdApplicationFrameHost**)((IntPtr)c + 44).ToPointer());
     }
     internal static void SetToolbarWidth(AdImpQuickAccessToolbar* c, int nWidth)
     {
@@ -429,48 +407,23 @@ internal unsafe partial class Module1
     }
     internal static HWND__* GetToolbarHandle(AdImpQuickAccessToolbar* c)
     {
-        HWND__* e;
         if (*(AdApplicationFrameHost**)((IntPtr)c + 44).ToPointer() == null)
         {
-            e = default;
+            return null;
         }
-        else
-        {
-            e = GetFrameHostWindow(*(AdApplicationFrameHost**)((IntPtr)c + 44).ToPointer());
-        }
-        return e;
+        return GetFrameHostWindow(*(AdApplicationFrameHost**)((IntPtr)c + 44).ToPointer());
     }
     internal static bool TipMapKeyEquals(TIP_MAP_KEY* c, TIP_MAP_KEY* key)
     {
-        int e;
-        if (c->ItemNumber == key->ItemNumber && c->SubItemNumber == key->SubItemNumber)
-        {
-            e = 1;
-        }
-        else
-        {
-            e = 0;
-        }
-        bool h;
-        h = e != 0;
-        return h;
+        return c->ItemNumber == key->ItemNumber && c->SubItemNumber == key->SubItemNumber;
     }
     internal static bool TipKeyLess(TIP_KEY_COMP* c, TIP_MAP_KEY* key1, TIP_MAP_KEY* key2)
     {
-        bool e;
         if (key1->ItemNumber != key2->ItemNumber)
         {
-            int h;
-            h = key1->ItemNumber < key2->ItemNumber ? 1 : 0;
-            e = h != 0;
+            return key1->ItemNumber < key2->ItemNumber;
         }
-        else
-        {
-            int m;
-            m = key1->SubItemNumber < key2->SubItemNumber ? 1 : 0;
-            e = m != 0;
-        }
-        return e;
+        return key1->SubItemNumber < key2->SubItemNumber;
     }
     internal static void ClearTipMapValue(NativeLargeValue* c)
     {
@@ -482,9 +435,7 @@ internal unsafe partial class Module1
     }
     internal static AdToolTipContentProvider* SelectProvider(AdToolTipContentProvider* c, AdToolTipContentProvider* e)
     {
-        AdToolTipContentProvider* h;
-        h = (AdToolTipContentProvider*)c;
-        return h;
+        return c;
     }
     internal static void ClearTipStrings(std.TipTextMap* c)
     {
@@ -503,9 +454,7 @@ internal unsafe partial class Module1
         {
             CreateToolTipObject(c);
         }
-        int e;
-        e = 1;
-        return e;
+        return 1;
     }
     internal static void StartTipTimer(AdImpToolTip* c, object e, tagRECT* h)
     {
@@ -517,9 +466,7 @@ internal unsafe partial class Module1
     }
     internal static int GetTipCount(AdImpToolTip* c)
     {
-        int e;
-        e = (int)GetSize((StringList*)&c->tooltipTimeCache);
-        return e;
+        return (int)GetSize((StringList*)&c->tooltipTimeCache);
     }
     internal static void ReplaceToolTipText(AdImpToolTip* c, char* strContent)
     {
@@ -534,16 +481,7 @@ internal unsafe partial class Module1
     {
         if (GetToolTipTarget(&c->toolTip) != null)
         {
-            bool e;
-            if (bImmediately != 0)
-            {
-                e = true;
-            }
-            else
-            {
-                e = false;
-            }
-            GetToolTip(&c->toolTip).Close(e);
+            GetToolTip(&c->toolTip).Close(bImmediately != 0);
         }
     }
     internal static void SetActivateFlag(AdImpToolTip* c, int bActivate)
@@ -552,16 +490,11 @@ internal unsafe partial class Module1
     }
     internal static int IsToolTipOpen(AdImpToolTip* c)
     {
-        int e;
         if (GetToolTipTarget(&c->toolTip) != null)
         {
-            e = GetToolTip(&c->toolTip).IsOpen ? 1 : 0;
+            return GetToolTip(&c->toolTip).IsOpen ? 1 : 0;
         }
-        else
-        {
-            e = 0;
-        }
-        return e;
+        return 0;
     }
     internal static void ShowToolTip(AdImpToolTip* c, int x, int y)
     {
@@ -601,34 +534,25 @@ internal unsafe partial class Module1
     }
     internal static int SetMaxWidth(AdImpToolTip* c, int iWidth)
     {
-        int e;
         if (GetToolTipTarget(&c->toolTip) != null)
         {
             int h = (int)GetToolTip(&c->toolTip).MaxWidth;
             GetToolTip(&c->toolTip).MaxWidth = iWidth;
-            e = h;
+            return h;
         }
-        else { e = 0; }
-        return e;
+        return 0;
     }
     internal static int GetMaxWidth(AdImpToolTip* c)
     {
-        int e;
         if (GetToolTipTarget(&c->toolTip) != null)
         {
-            e = (int)GetToolTip(&c->toolTip).MaxWidth;
+            return (int)GetToolTip(&c->toolTip).MaxWidth;
         }
-        else
-        {
-            e = 0;
-        }
-        return e;
+        return 0;
     }
     internal static int GetAlwaysTip(AdImpToolTip* c)
     {
-        int e;
-        e = *(int*)((IntPtr)c + 64).ToPointer();
-        return e;
+        return *(int*)((IntPtr)c + 64).ToPointer();
     }
     internal static void SetAlwaysTip(AdImpToolTip* c, int bAlwaysTip)
     {
@@ -646,26 +570,16 @@ internal unsafe partial class Module1
         }
         else
         {
-            System.Windows.Media.Color e;
-            {
-                System.Windows.Media.Color eSrcArg1;
-                eSrcArg1 = default;
-                eSrcArg1.A = 255;
-                eSrcArg1.R = (byte)(clrStart & 255);
-                eSrcArg1.G = (byte)((clrStart >> 8) & 255);
-                eSrcArg1.B = (byte)((clrStart >> 16) & 255);
-                e = eSrcArg1;
-            }
-            System.Windows.Media.Color h;
-            {
-                System.Windows.Media.Color eSrcArg2;
-                eSrcArg2 = default;
-                eSrcArg2.A = 255;
-                eSrcArg2.R = (byte)(clrEnd & 255);
-                eSrcArg2.G = (byte)((clrEnd >> 8) & 255);
-                eSrcArg2.B = (byte)((clrEnd >> 16) & 255);
-                h = eSrcArg2;
-            }
+            System.Windows.Media.Color e = default;
+            e.A = 255;
+            e.R = (byte)(clrStart & 255);
+            e.G = (byte)((clrStart >> 8) & 255);
+            e.B = (byte)((clrStart >> 16) & 255);
+            System.Windows.Media.Color h = default;
+            h.A = 255;
+            h.R = (byte)(clrEnd & 255);
+            h.G = (byte)((clrEnd >> 8) & 255);
+            h.B = (byte)((clrEnd >> 16) & 255);
             GetToolTip(&c->toolTip).BackgroundStartColor = e;
             GetToolTip(&c->toolTip).BackgroundEndColor = h;
         }
@@ -678,19 +592,15 @@ internal unsafe partial class Module1
         }
         else
         {
-            System.Windows.Media.Color tmp3 = GetToolTip(&c->toolTip).BackgroundStartColor;
-            System.Windows.Media.Color tmp2 = GetToolTip(&c->toolTip).BackgroundStartColor;
-            System.Windows.Media.Color tmp1 = GetToolTip(&c->toolTip).BackgroundStartColor;
-            *clrStart = (uint)(tmp3.R | (tmp2.G << 8) | (tmp1.B << 16));
-            System.Windows.Media.Color tmp6 = GetToolTip(&c->toolTip).BackgroundEndColor;
-            System.Windows.Media.Color tmp5 = GetToolTip(&c->toolTip).BackgroundEndColor;
-            System.Windows.Media.Color tmp4 = GetToolTip(&c->toolTip).BackgroundEndColor;
-            *clrEnd = (uint)(tmp6.R | (tmp5.G << 8) | (tmp4.B << 16));
+            System.Windows.Media.Color start = GetToolTip(&c->toolTip).BackgroundStartColor;
+            *clrStart = (uint)(start.R | (start.G << 8) | (start.B << 16));
+            System.Windows.Media.Color end = GetToolTip(&c->toolTip).BackgroundEndColor;
+            *clrEnd = (uint)(end.R | (end.G << 8) | (end.B << 16));
         }
     }
     internal static void SetFadeInTime(AdImpToolTip* c, uint iTime)
     {
-        if (!(!(GetToolTipTarget(&c->toolTip) == null)))
+        if (GetToolTipTarget(&c->toolTip) == null)
         {
             return;
         }
@@ -701,7 +611,7 @@ internal unsafe partial class Module1
     }
     internal static void SetFadeOutTime(AdImpToolTip* c, uint iTime)
     {
-        if (!(!(GetToolTipTarget(&c->toolTip) == null)))
+        if (GetToolTipTarget(&c->toolTip) == null)
         {
             return;
         }
@@ -712,30 +622,15 @@ internal unsafe partial class Module1
     }
     internal static uint GetDelay(AdImpToolTip* c)
     {
-        uint e;
-        int tmp;
         if (c->uOverwriteShowDelay != 0)
         {
-            tmp = (int)c->uOverwriteShowDelay;
+            return c->uOverwriteShowDelay;
         }
-        else { tmp = (int)defaultToolTipDelay; }
-        e = (uint)tmp;
-        return e;
+        return defaultToolTipDelay;
     }
     internal static int HasToolTipAndTimer(AdImpToolTip* c)
     {
-        int e;
-        if (GetToolTipTarget(&c->toolTip) != null && GetTimerTarget(&c->timerMgr) != null)
-        {
-            e = 1;
-        }
-        else
-        {
-            e = 0;
-        }
-        int h;
-        h = e;
-        return h;
+        return GetToolTipTarget(&c->toolTip) != null && GetTimerTarget(&c->timerMgr) != null ? 1 : 0;
     }
     internal static void SetContentProvider(AdImpToolTip* c, AdToolTipContentProvider* pContentProvider)
     {
@@ -743,22 +638,15 @@ internal unsafe partial class Module1
     }
     internal static AdToolTipContentProvider* GetContentProvider(AdImpToolTip* c)
     {
-        AdToolTipContentProvider* e;
-        e = *(AdToolTipContentProvider**)((IntPtr)c + 68).ToPointer();
-        return e;
+        return *(AdToolTipContentProvider**)((IntPtr)c + 68).ToPointer();
     }
     internal static object GetContentObject(AdImpToolTip* c, TextBuffer* strContent, HWND__* hwnd)
     {
-        object e;
         if (IsBufferEmpty(strContent))
         {
-            e = null;
+            return null;
         }
-        else
-        {
-            e = new string(GetBufferChars(strContent));
-        }
-        return e;
+        return new string(GetBufferChars(strContent));
     }
     internal static void ShowToolTip(AdImpToolTip* c, object content)
     {
@@ -775,9 +663,7 @@ internal unsafe partial class Module1
     }
     internal static uint GetDefaultDelay()
     {
-        uint c;
-        c = defaultToolTipDelay;
-        return c;
+        return defaultToolTipDelay;
     }
     internal static void SetDefaultDelay(uint nDelay)
     {
