@@ -1,7 +1,7 @@
 using System;
 
 // AdImpToolTip: the tool tip object of the host's AdWindows library and its TimerMgr, the
-// process-wide delay and enable flag (see VC.cs for the rest of AdImpToolTip).
+// process-wide delay and enable flag (see ToolTip.cs for the rest of AdImpToolTip).
 internal unsafe partial class Module1
 {
     // The default delay in milliseconds before a tip opens (GetDefaultDelay/SetDefaultDelay);
