@@ -24,7 +24,7 @@ public unsafe class ApplicationButtonTests
 
     private static List<Win32.MSG> SysCommands(HWND__* hWnd) => Win32.TakePosted(hWnd).Where(m => m.message == 0x0112).ToList();
 
-    // Job 3: the frame's application button: its window (hidden until it pops up), its bitmaps and
+    // The frame's application button: its window (hidden until it pops up), its bitmaps and
     // size, its window's place, its popup, enabled and topmost states, its repaint and its end.
     public void ApplicationButton()
     {
@@ -155,7 +155,7 @@ public unsafe class ApplicationButtonTests
         }
     }
 
-    // Job 4: the tool tip timer, one for the process: the frame's creation starts it on the frame's
+    // The tool tip timer, one for the process: the frame's creation starts it on the frame's
     // window (1 s), and in the host's message loop it elapses once and shows the tool tip (WM_USER + 2,
     // lParam 1); the button's refresh while the application menu is closed stops it first: the tool
     // tip is hidden (lParam 0) and never shown. A second frame or window starts no other timer.

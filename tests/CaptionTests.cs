@@ -27,7 +27,7 @@ public unsafe class CaptionTests
         return frame;
     }
 
-    // Job 12: the product and the document name centred in their area, side by side.
+    // The product and the document name centred in their area, side by side.
     public void NamesAreCentredInTheirArea()
     {
         var frame = Named(out var caption);

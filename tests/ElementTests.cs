@@ -8,7 +8,7 @@ public unsafe class ElementTests
         Assert.Equal((left, top, right, bottom), (element->m_rcBounds.left, element->m_rcBounds.top, element->m_rcBounds.right, element->m_rcBounds.bottom));
     }
 
-    // Job 2: a new frame's elements start visible and enabled and each keeps its own state; its
+    // A new frame's elements start visible and enabled and each keeps its own state; its
     // bounds (SWP_NOSIZE keeps the right and bottom edges, SWP_NOMOVE the left and top ones), its
     // text's size, and its bounds invalidated in the frame's window.
     public void ElementStateAndBounds()

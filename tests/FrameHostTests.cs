@@ -26,7 +26,7 @@ public unsafe class FrameHostTests
         return Module1.CreateApplicationFrame(Win32.CreateWindow(100, 50, 800, 600))->m_pImp;
     }
 
-    // Job 16: the frame host hands the frame's settings to the host library: its quick access
+    // The frame host hands the frame's settings to the host library: its quick access
     // toolbar source, ComponentManager's flags, the ribbon's tab offset and the info center's
     // widths, expanded state (its last item) and window.
     public void FrameHostSettings()
@@ -108,7 +108,7 @@ public unsafe class FrameHostTests
         Module1.DestroyApplicationFrameHost(host, 1);
     }
 
-    // Job 14: the application menu opens, closes and shows the host library's application menu
+    // The application menu opens, closes and shows the host library's application menu
     // (below the given button rectangle); its key tip popup stops the application button's tool
     // tip timer.
     public void ApplicationMenu()
@@ -137,7 +137,7 @@ public unsafe class FrameHostTests
         Module1.ReleaseApplicationMenu();
     }
 
-    // Job 15: the frame's quick access toolbar (created by OnCreateToolbar) shows while it is
+    // The frame's quick access toolbar (created by OnCreateToolbar) shows while it is
     // visible and the host library's toolbar is shown (above the ribbon); the frame hands the
     // application button's visibility, the toolbar's enabled state and its collapsed state on.
     public void QuickAccessToolbar()

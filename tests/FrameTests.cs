@@ -4,7 +4,7 @@ using System.Linq;
 using System.Runtime.InteropServices;
 using Xunit;
 
-// Jobs 5-8: the frame through its facade, its reactors, its creation and layout, and the messages
+// The frame through its facade, its reactors, its creation and layout, and the messages
 // of its window, on a 1000 x 700 main window at (100, 50) whose procedure records what it is sent.
 public unsafe class FrameTests
 {

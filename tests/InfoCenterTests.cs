@@ -31,7 +31,7 @@ public unsafe class InfoCenterTests
         ComponentManager.InfoCenterToolBarHost = null;
     }
 
-    // Job 17: the frame's info center host (element 3) answers the host library's info center
+    // The frame's info center host (element 3) answers the host library's info center
     // window; it lies left of the window buttons, as wide as its maximum width and never wider
     // than the room that the names leave; redrawing it repaints the frame; the mouse wheel
     // offsets the ribbon's tabs (forward) or not (back).

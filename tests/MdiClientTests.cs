@@ -1,7 +1,7 @@
 using System.Collections.Generic;
 using Xunit;
 
-// Job 19: the host's MDI client and main window.
+// The host's MDI client and main window.
 public unsafe class MdiClientTests
 {
     private static readonly List<uint> heard = new List<uint>();

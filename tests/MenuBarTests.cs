@@ -32,7 +32,7 @@ public unsafe class MenuBarTests
         return menu;
     }
 
-    // Job 13: an item's popup opens below it, its chosen command goes to the main window and the
+    // An item's popup opens below it, its chosen command goes to the main window and the
     // menu bar leaves its mode; the commands' help texts come from their item data.
     public void MenuBarTracksTheChosenItemsPopup()
     {

@@ -15,7 +15,7 @@ public class ModuleUninitializerTests
         Module1.RegisterShutdownHandler((s, e) => Ran("registered"));
     }
 
-    // Job 22: the handlers added in a domain, also through RegisterShutdownHandler, run when it
+    // The handlers added in a domain, also through RegisterShutdownHandler, run when it
     // unloads, the last added first.
     public void HandlersRunWhenTheDomainUnloads()
     {

@@ -1,7 +1,7 @@
 using Gdiplus;
 using Xunit;
 
-// Job 20: the frame's back buffer, its background paint and the GDI+ wrappers that painting uses.
+// The frame's back buffer, its background paint and the GDI+ wrappers that painting uses.
 public unsafe class PaintingTests
 {
     private static int[] BitmapInfo(void* bitmap)

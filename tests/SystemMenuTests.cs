@@ -3,10 +3,10 @@ using System.Collections.Generic;
 using System.Runtime.InteropServices;
 using Xunit;
 
-// The host of the tests of jobs 9-13: an 800 x 600 main window at (100, 100) whose procedure
-// records the WM_SYSCOMMANDs sent to it, and the frame created on it. Laid out: the window
-// buttons at 692-800 (36 each) and the names at 0-692 on the caption row (0-24), the menu bar
-// below it (24-45).
+// The host of the system menu, window button, caption and menu bar tests: an 800 x 600 main
+// window at (100, 100) whose procedure records the WM_SYSCOMMANDs sent to it, and the frame
+// created on it. Laid out: the window buttons at 692-800 (36 each) and the names at 0-692 on the
+// caption row (0-24), the menu bar below it (24-45).
 internal static unsafe class TestFrame
 {
     public static readonly List<uint> Sent = new List<uint>();
@@ -69,7 +69,7 @@ public unsafe class SystemMenuTests
 {
     private static readonly uint[] items = { 0xF120, 0xF010, 0xF000, 0xF020, 0xF030 }; // restore, move, size, minimize, maximize
 
-    // Job 9: the chosen system command goes to the main frame window; a greyed or no choice, nothing.
+    // The chosen system command goes to the main frame window; a greyed or no choice, nothing.
     // The frame follows the CBT codes 1 (min/max), 3, 5 and 8 (system command) only.
     public void ShowSystemMenuPostsTheChosenCommand()
     {

@@ -5,7 +5,7 @@ using Xunit;
 
 public unsafe class TaskDialogTests
 {
-    // Job 23: each native verification handler, held by the host as its
+    // Each native verification handler, held by the host as its
     // ITaskDialogVerificationHandler, is handed back by the wrapper.
     public void HostGetsBackTheNativeHandler()
     {

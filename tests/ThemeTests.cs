@@ -2,7 +2,7 @@ using Xunit;
 
 public unsafe class ThemeTests
 {
-    // Job 1: the two default themes fill the slots, a copy takes all 33, and the colour of a slot
+    // The two default themes fill the slots, a copy takes all 33, and the colour of a slot
     // comes back as a COLORREF (GetThemeElementColor) and as its 0xAARRGGBB (GetThemeElementRaw).
     public void DefaultThemesAndCopy()
     {

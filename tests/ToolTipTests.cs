@@ -25,7 +25,7 @@ public unsafe class ToolTipTests
         poll.Stop();
     }
 
-    // Job 18: each of the four forms of ShowToolTip opens the host library's tool tip with its
+    // Each of the four forms of ShowToolTip opens the host library's tool tip with its
     // text or content (the point alone keeps the content); ReplaceToolTipText shows the new text;
     // both forms of CloseToolTip close it; the width and the fade times go to the tool tip.
     public void ToolTipShowsReplacesAndCloses()

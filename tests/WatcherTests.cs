@@ -34,7 +34,7 @@ public unsafe class WatcherTests
 
     private static readonly DateTime Later = new DateTime(2001, 1, 1);
 
-    // Job 21: watching makes the missing settings folder; a write of the file runs the
+    // Watching makes the missing settings folder; a write of the file runs the
     // notification on the watcher's dispatcher (it reads the file's time); once stopped, none.
     public void SettingsFileChangeNotifiesTheDispatcher()
     {

@@ -11,7 +11,7 @@ public unsafe class WindowButtonTests
         return new[] { ((int*)group)[11], ((int*)group)[12] };
     }
 
-    // Job 10: minimize, maximize, restore (maximized) and close, clicked through the frame window.
+    // Minimize, maximize, restore (maximized) and close, clicked through the frame window.
     public void WindowButtonsPostTheirCommands()
     {
         var frame = TestFrame.Create(out var main);
@@ -75,7 +75,7 @@ public unsafe class DocumentButtonTests
 {
     [DllImport("libadwin32.so")] private static extern uint RegisterWindowMessageW(char* name);
 
-    // Job 11: the host's MDI client goes through the frame; its maximized document shows the
+    // The host's MDI client goes through the frame; its maximized document shows the
     // document buttons, whose clicks send SC_MINIMIZE, SC_RESTORE and SC_CLOSE to that document.
     public void DocumentButtonsCommandTheMaximizedDocument()
     {

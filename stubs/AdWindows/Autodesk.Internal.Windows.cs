@@ -8,7 +8,7 @@ namespace Autodesk.Internal.Windows
     // A tool tip window. A plain class so that it loads under Mono: Show opens it, Close closes
     // it; the stand-in draws nothing, so the point given to Show(x, y) is not kept. The background
     // colours have WPF's Color type: they are kept as ARGB values and read or written only by WPF
-    // jobs. MaxWidth defaults to WPF's default (infinity).
+    // parts. MaxWidth defaults to WPF's default (infinity).
     public class ToolTip
     {
         private uint m_backgroundStartColor;

@@ -8,10 +8,10 @@ using Autodesk.Windows.ToolBars;
 namespace Autodesk.Private.Windows.ToolBars
 {
     // A toolbar control (ComponentManager.InfoCenterToolBar). src/ reads its source and width
-    // limits in jobs that run under Mono, and never converts it to a WPF type, so it is a plain
+    // limits in parts that run under Mono, and never converts it to a WPF type, so it is a plain
     // class declaring the FrameworkElement members that src/ uses (defaults as WPF's).
     // SizeChanged has WPF's delegate type: its handlers are kept in a field of type Delegate so
-    // that the class loads without PresentationFramework (only WPF jobs add or remove one). The
+    // that the class loads without PresentationFramework (only WPF parts add or remove one). The
     // stand-in lays nothing out, so its size never changes and SizeChanged is not raised
     // (WPF's SizeChangedEventArgs cannot be made outside WPF).
     public class ToolBarControl
@@ -37,7 +37,7 @@ namespace Autodesk.Private.Windows.ToolBars
 
     // The quick access toolbar's tray. src/ makes it the RootVisual of an HwndSource and casts it
     // to UIElement and FrameworkElement, so it derives from FrameworkElement; it is only used by
-    // WPF jobs (it does not load under Mono).
+    // WPF parts (it does not load under Mono).
     public class ToolBarTrayControl : FrameworkElement
     {
         private int m_brushOriginX;

@@ -3,7 +3,7 @@
 // location). Only the members that src/ calls.
 //
 // Mono has no PresentationCore/PresentationFramework, so no field here has a WPF type: the
-// gradient colours are kept as ARGB values, and only the two gradient setters (used by WPF jobs
+// gradient colours are kept as ARGB values, and only the two gradient setters (used by WPF parts
 // alone) take a WPF Color.
 using System;
 using System.ComponentModel;
@@ -243,7 +243,7 @@ namespace Autodesk.Windows
     }
 
     // A WPF Color kept as a plain ARGB value (0xAARRGGBB), so that no field holds a WPF type.
-    // Called only from members that take or give a Color (WPF jobs).
+    // Called only from members that take or give a Color (WPF parts).
     internal static class Argb
     {
         internal static uint FromColor(Color color)
