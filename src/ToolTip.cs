@@ -104,7 +104,7 @@ internal unsafe partial class Module1
     }
     internal static void DeallocateNode(OrderedMapNodeAllocator* c, NodeBase._Node* _Ptr, uint __unnamed001)
     {
-        @delete((void*)_Ptr);
+        @delete(_Ptr);
     }
     internal static void DestroyNode(OrderedMapNodeAllocator* c, NodeBase._Node* _Ptr)
     {
@@ -367,7 +367,7 @@ internal unsafe partial class Module1
     internal static void AllocateCopy(NodeBase._Node** _Ptr, NodeBase._Node** _Val)
     {
 
-        void* h = (void*)_Ptr;
+        void* h = _Ptr;
         NodeBase._Node** c = (NodeBase._Node**)@new(4u, h);
         NodeBase._Node** e;
         if (c != null)
@@ -427,7 +427,7 @@ internal unsafe partial class Module1
     }
     internal static void ClearTipMapValue(NativeLargeValue* c)
     {
-        ClearTipMapEntry((TIP_MAP_VALUE*)&c->second);
+        ClearTipMapEntry(&c->second);
     }
     internal static void ClearTipMapEntry(TIP_MAP_VALUE* c)
     {
@@ -466,7 +466,7 @@ internal unsafe partial class Module1
     }
     internal static int GetTipCount(AdImpToolTip* c)
     {
-        return (int)GetSize((StringList*)&c->tooltipTimeCache);
+        return (int)GetSize(&c->tooltipTimeCache);
     }
     internal static void ReplaceToolTipText(AdImpToolTip* c, char* strContent)
     {
@@ -826,7 +826,7 @@ internal unsafe partial class Module1
     }
     internal static void ClearStringNode(TipMapPair* c)
     {
-        ClearTipMapEntry((TIP_MAP_VALUE*)&c->second);
+        ClearTipMapEntry(&c->second);
     }
     internal static void DisposeList(std.StringListTreeVal* c)
     {

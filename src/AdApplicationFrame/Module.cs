@@ -72,7 +72,7 @@ internal unsafe partial class Module1 {
 		return (self);
 	}
 	internal static unsafe void FreeAllocation(std.Allocator* allocator, std._Aux_cont* _Ptr, uint count) {
-		delete(((void*)(_Ptr)));
+		delete(_Ptr);
 	}
 	internal static unsafe void FreeNodePointer(std.NodeAllocatorHolder* holder, std.NodeTraits._Node** _Ptr) {
 		DestroyNodePointer(_Ptr);
@@ -223,8 +223,8 @@ internal unsafe partial class Module1 {
 	internal static unsafe void ConstructNodeValue(std.NodeTraits._Node** _Ptr, std.NodeTraits._Node** _Val) {
 		std.NodeTraits._Node** slot;
 		std.NodeTraits._Node** constructed;
-		void* where = ((void*)_Ptr);
-		slot = ((std.NodeTraits._Node**)@new(((uint)(4)), where));
+		void* where = _Ptr;
+		slot = ((std.NodeTraits._Node**)@new(4, where));
 		if ((slot != null)) {
 			(*(int*)slot) = (*(int*)_Val);
 			constructed = slot;
@@ -276,17 +276,17 @@ internal unsafe partial class Module1 {
 		}
 
  else {
-			uint length = ((uint)(wcslen(pBtnStr)) + ((uint)(1)));
+			uint length = (wcslen(pBtnStr) + 1);
 			uint byteCount;
 			if ((length <= 2147483647)) {
-				byteCount = (length * ((uint)(2)));
+				byteCount = (length * 2);
 			} else {
 				byteCount = (uint.MaxValue);
 			}
 
 			char* buffer = ((char*)(AllocateMemory(byteCount)));
 			(*(int*)((nint)(info) + 4)) = ((int)(buffer));
-			wcscpy_s(((char*)(*(int*)((nint)(info) + 4))), ((uint)(wcslen(pBtnStr)) + ((uint)(1))), pBtnStr);
+			wcscpy_s(((char*)(*(int*)((nint)(info) + 4))), (wcslen(pBtnStr) + 1), pBtnStr);
 		}
 
 		return (info);
@@ -484,17 +484,17 @@ internal unsafe partial class Module1 {
 	}
 	internal static unsafe void* DestroyFrameHostImp(AdApplicationFrameHostImp* hostImp, uint flags) {
 		DestructFrameHostImp(hostImp);
-		if ((flags & ((uint)(1))) != 0) {
-			delete(((void*)(hostImp)));
+		if ((flags & 1) != 0) {
+			delete(hostImp);
 		}
 
-		void* result = ((void*)(hostImp));
+		void* result = hostImp;
 		return (result);
 	}
 	internal static unsafe void DestructFrameHostImp(AdApplicationFrameHostImp* hostImp) {
 		EventHandlerHandle* eventHandler = ((EventHandlerHandle*)((nint)(hostImp) + 16));
 		if (((*(int*)eventHandler) != 0)) {
-			if ((((object)(GetEventHandlerTarget(eventHandler))) != null)) {
+			if ((GetEventHandlerTarget(eventHandler) != null)) {
 				ReadEventHandlerTarget(eventHandler).RemoveSizeChangedEvent();
 			}
 			FreeEventHandlerHandle(eventHandler);
@@ -508,7 +508,7 @@ internal unsafe partial class Module1 {
 		ComponentManager.PropertyChanged -= (new System.ComponentModel.PropertyChangedEventHandler(OnComponentPropertyChanged));
 		if (((*(int*)((nint)(hostImp) + 8)) != 0)) {
 			QuickAccessToolBarSource quickAccessToolBar = GetToolBarSourceTarget(((MenuBarHost*)((nint)(hostImp) + 8)));
-			if ((((object)(quickAccessToolBar)) != null)) {
+			if ((quickAccessToolBar != null)) {
 				quickAccessToolBar.Items.CollectionChanged -= (new NotifyCollectionChangedEventHandler(HookRibbonItemsChanged));
 				quickAccessToolBar.Items.CollectionChanged -= (new NotifyCollectionChangedEventHandler(OnRibbonItemsChanged));
 			}
@@ -524,8 +524,8 @@ internal unsafe partial class Module1 {
 	// Creates the frame host unless it exists; returns it.
 	internal static unsafe AdApplicationFrameHost* CreateFrameHost() {
 		if ((frameHostInstance == null)) {
-			AdApplicationFrameHost* host = ((AdApplicationFrameHost*)(@new(((uint)(4)))));
-			(*(int*)host) = ((int)(ConstructFrameHostImp(((AdApplicationFrameHostImp*)(@new(((uint)(32))))))));
+			AdApplicationFrameHost* host = ((AdApplicationFrameHost*)(@new(4)));
+			(*(int*)host) = ((int)(ConstructFrameHostImp(((AdApplicationFrameHostImp*)(@new(32))))));
 			frameHostInstance = host;
 		}
 		return (frameHostInstance);
@@ -543,7 +543,7 @@ internal unsafe partial class Module1 {
 		(*(bool*)((nint)(hostImp) + 28)) = false;
 		QuickAccessToolBarSource quickAccessToolBar = ComponentManager.QuickAccessToolBar;
 		SetToolBarSourceTarget(((MenuBarHost*)((nint)(hostImp) + 8)), quickAccessToolBar);
-		if ((((object)(quickAccessToolBar)) != null)) {
+		if ((quickAccessToolBar != null)) {
 			quickAccessToolBar.Items.CollectionChanged += (new NotifyCollectionChangedEventHandler(HookRibbonItemsChanged));
 			quickAccessToolBar.Items.CollectionChanged += (new NotifyCollectionChangedEventHandler(OnRibbonItemsChanged));
 		}
@@ -685,7 +685,7 @@ internal unsafe partial class Module1 {
 			if((e.OldItems != null)) {
 				for(int i = 0; (i < e.OldItems.Count); i = (i + 1)) {
 					RibbonItem oldItem = (e.OldItems[i] as RibbonItem);
-					if((((object)(oldItem)) != null)) {
+					if((oldItem != null)) {
 						oldItem.PropertyChanged -= (new System.ComponentModel.PropertyChangedEventHandler(OnRibbonItemPropertyChanged));
 					}
 				}
@@ -694,7 +694,7 @@ internal unsafe partial class Module1 {
 			if((e.NewItems != null)) {
 				for(int i = 0; (i < e.NewItems.Count); i = (i + 1)) {
 					newItem = (e.NewItems[i] as RibbonItem);
-					if((((object)(newItem)) != null)) {
+					if((newItem != null)) {
 						newItem.PropertyChanged += (new System.ComponentModel.PropertyChangedEventHandler(OnRibbonItemPropertyChanged));
 					}
 				}
@@ -713,13 +713,13 @@ internal unsafe partial class Module1 {
 		}
 		 else {
 			if(((args.PropertyName == "Ribbon")
-			 && (((object)(ComponentManager.Ribbon)) != null))) {
+			 && (ComponentManager.Ribbon != null))) {
 				ComponentManager.Ribbon.OffsetTabs = GetFrameHostOffsetTabs(host);
 			} else {
 				if((args.PropertyName == "QuickAccessToolBarLocation")) {
 					QuickAccessToolBarSource quickAccessToolBar = null;
 					quickAccessToolBar = ComponentManager.QuickAccessToolBar;
-					if((((object)(quickAccessToolBar)) != null)) {
+					if((quickAccessToolBar != null)) {
 						int showFlag;
 						if(((ComponentManager.QuickAccessToolBarLocation == QuickAccessToolBarLocation.AboveRibbon)
 						 && ((quickAccessToolBar.IsVisible)))) {
@@ -738,13 +738,13 @@ internal unsafe partial class Module1 {
 	}
 	internal static unsafe void SetFrameHostShown(AdApplicationFrameHostImp* hostImp, [MarshalAs(System.Runtime.InteropServices.UnmanagedType.U1)] bool bShow) {
 		if((bShow
-		 && (((object)(GetQatSourceTarget(((FrameWindowHost*)((nint)(hostImp) + 4))))) != null)
-		 && (((object)(((HwndSource)(ReadQatSourceTarget(((FrameWindowHost*)((nint)(hostImp) + 4))))).RootVisual)) == null))) {
-			((HwndSource)(ReadQatSourceTarget(((FrameWindowHost*)((nint)(hostImp) + 4))))).RootVisual = ((Visual)(GetTrayTarget(((FrameRootHost*)hostImp))));
+		 && (GetQatSourceTarget(((FrameWindowHost*)((nint)(hostImp) + 4))) != null)
+		 && (ReadQatSourceTarget(((FrameWindowHost*)((nint)(hostImp) + 4))).RootVisual == null))) {
+			ReadQatSourceTarget(((FrameWindowHost*)((nint)(hostImp) + 4))).RootVisual = GetTrayTarget(((FrameRootHost*)hostImp));
 		}
 		int showCommand;
 		HWND__* handle;
-		if((((object)(GetTrayTarget(((FrameRootHost*)hostImp)))) != null)) {
+		if((GetTrayTarget(((FrameRootHost*)hostImp)) != null)) {
 			Visibility visibility;
 			if(bShow) {
 				visibility = Visibility.Visible;
@@ -752,7 +752,7 @@ internal unsafe partial class Module1 {
 				visibility = Visibility.Hidden;
 			}
 
-			((UIElement)(ReadTrayTarget(((FrameRootHost*)hostImp)))).Visibility = visibility;
+			ReadTrayTarget(((FrameRootHost*)hostImp)).Visibility = visibility;
 		}
 		handle = GetFrameHostImpHandle(hostImp);
 		if((handle != null)) {
@@ -768,7 +768,7 @@ internal unsafe partial class Module1 {
 	[return: MarshalAs(System.Runtime.InteropServices.UnmanagedType.U1)]
 	internal static unsafe bool SetShowMenuBarCommand(AdApplicationFrameHostImp* hostImp, [MarshalAs(System.Runtime.InteropServices.UnmanagedType.U1)] bool bInclude) {
 		bool result;
-		if((((object)(GetToolBarSourceTarget(((MenuBarHost*)((nint)(hostImp) + 8))))) != null)) {
+		if((GetToolBarSourceTarget(((MenuBarHost*)((nint)(hostImp) + 8))) != null)) {
 			(ReadToolBarSourceTarget(((MenuBarHost*)((nint)(hostImp) + 8)))).IsShowMenuBarCommandVisible = bInclude;
 			result = true;
 		}
@@ -781,10 +781,10 @@ internal unsafe partial class Module1 {
 	[return: MarshalAs(System.Runtime.InteropServices.UnmanagedType.U1)]
 	internal static unsafe bool SetFrameHostMaxWidth(AdApplicationFrameHostImp* hostImp, int nWidth) {
 		bool result;
-		if(((((((object)(GetTrayTarget(((FrameRootHost*)hostImp)))) != null)
-		 && (((object)(GetToolBarSourceTarget(((MenuBarHost*)((nint)(hostImp) + 8))))) != null))
+		if(((((GetTrayTarget(((FrameRootHost*)hostImp)) != null)
+		 && (GetToolBarSourceTarget(((MenuBarHost*)((nint)(hostImp) + 8))) != null))
 		 && (nWidth >= 0)))) {
-			if((nWidth < ((ToolBarSource)(ReadToolBarSourceTarget(((MenuBarHost*)((nint)(hostImp) + 8))))).MinimumWidth)) {
+			if((nWidth < ReadToolBarSourceTarget(((MenuBarHost*)((nint)(hostImp) + 8))).MinimumWidth)) {
 				SetFrameHostShown(hostImp, false);
 				result = false;
 			}
@@ -797,7 +797,7 @@ internal unsafe partial class Module1 {
 					SetFrameHostShown(hostImp, true);
 				}
 
-				((FrameworkElement)(ReadTrayTarget(((FrameRootHost*)hostImp)))).MaxWidth = nWidth;
+				ReadTrayTarget(((FrameRootHost*)hostImp)).MaxWidth = nWidth;
 				result = true;
 			}
 		} else {
@@ -812,7 +812,7 @@ internal unsafe partial class Module1 {
 		HWND__* handle = GetFrameHostImpHandle(hostImp);
 		if((handle != null)) {
 			SetWindowPos(handle, null, position->x, position->y, size->cx, size->cy, 0);
-			if((((object)(GetTrayTarget(((FrameRootHost*)hostImp)))) != null)) {
+			if((GetTrayTarget(((FrameRootHost*)hostImp)) != null)) {
 				ReadTrayTarget(((FrameRootHost*)hostImp)).UpdateDiagonalBrush(position->x, position->y);
 			}
 

@@ -374,7 +374,7 @@ internal unsafe partial class Module1
         HWND__* result;
         if (missing)
         {
-            result = (HWND__*)c->_hWndMainFrame;
+            result = c->_hWndMainFrame;
         }
         else
         {
@@ -1561,7 +1561,7 @@ internal unsafe partial class Module1
 
     internal static void FreeListNode(std.ListNodeAllocator* c, std.ListNodeHolder._Node* _Ptr, uint __unnamed001)
     {
-        delete((void*)_Ptr);
+        delete(_Ptr);
     }
 
     internal static std.ListNodeHolder._Node* AllocateListNode(std.ListNodeAllocator* c, uint _Count)
@@ -1586,7 +1586,7 @@ internal unsafe partial class Module1
 
     internal static void FreeVectorBuffer(std.NativeCopyable* c, AdVisualElementBase** _Ptr, uint __unnamed001)
     {
-        delete((void*)_Ptr);
+        delete(_Ptr);
     }
 
     internal static AdVisualElementBase** AllocateVectorBuffer(std.NativeCopyable* c, uint _Count)
@@ -1616,7 +1616,7 @@ internal unsafe partial class Module1
 
     internal static void FreeTreeNode(std.SetNodeAllocator* c, std.SetNodeHolder._Node* _Ptr, uint __unnamed001)
     {
-        delete((void*)_Ptr);
+        delete(_Ptr);
     }
 
     internal static std.SetNodeHolder._Node* AllocateTreeNode(std.SetNodeAllocator* c, uint _Count)

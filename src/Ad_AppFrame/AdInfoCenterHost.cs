@@ -910,7 +910,7 @@ internal unsafe partial class Module1
     internal static Gdiplus.Status RecordGdiplusStatus(Gdiplus.ImageAttributes* attributes, Gdiplus.Status status)
     {
         Gdiplus.Status _Result;
-        if ((int)status != 0)
+        if (status != 0)
         {
             *((int*)((byte*)attributes + 4)) = (int)status;
             _Result = status;

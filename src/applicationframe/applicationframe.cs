@@ -14,7 +14,7 @@ internal partial class Module1
 		bool result = false;
 		if (GetToolBarSourceTarget((MenuBarHost*)((byte*)c + 8)) != null)
 		{
-			result = ((ToolBarSource)ReadToolBarSourceTarget((MenuBarHost*)((byte*)c + 8))).IsVisible && Autodesk.Windows.ComponentManager.QuickAccessToolBarLocation == QuickAccessToolBarLocation.AboveRibbon;
+			result = ReadToolBarSourceTarget((MenuBarHost*)((byte*)c + 8)).IsVisible && Autodesk.Windows.ComponentManager.QuickAccessToolBarLocation == QuickAccessToolBarLocation.AboveRibbon;
 		}
 		return result;
 	}
@@ -236,7 +236,7 @@ internal partial class Module1
 
 	internal unsafe static void SetQuickAccessToolBarVisible(AdApplicationFrameHostImp* c, bool bVisible)
 	{
-		((ToolBarSource)ReadToolBarSourceTarget((MenuBarHost*)((byte*)c + 8))).IsVisible = bVisible;
+		ReadToolBarSourceTarget((MenuBarHost*)((byte*)c + 8)).IsVisible = bVisible;
 	}
 
 	internal unsafe static void SetApplicationActive(AdApplicationFrameHostImp* c, bool bActive)
@@ -645,7 +645,7 @@ internal partial class Module1
 			byte b = checked((byte)(*(int*)((byte*)c + 4 + (int)elem * 4) >> 16 & 0xFF));
 			byte b2 = checked((byte)(*(int*)((byte*)c + 4 + (int)elem * 4) >> 8 & 0xFF));
 			byte b3 = checked((byte)(*(int*)((byte*)c + 4 + (int)elem * 4) & 0xFF));
-			return checked((uint)(b | ((int)b2 << 8) | ((int)b3 << 16)));
+			return checked((uint)(b | (b2 << 8) | (b3 << 16)));
 		}
 		return 0u;
 	}
@@ -667,7 +667,7 @@ internal partial class Module1
 			int num = blue;
 			unchecked
 			{
-				num |= ((int)green << 8) | ((int)red << 16) | ((int)alpha << 24);
+				num |= (green << 8) | (red << 16) | (alpha << 24);
 			}
 			*(int*)((byte*)c + 4 + (int)elem * 4) = num;
 			result = true;

@@ -56,14 +56,14 @@ internal partial class Module1 {
 
     internal static unsafe void ClearTree(std.NodeMap* _This) {
         std.MapNodeHolder._Node* _Pnext, _Pnode;
-        _Pnode = *(std.MapNodeHolder._Node**)CastToMapNodePointer(*(std.MapNodeHolder._Node**)((byte*)_This + 20));
-        *(std.MapNodeHolder._Node**)CastToMapNodePointer(*(std.MapNodeHolder._Node**)((byte*)_This + 20)) =
+        _Pnode = *CastToMapNodePointer(*(std.MapNodeHolder._Node**)((byte*)_This + 20));
+        *CastToMapNodePointer(*(std.MapNodeHolder._Node**)((byte*)_This + 20)) =
             *(std.MapNodeHolder._Node**)((byte*)_This + 20);
-        *(std.MapNodeHolder._Node**)GetNodeLeftLink(*(std.MapNodeHolder._Node**)((byte*)_This + 20)) =
+        *GetNodeLeftLink(*(std.MapNodeHolder._Node**)((byte*)_This + 20)) =
             *(std.MapNodeHolder._Node**)((byte*)_This + 20);
         *(int*)((byte*)_This + 24) = 0;
         while (_Pnode != *(std.MapNodeHolder._Node**)((byte*)_This + 20)) {
-            _Pnext = *(std.MapNodeHolder._Node**)CastToMapNodePointer(_Pnode);
+            _Pnext = *CastToMapNodePointer(_Pnode);
             DestroyNode((std.MapNodeAllocator*)((byte*)_This + 8), _Pnode);
             FreeNode((std.MapNodeAllocator*)((byte*)_This + 8), _Pnode, 1);
             _Pnode = _Pnext;
@@ -71,7 +71,7 @@ internal partial class Module1 {
     }
 
     internal static unsafe void FreeNode(std.MapNodeAllocator* _This, std.MapNodeHolder._Node* _Ptr, uint _Count) {
-        delete((void*)_Ptr);
+        delete(_Ptr);
     }
 
     internal static unsafe std.MapNodeHolder._Node* AllocateNodes(std.MapNodeAllocator* _This, uint _Count) {
@@ -106,7 +106,7 @@ internal partial class Module1 {
             *(std.ListNodeHolder._Node**)((byte*)GetIteratorContainer((std._Iterator_base_aux*)_This) + 20))
             _invalid_parameter_noinfo();
         *(std.ListNodeHolder._Node**)((byte*)_This + 4) =
-            *(std.ListNodeHolder._Node**)CastToNodePointer(*(std.ListNodeHolder._Node**)((byte*)_This + 4));
+            *CastToNodePointer(*(std.ListNodeHolder._Node**)((byte*)_This + 4));
         return _This;
     }
 
@@ -114,7 +114,7 @@ internal partial class Module1 {
         if (!HasContainer((std._Iterator_base_aux*)_This))
             _invalid_parameter_noinfo();
         *(std.ListNodeHolder._Node**)((byte*)_This + 4) =
-            *(std.ListNodeHolder._Node**)GetNodeNextLink(*(std.ListNodeHolder._Node**)((byte*)_This + 4));
+            *GetNodeNextLink(*(std.ListNodeHolder._Node**)((byte*)_This + 4));
         if (*(std.ListNodeHolder._Node**)((byte*)_This + 4) ==
             *(std.ListNodeHolder._Node**)((byte*)GetIteratorContainer((std._Iterator_base_aux*)_This) + 20))
             _invalid_parameter_noinfo();
@@ -139,7 +139,7 @@ internal partial class Module1 {
             *(std.MapNodeHolder._Node**)((byte*)GetIteratorContainer((std._Iterator_base_aux*)_This) + 20))
             _invalid_parameter_noinfo();
         *(std.MapNodeHolder._Node**)((byte*)_This + 4) =
-            *(std.MapNodeHolder._Node**)CastToMapNodePointer(*(std.MapNodeHolder._Node**)((byte*)_This + 4));
+            *CastToMapNodePointer(*(std.MapNodeHolder._Node**)((byte*)_This + 4));
         return _This;
     }
 
@@ -147,7 +147,7 @@ internal partial class Module1 {
         if (!HasContainer((std._Iterator_base_aux*)_This))
             _invalid_parameter_noinfo();
         *(std.MapNodeHolder._Node**)((byte*)_This + 4) =
-            *(std.MapNodeHolder._Node**)GetNodeLeftLink(*(std.MapNodeHolder._Node**)((byte*)_This + 4));
+            *GetNodeLeftLink(*(std.MapNodeHolder._Node**)((byte*)_This + 4));
         if (*(std.MapNodeHolder._Node**)((byte*)_This + 4) ==
             *(std.MapNodeHolder._Node**)((byte*)GetIteratorContainer((std._Iterator_base_aux*)_This) + 20))
             _invalid_parameter_noinfo();
@@ -273,7 +273,7 @@ internal partial class Module1 {
 
     internal static unsafe void PlacementConstructListNodePointer(std.ListNodeHolder._Node** _Ptr, std.ListNodeHolder._Node** _Val) {
         std.ListNodeHolder._Node** _Val1;
-        void* _V = (void*)_Ptr;
+        void* _V = _Ptr;
         _Val1 = (std.ListNodeHolder._Node**)@new(4u, _V);
         if (_Val1 != (std.ListNodeHolder._Node**)null) {
             *_Val1 = *_Val;
@@ -306,7 +306,7 @@ internal partial class Module1 {
 
     internal static unsafe void PlacementConstructNode(std.SetNodeHolder._Node** _Ptr, std.SetNodeHolder._Node** _Val) {
         std.SetNodeHolder._Node** _Val1;
-        void* _V = (void*)_Ptr;
+        void* _V = _Ptr;
         _Val1 = (std.SetNodeHolder._Node**)@new(4u, _V);
         if (_Val1 != (std.SetNodeHolder._Node**)null) {
             *_Val1 = *_Val;
@@ -323,7 +323,7 @@ internal partial class Module1 {
 
     internal static unsafe void ConstructTreeNodePointer(std.MapNodeHolder._Node** _Ptr, std.MapNodeHolder._Node** _Val) {
         std.MapNodeHolder._Node** _Val1;
-        void* _V = (void*)_Ptr;
+        void* _V = _Ptr;
         _Val1 = (std.MapNodeHolder._Node**)@new(4u, _V);
         if (_Val1 != (std.MapNodeHolder._Node**)null) {
             *_Val1 = *_Val;
@@ -345,7 +345,7 @@ internal partial class Module1 {
     internal static unsafe void ConstructElementSlot(AdVisualElementBase** _Ptr,
         AdVisualElementBase** _Val) {
         AdVisualElementBase** _Val1;
-        void* _V = (void*)_Ptr;
+        void* _V = _Ptr;
         _Val1 = (AdVisualElementBase**)@new(4u, _V);
         if (_Val1 != (AdVisualElementBase**)null) {
             *_Val1 = *_Val;
@@ -359,7 +359,7 @@ internal partial class Module1 {
     internal static unsafe void ConstructReactorSlot(AdApplicationFrameReactor** _Ptr,
         AdApplicationFrameReactor** _Val) {
         AdApplicationFrameReactor** _Val1;
-        void* _V = (void*)_Ptr;
+        void* _V = _Ptr;
         _Val1 = (AdApplicationFrameReactor**)@new(4u, _V);
         if (_Val1 != (AdApplicationFrameReactor**)null) {
             *_Val1 = *_Val;
@@ -380,7 +380,7 @@ internal partial class Module1 {
 
     internal static unsafe void ConstructIntSlot(int* _Ptr, int* _Val) {
         int* _Val1;
-        void* _V = (void*)_Ptr;
+        void* _V = _Ptr;
         _Val1 = (int*)@new(4u, _V);
         if (_Val1 != (int*)null) {
             *_Val1 = *_Val;
@@ -427,8 +427,8 @@ internal partial class Module1 {
         AdVisualElementBase** _Res = (AdVisualElementBase**)((byte*)_Dest +
             _Count * 4);
         if (0 < _Count) {
-            memmove_s((void*)_Dest, (uint)(_Count * 4),
-                       (void*)_First, (uint)(_Count * 4));
+            memmove_s(_Dest, (uint)(_Count * 4),
+                       _First, (uint)(_Count * 4));
         }
         _Ret = _Res;
         return _Ret;
@@ -486,7 +486,7 @@ internal partial class Module1 {
         AdVisualElementBase** _Res = (AdVisualElementBase**)((byte*)_Dest -
             _Count * 4);
         if (0 < _Count) {
-            memmove_s((void*)_Res, (uint)(_Count * 4), (void*)_First,
+            memmove_s(_Res, (uint)(_Count * 4), _First,
                        (uint)(_Count * 4));
         }
         AdVisualElementBase** result = _Res;
@@ -519,7 +519,7 @@ internal partial class Module1 {
         AdVisualElementBase** _Res = (AdVisualElementBase**)((byte*)_Dest +
             _Count * 4);
         if (0 < _Count) {
-            memmove_s((void*)_Dest, _Count * 4, (void*)_First,
+            memmove_s(_Dest, _Count * 4, _First,
                        _Count * 4);
         }
         _Ret = _Res;
@@ -714,7 +714,7 @@ internal partial class Module1 {
 
     internal static unsafe std.OrderedMap.iterator* GetBeginIterator(std.OrderedMap* _This,
         std.OrderedMap.iterator* result) {
-        MakeIterator(result, *(std.NodeBase._Node**)GetRootSlot(_This), _This);
+        MakeIterator(result, *GetRootSlot(_This), _This);
         return result;
     }
 
@@ -730,12 +730,12 @@ internal partial class Module1 {
     }
 
     internal static unsafe void ClearTreeContents(std.OrderedMap* _This) {
-        EraseSubtree(_This, *(std.NodeBase._Node**)RootLink(_This));
-        *(std.NodeBase._Node**)RootLink(_This) = *(std.NodeBase._Node**)((byte*)_This + 24);
+        EraseSubtree(_This, *RootLink(_This));
+        *RootLink(_This) = *(std.NodeBase._Node**)((byte*)_This + 24);
         *(int*)((byte*)_This + 28) = 0;
-        *(std.NodeBase._Node**)GetRootSlot(_This) =
+        *GetRootSlot(_This) =
             *(std.NodeBase._Node**)((byte*)_This + 24);
-        *(std.NodeBase._Node**)LeftmostLink(_This) =
+        *LeftmostLink(_This) =
             *(std.NodeBase._Node**)((byte*)_This + 24);
     }
 
@@ -805,8 +805,8 @@ internal partial class Module1 {
 
     internal static unsafe void EraseSubtree(std.OrderedMap* _This, std.NodeBase._Node* _Rootnode) {
         for (std.NodeBase._Node* _Pnode = _Rootnode; *GetNodeIsNil(_Pnode) == 0;) {
-            EraseSubtree(_This, *(std.NodeBase._Node**)GetNodeRightSlot(_Pnode));
-            _Rootnode = *(std.NodeBase._Node**)GetNodeLeftSlot(_Pnode);
+            EraseSubtree(_This, *GetNodeRightSlot(_Pnode));
+            _Rootnode = *GetNodeLeftSlot(_Pnode);
             DestroyNode((std.OrderedMapNodeAllocator*)((byte*)_This + 12L), _Pnode);
             DeallocateNode((std.OrderedMapNodeAllocator*)((byte*)_This + 12L), _Pnode, 1);
             _Pnode = _Rootnode;

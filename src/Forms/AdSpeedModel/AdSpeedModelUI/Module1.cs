@@ -561,7 +561,7 @@ internal partial class Module1
 
     unsafe internal static HBITMAP__* CopyBitmap(AdImpApplicationFrame* c, HBITMAP__* hSrcBitmap)
     {
-        return (HBITMAP__*)CopyImage((void*)hSrcBitmap, 0/*IMAGE_BITMAP*/, 0, 0, 0x2000/*LR_CREATEDIBSECTION*/);
+        return (HBITMAP__*)CopyImage(hSrcBitmap, 0/*IMAGE_BITMAP*/, 0, 0, 0x2000/*LR_CREATEDIBSECTION*/);
     }
 
     unsafe internal static bool SetAuxBitmap(AdImpApplicationFrame* c, HBITMAP__* hBitmap)
@@ -588,7 +588,7 @@ internal partial class Module1
 
     unsafe internal static bool SetFrameIcon(AdImpApplicationFrame* c, HICON__* hIcon)
     {
-        c->m_hAppIcon = (HICON__*)CopyImage((void*)hIcon, 1/*IMAGE_ICON*/, 0, 0, 0x2000/*LR_CREATEDIBSECTION*/);
+        c->m_hAppIcon = (HICON__*)CopyImage(hIcon, 1/*IMAGE_ICON*/, 0, 0, 0x2000/*LR_CREATEDIBSECTION*/);
         if (null == c->m_hAppIcon)
         {
             return false;
